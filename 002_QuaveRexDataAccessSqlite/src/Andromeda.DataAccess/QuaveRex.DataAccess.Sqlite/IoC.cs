@@ -1,0 +1,12 @@
+namespace QuaveRex.DataAccess.Sqlite
+{
+    using Autofac;
+
+    public static class IoC
+    {
+        public static void Configure(ContainerBuilder containerBuilder)
+        {
+            containerBuilder.RegisterType<SqliteUnitOfWorkFactory>().AsImplementedInterfaces();
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace QuaveRex.Infrastructure.Logic.Messages
+{
+    public enum NotificationMessageType
+    {
+        Question, Error, Information, Warning
+    }
+}

@@ -1,0 +1,10 @@
+namespace QuaveRex.Infrastructure.Logic.Messages
+{
+    public enum NotificationResult
+    {
+        None,
+        Positive,
+        Negative,
+        Cancel
+    }
+}

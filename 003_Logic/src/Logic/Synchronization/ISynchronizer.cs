@@ -1,0 +1,20 @@
+using System.Collections.Generic;
+using System.Threading.Tasks;
+
+namespace QuaveRex.Infrastructure.Logic.Synchronization
+{
+    public interface ISynchronizer<T> : ISynchronizer
+    {
+        Task<T> Download(DocumentBasicData documents, SynchronizationData synchronizationData);
+
+        void Save(T data, SynchronizationData synchronizationData);
+    }
+    
+    public interface ISynchronizer
+    {
+        Task Synchronize(IList<DocumentBasicData> documents, SynchronizationData synchronizationData);
+        
+        Task Synchronize(DocumentBasicData document, SynchronizationData synchronizationData);
+    }
+
+}

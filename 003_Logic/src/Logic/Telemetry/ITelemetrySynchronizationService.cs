@@ -1,0 +1,7 @@
+namespace QuaveRex.Infrastructure.Logic.Telemetry
+{
+    public interface ITelemetrySynchronizationService
+    {
+        void Initialize();
+    }
+}

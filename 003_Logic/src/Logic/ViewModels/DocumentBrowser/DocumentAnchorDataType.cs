@@ -1,0 +1,8 @@
+namespace QuaveRex.Infrastructure.Logic.ViewModels.DocumentBrowser
+{
+    public enum DocumentAnchorDataType
+    {
+        Document,
+        Tooltip
+    }
+}

@@ -1,0 +1,7 @@
+namespace QuaveRex.Infrastructure.Logic.ViewModels.DocumentVersions
+{
+    public enum DocumentVersionChangeType
+    {
+        ActPublication, ActUnifyingPublication, EntryIntoForce, EntryIntoForcePartial, Usage, Retroactive, Repeal, Expiration, Mortification
+    }
+}

@@ -1,0 +1,7 @@
+namespace QuaveRex.Infrastructure.Logic.ViewModels.DocumentVersions
+{
+    public enum DocumentVersionValidity
+    {
+        Actual, Archive, Waiting, NotEvaluated
+    }
+}

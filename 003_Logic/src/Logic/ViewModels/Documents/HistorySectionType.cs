@@ -1,0 +1,12 @@
+namespace QuaveRex.Infrastructure.Logic.ViewModels.Documents
+{
+    public enum HistorySectionType
+    {
+        Today,
+        Yesterday,
+        OlderFromThisWeek,
+        OlderFromPreviousWeek,
+        OlderFromThisMonth,
+        Older
+    }
+}

@@ -1,0 +1,11 @@
+using System.Windows.Input;
+
+namespace QuaveRex.Infrastructure.Logic.ViewModels
+{
+    public interface IUpdatesViewModel : IViewModelBase
+    {
+        bool HasNewUpdates { get; }
+
+        ICommand OpenApplicationUpdaterCommand { get; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace QuaveRex.Infrastructure.Logic.Messages
+{
+    public class PrintDocumentMessage
+    {
+        public string DocumentTitle { get; set; }
+    }
+}

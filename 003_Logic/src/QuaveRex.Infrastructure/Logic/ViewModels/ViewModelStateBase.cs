@@ -1,0 +1,9 @@
+using System;
+
+namespace QuaveRex.Infrastructure.Logic.ViewModels
+{
+    public abstract class ViewModelStateBase
+    {
+        public Type TargetViewModelType { get; set; }
+    }
+}

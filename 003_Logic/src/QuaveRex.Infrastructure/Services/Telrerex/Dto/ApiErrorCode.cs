@@ -1,0 +1,10 @@
+namespace QuaveRex.Infrastructure.Services.TelreRex
+{
+    public enum ApiErrorCode
+    {
+        Generic,
+        ConnectionError,
+        InvalidResponse,
+        ParsingError
+    }
+}

@@ -1,0 +1,7 @@
+namespace QuaveRex.Infrastructure.Utils
+{
+    public interface IResourceContentReader
+    {
+        string Read(string path);
+    }
+}

@@ -1,0 +1,7 @@
+namespace QuaveRex.Infrastructure.Utils
+{
+    public interface ISystemUser
+    {
+        string Id { get; }
+    }
+}

@@ -1,0 +1,7 @@
+using System;
+
+namespace QuaveRex.Logic.Attributes
+{
+    [AttributeUsage(AttributeTargets.Class)]
+    public class IgnoreNestedInitalizationAttribute : Attribute { }
+}

@@ -1,0 +1,7 @@
+namespace QuaveRex.Services.TelreRex.Documents
+{
+    internal class FacetField
+    {
+        public string Field { get; set; }
+    }
+}

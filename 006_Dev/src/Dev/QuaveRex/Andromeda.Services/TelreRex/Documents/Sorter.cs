@@ -1,0 +1,8 @@
+namespace QuaveRex.Services.TelreRex.Documents
+{
+    internal class Sorter
+    {
+        public string Field { get; set; }
+        public string Sort { get; set; }
+    }
+}

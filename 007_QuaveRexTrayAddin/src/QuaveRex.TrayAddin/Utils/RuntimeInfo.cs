@@ -1,0 +1,28 @@
+using System.Reflection;
+using QuaveRex.Infrastructure;
+using QuaveRex.Infrastructure.Utils;
+using QuaveRex.Utils.Windows;
+
+namespace QuaveRex.TrayAddin.Utils
+{
+    public class RuntimeInfo : IRuntimeInfo
+    {
+        public string Version { get; private set; }
+
+        public string Name { get; } = Consts.TrayName;
+
+        public string OSVersion { get; } = SystemVersionInfo.GetOSVersion();
+
+        public RuntimeInfo()
+        {
+            SetVersion();
+        }
+
+        private void SetVersion()
+        {
+            var version = Assembly.GetExecutingAssembly().GetName();
+
+            Version = $"{version.Version.Major}.{version.Version.Minor}.{version.Version.Build}";
+        }
+    }
+}

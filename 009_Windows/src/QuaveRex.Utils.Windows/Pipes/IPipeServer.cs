@@ -1,0 +1,11 @@
+using System;
+
+namespace QuaveRex.Utils.Windows.Pipes
+{
+    public interface IPipeServer : IDisposable
+    {
+        event Action<string[]> ArgumentsReceived;
+
+        void Start(string pipeName);
+    }
+}

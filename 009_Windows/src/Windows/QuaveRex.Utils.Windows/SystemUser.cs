@@ -1,0 +1,10 @@
+using System.Security.Principal;
+using QuaveRex.Infrastructure.Utils;
+
+namespace QuaveRex.Utils.Windows
+{
+    public class SystemUser : ISystemUser
+    {
+        public string Id => WindowsIdentity.GetCurrent().User?.ToString() ?? new SecurityIdentifier(WellKnownSidType.WorldSid, null).ToString();
+    }
+}

@@ -1,0 +1,31 @@
+using System;
+using System.Management;
+
+namespace QuaveRex.Utils.Windows
+{
+    public static class SystemVersionInfo
+    {
+        private static string _osVersion = null;
+
+        public static string GetOSVersion()
+        {
+            if (_osVersion != null)
+                return _osVersion;
+
+            using (ManagementObjectSearcher searcher = new ManagementObjectSearcher("SELECT * FROM Win32_OperatingSystem"))
+            {
+                var information = searcher.Get();
+                if (information != null)
+                {
+                    foreach (ManagementObject obj in information)
+                    {
+                        _osVersion = $"Windows NT {obj["Version"].ToString()}";
+                    }
+                }
+            }
+
+            return _osVersion;
+
+        }
+    }
+}

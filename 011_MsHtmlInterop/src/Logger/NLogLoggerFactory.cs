@@ -1,0 +1,28 @@
+using QuaveRex.Infrastructure.FileAccess;
+using QuaveRex.Infrastructure.Logger;
+using NLog;
+using NLog.Layouts;
+using System;
+using ILogger = QuaveRex.Infrastructure.Logger.ILogger;
+
+namespace QuaveRex.UI.Wpf.App.Logger
+{
+    public class NLogLoggerFactory : ILoggerFactory
+    {
+        const string GlobalPathKey = "globalPath";
+
+        public NLogLoggerFactory(IFileManager fileManager)
+        {
+            if (!LogManager.Configuration.Variables.ContainsKey(GlobalPathKey))
+            {
+                string dbPath = fileManager.GetDirectoryPath(FileStorage.Local);
+                LogManager.Configuration.Variables.Add(GlobalPathKey, new SimpleLayout(dbPath));
+            }
+        }
+
+        public ILogger Create(Type type)
+        {
+            return new NLogLogger(type);
+        }
+    }
+}

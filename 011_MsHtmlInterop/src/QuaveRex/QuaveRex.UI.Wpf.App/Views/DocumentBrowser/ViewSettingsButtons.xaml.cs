@@ -1,0 +1,17 @@
+using System.Windows;
+using System.Windows.Controls;
+using QuaveRex.Infrastructure.Dto.DocumentBrowser;
+
+namespace QuaveRex.UI.Wpf.App.Views.DocumentBrowser
+{
+    /// <summary>
+    /// Interaction logic for ViewSettingsButtons.xaml
+    /// </summary>
+    public partial class ViewSettingsButtons : System.Windows.Controls.UserControl
+    {
+        public ViewSettingsButtons()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace QuaveRex.UI.Wpf.App.Views.Documents.History
+{
+    internal interface ISectionDocumentsConfigurator
+    {
+        void Configure(IList<HistorySection> historySections, int possibleDocumentsToShow);
+    }
+}
