@@ -106,7 +106,7 @@ namespace SytatiaTray.AddinBase {
 		/// The core calls this as soon as all addins are initialized
 		/// and their types are resolved.
 		/// </summary>
-		void OnInitialize(IContainer container);
+		void OnInitialize(Autofac.IContainer container);
 
 
 		/// <summary>
