@@ -3,10 +3,7 @@ namespace QuaveRex.Services.Borg {
     using System;
     
     
-    public sealed class AuthorizationWebService {
-        
-        private AuthorizationWebService() {
-        }
+    namespace AuthorizationWebService {
         
         [global::System.Diagnostics.DebuggerStepThroughAttribute()]
         [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]

@@ -109,7 +109,7 @@ namespace QuaveRex.Services
                 Name = "LogOnWebServiceSoap"
             };
             
-            basicHttpsBinding.Security = new BasicHttpSecurity() {Mode = BasicHttpSecurityMode.Transport};
+            basicHttpsBinding.Security = new BasicHttpSecurity() {Mode = new Uri(GetBorgLogOnApiUrl()).Scheme == Uri.UriSchemeHttps ? BasicHttpSecurityMode.Transport : BasicHttpSecurityMode.None};
             
             var endpointAddress = new EndpointAddress(GetBorgLogOnApiUrl());
             var client = new LogOnWebServiceSoapClient(basicHttpsBinding, endpointAddress);
@@ -123,7 +123,7 @@ namespace QuaveRex.Services
                 Name = "AuthorizationWebServiceSoap"
             };
             
-            basicHttpsBinding.Security = new BasicHttpSecurity() {Mode = BasicHttpSecurityMode.Transport};
+            basicHttpsBinding.Security = new BasicHttpSecurity() {Mode = new Uri(GetBorgAuthorizationApiUrl()).Scheme == Uri.UriSchemeHttps ? BasicHttpSecurityMode.Transport : BasicHttpSecurityMode.None};
             
             var endpointAddress = new EndpointAddress(GetBorgAuthorizationApiUrl());
             var client = new AuthorizationWebServiceSoapClient(basicHttpsBinding, endpointAddress);
