@@ -24,11 +24,11 @@ namespace QuaveRex.UI.Wpf.App.Views.ApplicationUpdater
                     if (MessageBox.Show(this, m.Message, m.Title, MessageBoxButton.YesNo, MessageBoxImage.Question) ==
                         MessageBoxResult.Yes)
                     {
-                        m.Result = NotificationResult.Yes;
+                        m.Result = NotificationResult.Positive;
                         return;
                     }
                     
-                    m.Result = NotificationResult.No;
+                    m.Result = NotificationResult.Negative;
                 }
                 else if (m.Type == NotificationMessageType.Error)
                 {

@@ -20,7 +20,7 @@ namespace QuaveRex.Common
             _logger = loggerFactory.Create(GetType());
         }
 
-        public T Get<T>(SettingKey.User key, T defaultValue) where T : IConvertible
+        public T Get<T>(SettingKey.User key, T defaultValue = default) where T : IConvertible
         {
             var user = _userContext.User;
 
@@ -83,11 +83,11 @@ namespace QuaveRex.Common
             );
         }
 
-        private static UserSetting CreateSetting<T>(SettingKey.User key, User user, T value) =>
+        private UserSetting CreateSetting<T>(SettingKey.User key, User user, T value) =>
             new UserSetting
             {
                 Key = key.ToString(),
-                Value = typeof(T) == typeof(string) && value == null ? string.Empty : value.ToString(),
+                Value = typeof(T) == typeof(string) && value == null ? string.Empty : ConvertToString(value),
                 User = user
             };
     }

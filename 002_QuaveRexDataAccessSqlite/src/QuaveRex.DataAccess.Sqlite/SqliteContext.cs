@@ -7,7 +7,7 @@ using Dapper;
 
 namespace QuaveRex.DataAccess.Sqlite
 {
-    public interface ISqliteContext
+    public interface ISqliteContext : IDisposable
     {
         DbConnection Connection { get; }
 

@@ -6,8 +6,8 @@ namespace QuaveRex.Logic
     public static class Consts
     {
         public const byte DefaultFontSize = 12;
-        public const FontFamily DefaultFontFamily = FontFamily.SytatiaFont;
-        public const Contrast DefaultDocumentContrast = Contrast.Classic;
+        public const FontFamily DefaultFontFamily = FontFamily.Arial;
+        public const Contrast DefaultDocumentContrast = Contrast.Normal;
         public const string DocumentFragmentClass = "document-fragment";
         public const string FolderDatabaseSeparator = "<>";
         public const string FolderUiSeparator = "; ";

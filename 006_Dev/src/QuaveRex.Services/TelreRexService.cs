@@ -1,4 +1,5 @@
 using QuaveRex.Infrastructure.Common;
+using QuaveRex.Infrastructure.DataAccess.Entities;
 using QuaveRex.Infrastructure.Extensions;
 using QuaveRex.Infrastructure.Logger;
 using QuaveRex.Infrastructure.Services;
@@ -442,7 +443,7 @@ namespace QuaveRex.Services
         {
             if (response.ResponseStatus != ResponseStatus.Completed)
             {
-                throw new ApiException(ApiErrorCode.ConnectionProblem, $"Response with status {response.ResponseStatus}");
+                throw new ApiException(ApiErrorCode.ConnectionError, $"Response with status {response.ResponseStatus}");
             }
 
             switch (response.StatusCode)
@@ -486,12 +487,12 @@ namespace QuaveRex.Services
         }
         private bool IsBorgDisabled()
         {
-            var isBorgDisabled = _globalSettingsManager.Get<bool>(SettingKey.Copilot);
+            var isBorgDisabled = _globalSettingsManager.Get<bool>(SettingKey.Global.ShouldDisableBorg);
             return isBorgDisabled;
         }
         private bool IsPreproductionApiVersionSelected()
         {
-            var preprodEnabled = _globalSettingsManager.Get<bool>(SettingKey.PreproductionEnabled);
+            var preprodEnabled = _globalSettingsManager.Get<bool>(SettingKey.Global.PreproductionEnabled);
             return preprodEnabled;
         }
     }

@@ -15,7 +15,7 @@ namespace QuaveRex.UI.Wpf.App.Logger
         {
             if (!LogManager.Configuration.Variables.ContainsKey(GlobalPathKey))
             {
-                string dbPath = fileManager.GetDirectoryPath(FileStorage.Local);
+                string dbPath = fileManager.GetDirectoryPath(FileStorage.UserProfile);
                 LogManager.Configuration.Variables.Add(GlobalPathKey, new SimpleLayout(dbPath));
             }
         }

@@ -10,7 +10,7 @@ namespace QuaveRex.DataAccess.Sqlite
 
         internal SqliteContext(IFileManager fileManager, bool isReadOnly)
         {
-            var databaseLocation = fileManager.GetFilePath(FileStorage.User, "andromeda.db");
+            var databaseLocation = fileManager.GetFilePath(FileStorage.UserProfile, "andromeda.db");
             var password = new PasswordProvider().Provide();
             OpenConnection(databaseLocation, password, isReadOnly);
         }

@@ -2,6 +2,7 @@ namespace QuaveRex.DataAccess.Sqlite
 {
     using QuaveRex.Infrastructure.FileAccess;
     using Dapper;
+    using System;
     using System.Data.SQLite;
     using System.IO;
     using System.Security.AccessControl;
@@ -11,8 +12,8 @@ namespace QuaveRex.DataAccess.Sqlite
     {
         public void Create(IFileManager fileManager)
         {
-            var databaseLocation = fileManager.GetFilePath(FileStorage.User, "andromeda.db");
-            var databaseFileExists = fileManager.CheckIfExists(FileStorage.User, "andromeda.db");
+            var databaseLocation = fileManager.GetFilePath(FileStorage.UserProfile, "andromeda.db");
+            var databaseFileExists = fileManager.CheckIfExists(FileStorage.UserProfile, "andromeda.db");
             var password = new PasswordProvider().Provide();
 
             if (!databaseFileExists)
@@ -45,9 +46,13 @@ namespace QuaveRex.DataAccess.Sqlite
         {
             SQLiteConnection.CreateFile(filePath);
 
-            FileSecurity fileSecurity = File.GetAccessControl(filePath);
-            fileSecurity.AddAccessRule(new FileSystemAccessRule(new SecurityIdentifier(WellKnownSidType.BuiltinUsersSid, null), FileSystemRights.FullControl, AccessControlType.Allow));
-            File.SetAccessControl(filePath, fileSecurity);
+            if (OperatingSystem.IsWindows())
+            {
+                var fileInfo = new FileInfo(filePath);
+                FileSecurity fileSecurity = fileInfo.GetAccessControl();
+                fileSecurity.AddAccessRule(new FileSystemAccessRule(new SecurityIdentifier(WellKnownSidType.BuiltinUsersSid, null), FileSystemRights.FullControl, AccessControlType.Allow));
+                fileInfo.SetAccessControl(fileSecurity);
+            }
         }
 
         private void SetPassword(SqliteContext context, string password)
@@ -59,7 +64,7 @@ namespace QuaveRex.DataAccess.Sqlite
         {
             if (exception.ErrorCode == 26) // file is not a database
             {
-                fileManager.DeleteFile(FileStorage.User, "andromeda.db");
+                fileManager.DeleteFile(FileStorage.UserProfile, "andromeda.db");
             }
         }
     }

@@ -209,7 +209,7 @@ namespace QuaveRex.DataAccess.Sqlite.Repositories
             return Context.Connection.ExecuteScalar<int>(@"
                     select count(1)
                     from [Document]
-                    where Nro = @nro AND Version = @version",
+                    where Nro = @Nro AND Version = @Version",
                     new { Nro = nro, Version = version }) == 1;
         }
 

@@ -81,15 +81,15 @@ namespace QuaveRex.DataAccess.Sqlite.Repositories
         {
             var properties = new[]
             {
-                nameof(BasicDocumentData.Id),
-                nameof(BasicDocumentData.Nro),
-                nameof(BasicDocumentData.Version),
-                nameof(BasicDocumentData.MetadataChangeDate),
-                nameof(BasicDocumentData.ContentChangeDate),
-                nameof(BasicDocumentData.DocumentMainType),
-                nameof(BasicDocumentData.DocumentType),
-                nameof(BasicDocumentData.IsSynchronized),
-                nameof(BasicDocumentData.TableOfContentsId)
+                nameof(Document.Id),
+                nameof(Document.Nro),
+                nameof(Document.Version),
+                nameof(Document.MetadataChangeDate),
+                nameof(Document.ContentChangeDate),
+                nameof(Document.DocumentMainType),
+                nameof(Document.DocumentType),
+                nameof(Document.IsSynchronized),
+                nameof(Document.TableOfContentsId)
             };
 
             return string.Join(", ", properties.Select(x => "d.[" + x + "]"));

@@ -1,5 +1,6 @@
 using System;
 using System.Threading.Tasks;
+using QuaveRex.Infrastructure.DataAccess.Entities;
 
 namespace QuaveRex.Infrastructure.Services
 {

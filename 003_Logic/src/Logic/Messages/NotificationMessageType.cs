@@ -2,6 +2,6 @@ namespace QuaveRex.Infrastructure.Logic.Messages
 {
     public enum NotificationMessageType
     {
-        Question, Error, Information, Warning
+        Question, Error, Information, Warning, InfoWithAction
     }
 }

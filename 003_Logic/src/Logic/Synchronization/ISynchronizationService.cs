@@ -14,7 +14,7 @@ namespace QuaveRex.Infrastructure.Logic.Synchronization
         /// Enqueue full synchronization process.
         /// </summary>
         /// <param name="isForced">Whether user requested synchronization explicitly.</param>
-        void EnqueueFullSynchronization(bool isForced);
+        void EnqueueFullSynchronization(bool isForced = false);
         
         /// <summary>
         /// Cancels synchronization, and releases resources.

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
+using QuaveRex.Infrastructure.DataAccess.Entities;
 using QuaveRex.Infrastructure.Services.TelreRex;
 using QuaveRex.Infrastructure.Utils;
 using GalaSoft.MvvmLight;
@@ -63,6 +64,8 @@ namespace QuaveRex.Infrastructure.Services
         /// LDAP attribute VIPRestricted == true
         /// </summary>
         NoAccess,
+
+        Unknown
     }
 
 }

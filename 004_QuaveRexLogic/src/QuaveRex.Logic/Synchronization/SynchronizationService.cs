@@ -163,7 +163,7 @@ namespace QuaveRex.Logic.Synchronization
                                 }
                                 else
                                 {
-                                    var apiExc = ae.InnerExceptions.FirstOrDefault(e => e is ApiException a && a.ErrorCode == ApiErrorCode.NetworkConnectivityLost);
+                                    var apiExc = ae.InnerExceptions.FirstOrDefault(e => e is ApiException a && a.ErrorCode == ApiErrorCode.ConnectionError);
 
                                     if (apiExc != null)
                                     {
@@ -184,7 +184,7 @@ namespace QuaveRex.Logic.Synchronization
                             {
                                 result = false;
 
-                                if (apiExc.ErrorCode == ApiErrorCode.NetworkConnectivityLost)
+                                if (apiExc.ErrorCode == ApiErrorCode.ConnectionError)
                                 {
                                     _logger.Error(apiExc, "Synchronization canceled due to connectivity issues.");
                                     SwitchToOfflineModeOnConnectivityError();

@@ -70,7 +70,7 @@ namespace QuaveRex.Logic.Utils
                 case DocumentMainType.Tool:
                     DocumentStatusText = GetToolDocumentStatus();
                     break;
-                case DocumentMainType.Q_A_Comment:
+                case DocumentMainType.Qa:
                     BuildStatusHexColor(_document.QaValidity);
                     DocumentStatusText = GetDocumentStatus(_document.QaValidity);
                     break;

@@ -146,7 +146,7 @@ namespace QuaveRex.Logic.ViewModels
             {
                 Messenger.Send(new NotificationMessage()
                 {
-                    Type = NotificationMessageType.Info,
+                    Type = NotificationMessageType.Information,
                     Message = Resources.Synchronization.OfflineMode
                 });
 

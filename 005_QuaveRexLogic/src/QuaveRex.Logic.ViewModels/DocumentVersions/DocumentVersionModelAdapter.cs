@@ -75,7 +75,7 @@ namespace QuaveRex.Logic.ViewModels.DocumentVersions
         {
             return new DocumentVersionModel
             {
-                Validity = DocumentVersionValidity.Any,
+                Validity = DocumentVersionValidity.NotEvaluated,
                 Date = groupedActHistoryItems.Key.ToUniversalTime(),
                 ReferencedDocumentVersion = AdaptReferencedDocument(_nro),
                 IsEntryIntoForce = groupedActHistoryItems.Any(change => change.EventInfo.MainEntryIntoForce),
@@ -117,9 +117,9 @@ namespace QuaveRex.Logic.ViewModels.DocumentVersions
             }
 
             var changeType = TelreRexEnumConverter.Convert<DocumentVersionChangeType>(historyItem.EventInfo.EventType, default(DocumentVersionChangeType?));
-            if (changeType == DocumentVersionChangeType.RepealedAct && !historyItem.EventInfo.MainEntryIntoForce)
+            if (changeType == DocumentVersionChangeType.Repeal && !historyItem.EventInfo.MainEntryIntoForce)
             {
-                changeType = DocumentVersionChangeType.RepealedActPart;
+                changeType = DocumentVersionChangeType.RepealPartial;
             }
 
             return Assets.Resources.Enums.ResourceManager.GetString($"{nameof(DocumentVersionChangeType)}_{changeType}");
@@ -127,18 +127,18 @@ namespace QuaveRex.Logic.ViewModels.DocumentVersions
 
         private void SetVersionsValidityBasedOnActValidity(List<DocumentVersionModel> versions, ActValidity actValidity)
         {
-            var validity = DocumentVersionValidity.Any;
+            var validity = DocumentVersionValidity.NotEvaluated;
 
             switch (actValidity)
             {
                 case ActValidity.NotInForce:
-                    validity = DocumentVersionValidity.Outdated;
+                    validity = DocumentVersionValidity.Archive;
                     break;
                 case ActValidity.Lapsed:
-                    validity = DocumentVersionValidity.Future;
+                    validity = DocumentVersionValidity.Waiting;
                     break;
                 default:
-                    validity = DocumentVersionValidity.Any;
+                    validity = DocumentVersionValidity.NotEvaluated;
                     break;
             }
 
@@ -168,14 +168,14 @@ namespace QuaveRex.Logic.ViewModels.DocumentVersions
 
             for (var i = 0; i < actualVersionIndex; i++)
             {
-                versions[i].Validity = DocumentVersionValidity.Outdated;
+                versions[i].Validity = DocumentVersionValidity.Archive;
             }
 
-            actualVersion.Validity = DocumentVersionValidity.Current;
+            actualVersion.Validity = DocumentVersionValidity.Actual;
 
             for (var i = actualVersionIndex + 1; i < versions.Count; i++)
             {
-                versions[i].Validity = isActualEntryIntoForce ? DocumentVersionValidity.Current : DocumentVersionValidity.Future;
+                versions[i].Validity = isActualEntryIntoForce ? DocumentVersionValidity.Actual : DocumentVersionValidity.Waiting;
             }
         }
 

@@ -94,7 +94,7 @@ namespace QuaveRex.Logic.ViewModels.DocumentVersions
             switch (documentOfSelectedNroAndVersion.DocumentMainType)
             {
                 case DocumentMainType.Act:
-                    Versions = new DocumentVersionModelAdapter().AdaptActHistory(history, documentOfSelectedNroAndVersion.ActValidity ?? false);
+                    Versions = new DocumentVersionModelAdapter().AdaptActHistory(history, documentOfSelectedNroAndVersion.ActValidity ?? ActValidity.Any);
                     IsDocumentAct = true;
                     break;
                 case DocumentMainType.Commentary:

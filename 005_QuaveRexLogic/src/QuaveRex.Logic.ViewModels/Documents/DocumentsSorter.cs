@@ -11,19 +11,19 @@ namespace QuaveRex.Logic.ViewModels.Documents
         {
             switch (sortingMode)
             {
-                case DocumentsSortingMode.DefaultDescending:
+                case DocumentsSortingMode.Default:
                     return SortDocumentsInDefaultOrder(documents);
 
-                case DocumentsSortingMode.AlphabeticalAscending:
+                case DocumentsSortingMode.AlphabeticallyAscending:
                     return SortDocumentsAlphabetically(documents, true);
 
-                case DocumentsSortingMode.AlphabeticalDescending:
+                case DocumentsSortingMode.AlphabeticallyDescending:
                     return SortDocumentsAlphabetically(documents, false);
 
-                case DocumentsSortingMode.FromNewest:
+                case DocumentsSortingMode.ByDateFromNewest:
                     return SortDocumentsByDate(documents, true);
 
-                case DocumentsSortingMode.FromOldest:
+                case DocumentsSortingMode.ByDateFromOldest:
                     return SortDocumentsByDate(documents, false);
 
                 default:

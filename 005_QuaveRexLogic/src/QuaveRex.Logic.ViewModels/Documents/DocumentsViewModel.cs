@@ -281,10 +281,10 @@ namespace QuaveRex.Logic.ViewModels.Documents
             {
                 new HistorySectionFilter(HistorySectionType.Today),
                 new HistorySectionFilter(HistorySectionType.Yesterday),
-                new HistorySectionFilter(HistorySectionType.ThisWeek),
-                new HistorySectionFilter(HistorySectionType.LastWeek),
-                new HistorySectionFilter(HistorySectionType.ThisMonth),
-                new HistorySectionFilter(HistorySectionType.LastMonth)
+                new HistorySectionFilter(HistorySectionType.OlderFromThisWeek),
+                new HistorySectionFilter(HistorySectionType.OlderFromPreviousWeek),
+                new HistorySectionFilter(HistorySectionType.OlderFromThisMonth),
+                new HistorySectionFilter(HistorySectionType.Older)
             };
 
             HistorySectionsDocuments = filters.ToDictionary(
@@ -517,9 +517,9 @@ namespace QuaveRex.Logic.ViewModels.Documents
 
         private void RestoreSortingMode()
         {
-            SortingMode = (DocumentsSortingMode)_userSettingsManager.Get(SettingKey.User.SortingMode, (int)DocumentsSortingMode.EntryDataDescending);
+            SortingMode = (DocumentsSortingMode)_userSettingsManager.Get(SettingKey.User.SortingMode, (int)DocumentsSortingMode.Default);
 
-            if (SortingMode != DocumentsSortingMode.EntryDataDescending)
+            if (SortingMode != DocumentsSortingMode.Default)
             {
                 ApplySortingMode();
             }

@@ -130,7 +130,7 @@ namespace QuaveRex.Services.Telemetry
 
         private bool SaveToDatabase(object evnt)
         {
-            bool isTelemetryEnabled = globalSettingsManager.Get<bool>(SettingKey.Global.ApiPreproductionVersionSelectedKey);
+            bool isTelemetryEnabled = globalSettingsManager.Get<bool>(SettingKey.Global.TelemetryEnabled);
             if (!isTelemetryEnabled)
             {
                 return false;

@@ -37,9 +37,9 @@ namespace QuaveRex.Services.Telemetry
             _cancellationTokenSource?.Cancel();
             _synchronizationMre.Set();
 
-            _synchronizationTask.Wait();
+            _synchronizationTask?.Wait();
             _synchronizationMre.Dispose();
-            _synchronizationTask.Dispose();
+            _synchronizationTask?.Dispose();
         }
 
         public void Initialize()

@@ -10,7 +10,7 @@ namespace QuaveRex.TrayAddin.Logger
     {
         public NLogLoggerFactory(IFileManager fileManager)
         {
-            LogManager.Configuration = GetConfiguration(fileManager.GetDirectoryPath(FileStorage.LocalAppData));
+            LogManager.Configuration = GetConfiguration(fileManager.GetDirectoryPath(FileStorage.UserProfile));
         }
 
         public ILogger Create(System.Type type)

@@ -64,7 +64,7 @@ namespace QuaveRex.TrayAddin.Utils
 
             _telreRexServiceStatusMonitor.NetworkConnectionModeChanged += (requestedMode, resultMode) =>
             {
-                ApplicationState = resultMode == NetworkConnectionMode.Auto ? ApplicationState.Normal : ApplicationState.OfflineMode;
+                ApplicationState = resultMode == NetworkConnectionMode.Online ? ApplicationState.Normal : ApplicationState.OfflineMode;
             };
         }
 

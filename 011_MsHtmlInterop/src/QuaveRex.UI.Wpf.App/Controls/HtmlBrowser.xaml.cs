@@ -317,7 +317,7 @@ namespace QuaveRex.UI.Wpf.App.Controls
 
             ICommand command = null;
 
-            if (string.Equals(type, DocumentAnchorDataType.Number.ToString(),
+            if (string.Equals(type, DocumentAnchorDataType.Document.ToString(),
                 StringComparison.CurrentCultureIgnoreCase))
             {
                 command = AnchorClickCommand;

@@ -2,6 +2,6 @@ namespace QuaveRex.Infrastructure.Logic.ViewModels.DocumentVersions
 {
     public enum DocumentVersionChangeType
     {
-        ActPublication, ActUnifyingPublication, EntryIntoForce, EntryIntoForcePartial, Usage, Retroactive, Repeal, Expiration, Mortification
+        ActPublication, ActUnifyingPublication, EntryIntoForce, EntryIntoForcePartial, Usage, Retroactive, Repeal, RepealPartial, Expiration, Mortification
     }
 }

@@ -125,10 +125,10 @@ namespace QuaveRex.Logic.ViewModels.ApplicationUpdater
             {
                 Title = Resources.ApplicationUpdater.InstallUpdateQuestionMessageBoxTitle,
                 Message = Resources.ApplicationUpdater.InstallUpdateQuestionMessageBoxMessage,
-                Type = NotificationMessageType.YesNoQuestion
+                Type = NotificationMessageType.Question
             };
             Messenger.Send(message);
-            if (message.Result == NotificationResult.Yes)
+            if (message.Result == NotificationResult.Positive)
             {
                 _applicationUpdater.RunInstaller();
                 Messenger.Send(new CloseApplicationMessage());

@@ -145,8 +145,8 @@ namespace QuaveRex.Logic.ViewModels.Login
             IsBusy = true;
 
             ShouldRememberUserCredentials = false;
-            ShouldUsePreproductionApi = _globalSettingsManager.Get<bool>(SettingKey.UsePreprodApi);
-            ShouldDisableBorg = _globalSettingsManager.Get<bool>(SettingKey.ShouldDisableBorg);
+            ShouldUsePreproductionApi = _globalSettingsManager.Get<bool>(SettingKey.Global.PreproductionEnabled);
+            ShouldDisableBorg = _globalSettingsManager.Get<bool>(SettingKey.Global.ShouldDisableBorg);
         }
 
         public override void SetParams(object @params)
@@ -279,12 +279,12 @@ namespace QuaveRex.Logic.ViewModels.Login
 
         private void StoreUsePreproductionApiSetting()
         {
-            _globalSettingsManager.Set(SettingKey.UsePreprodApi, ShouldUsePreproductionApi);
+            _globalSettingsManager.Set(SettingKey.Global.PreproductionEnabled, ShouldUsePreproductionApi);
         }
 
         private void StoreBorgDisabledSetting()
         {
-            _globalSettingsManager.Set(SettingKey.ShouldDisableBorg, ShouldDisableBorg);
+            _globalSettingsManager.Set(SettingKey.Global.ShouldDisableBorg, ShouldDisableBorg);
         }
     }
 }

@@ -35,7 +35,7 @@ namespace QuaveRex.Logic.Synchronization.DocumentSources
 
         private async Task<NewDocuments> GetNewDocuments(SynchronizationData synchronizationData)
         {
-            var lastSynchronizationDateTimeTicks = _userSettingsManager.Get(SettingKey.User.LastHistorySynchronizationDateTime, DateTime.MinValue.Ticks);
+            var lastSynchronizationDateTimeTicks = _userSettingsManager.Get(SettingKey.User.LastShortSynchronizationSuccessDate, DateTime.MinValue.Ticks);
             var lastSynchronizationDateTime = new DateTime(lastSynchronizationDateTimeTicks);
 
             var historyTask = GetHistory(lastSynchronizationDateTime, synchronizationData);
@@ -70,7 +70,7 @@ namespace QuaveRex.Logic.Synchronization.DocumentSources
 
         private async Task<DownloadedBriefcase> GetBriefcase(SynchronizationData synchronizationData)
         {
-            var briefcaseFingerPrint = _userSettingsManager.Get<string>(SettingKey.User.BriefcaseFingerPrint);
+            var briefcaseFingerPrint = _userSettingsManager.Get<string>(SettingKey.User.BriefcaseActualizationIdentifier);
             if(String.IsNullOrEmpty(briefcaseFingerPrint))
             {
                 return await _briefcaseDownloader.DownloadAll(synchronizationData);

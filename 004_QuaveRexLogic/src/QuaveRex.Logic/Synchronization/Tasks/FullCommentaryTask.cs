@@ -62,7 +62,7 @@ namespace QuaveRex.Logic.Synchronization.Tasks
 
         public void OnEnqueued()
         {
-            _synchronizationNotificationsService.NotifySynchronizedDocumentsRangeChanged(count: 1);
+            _synchronizationNotificationsService.NotifySynchronizedDocumentsRangeChanged(addedDocumentsCount: 1);
         }
     }
 }

@@ -75,7 +75,7 @@ namespace QuaveRex.Logic.Synchronization.Tasks
         private void SetSynchronizationDate(SynchronizationData synchronizationData)
         {
             synchronizationData.CancellationToken.ThrowIfCancellationRequested();
-            _userSettingsManager.Set(SettingKey.User.LastSynchronizedDocumentsAndBriefcaseListModificationDate, synchronizationData.StartDate.Ticks);
+            _userSettingsManager.Set(SettingKey.User.LastSynchronizationDateTime, synchronizationData.StartDate.Ticks);
         }
 
         private async Task UpdateHistory(IList<DocumentBasicData> documents, SynchronizationData synchronizationData)

@@ -27,7 +27,7 @@ namespace QuaveRex.Logic.ViewModels
 
         public bool IsOnline
         {
-            get => _globalSettingsManager.Get<bool>(SettingKey.Global.IsOnline);
+            get => _globalSettingsManager.Get<bool>(SettingKey.Global.OnlineMode);
             set => SwitchOnlineMode();
         }
 
@@ -133,11 +133,11 @@ namespace QuaveRex.Logic.ViewModels
         {
             if (result == NetworkConnectionMode.Online)
             {
-                CreateAndSendNotificationMessage(Resources.Network.SwitchedOnlineMode, NotificationMessageType.Info);
+                CreateAndSendNotificationMessage(Resources.Network.SwitchedOnlineMode, NotificationMessageType.Information);
             }
             else if (request == NetworkConnectionMode.Offline)
             {
-                CreateAndSendNotificationMessage(Resources.Network.SwitchedOfflineMode, NotificationMessageType.Success);
+                CreateAndSendNotificationMessage(Resources.Network.SwitchedOfflineMode, NotificationMessageType.Information);
             }
             else
             {
@@ -182,7 +182,7 @@ namespace QuaveRex.Logic.ViewModels
 
             Messenger.Send(message);
 
-            if (message.Result == NotificationResult.Yes)
+            if (message.Result == NotificationResult.Positive)
             {
                 _telreRexServiceStatusMonitor.GoOffline();
                 _hasTriedToGoOffline = false;

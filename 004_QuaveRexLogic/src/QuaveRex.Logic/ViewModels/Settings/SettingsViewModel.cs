@@ -130,7 +130,7 @@ namespace QuaveRex.Logic.ViewModels.Settings
         /// </summary>
         private void SetSynchronizationInterval()
         {
-            _globalSettingsManager.Set(SettingKey.Global.CustomSynchronizationInterval, AllowedSynchronizationIntervals[SelectedIntervalOption]);
+            _globalSettingsManager.Set(SettingKey.Global.FullSynchronizationInterval, AllowedSynchronizationIntervals[SelectedIntervalOption]);
         }
 
         /// <summary>
@@ -172,7 +172,7 @@ namespace QuaveRex.Logic.ViewModels.Settings
         /// <returns>The index.</returns>
         private int GetSelectedIntervalOption()
         {
-            var synchronizationInterval = _globalSettingsManager.Get(SettingKey.Global.CustomSynchronizationInterval, 15);
+            var synchronizationInterval = _globalSettingsManager.Get(SettingKey.Global.FullSynchronizationInterval, 15);
             var intervalIndex = System.Array.IndexOf(AllowedSynchronizationIntervals, synchronizationInterval);
 
             if (intervalIndex != -1)

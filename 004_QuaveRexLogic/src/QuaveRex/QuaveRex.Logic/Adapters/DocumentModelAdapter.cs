@@ -4,7 +4,6 @@ using System.Linq;
 using QuaveRex.Infrastructure.DataAccess.Entities;
 using QuaveRex.Infrastructure.DataAccess.Enums;
 using QuaveRex.Infrastructure.Logic.ViewModels.Documents;
-using QuaveRex.Infrastructure.Logic.ViewModels.Documents.ActDetails;
 
 namespace QuaveRex.Logic.Adapters
 {

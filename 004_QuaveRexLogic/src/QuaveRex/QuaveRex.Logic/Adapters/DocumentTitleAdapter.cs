@@ -29,7 +29,7 @@ namespace QuaveRex.Logic.Adapters
                     return $"{mainAuthors}, {document.Title}";
                 }
             }
-            else if (document.DocumentMainType == DocumentMainType.Publications)
+            else if (document.DocumentMainType == DocumentMainType.Publication)
             {
                 if (document.DocumentType.In(DocumentType.Commentary))
                 {

@@ -6,7 +6,6 @@ using QuaveRex.Logic.Adapters;
 using QuaveRex.Infrastructure.DataAccess;
 using QuaveRex.Infrastructure.DataAccess.Entities;
 using QuaveRex.Infrastructure.DataAccess.Enums;
-using QuaveRex.Infrastructure.Logic.Params;
 using QuaveRex.Infrastructure.Logic.Utils;
 using QuaveRex.Infrastructure.Logic.ViewModels.DocumentBrowser;
 using QuaveRex.Infrastructure.Logic.ViewModels.DocumentBrowser.Params;

@@ -6,7 +6,6 @@ using QuaveRex.Infrastructure.Logger;
 using QuaveRex.Infrastructure.DataAccess;
 using QuaveRex.Infrastructure.DataAccess.Enums;
 using QuaveRex.Infrastructure.Logic.Messages;
-using QuaveRex.Infrastructure.Logic.Params;
 using QuaveRex.Infrastructure.Logic.ViewModels.DocumentBrowser;
 using QuaveRex.Infrastructure.Logic.ViewModels.DocumentBrowser.Enums;
 using QuaveRex.Infrastructure.Logic.ViewModels.DocumentBrowser.Params;

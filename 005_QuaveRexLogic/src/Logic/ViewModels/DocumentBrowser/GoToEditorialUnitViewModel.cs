@@ -8,7 +8,6 @@ using QuaveRex.Assets;
 using QuaveRex.Infrastructure.Logger;
 using QuaveRex.Infrastructure.DataAccess;
 using QuaveRex.Infrastructure.Logic.Messages;
-using QuaveRex.Infrastructure.Logic.Params;
 using QuaveRex.Infrastructure.Logic.ViewModels.DocumentBrowser;
 using QuaveRex.Infrastructure.Logic.ViewModels.DocumentBrowser.Params;
 using QuaveRex.Infrastructure.Logic.ViewModels.DocumentBrowser.Transformers;

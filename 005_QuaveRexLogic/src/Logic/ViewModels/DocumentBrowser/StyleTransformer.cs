@@ -129,7 +129,7 @@ namespace QuaveRex.Logic.ViewModels.DocumentBrowser
         /// <param name="body">Body tag of the style.</param>
         private void SetFontColor(StringBuilder body)
         {
-            var color = !string.IsNullOrEmpty(FontColor) ? FontColor : Contrast.Black.GetDescription();
+            var color = !string.IsNullOrEmpty(FontColor) ? FontColor : Contrast.High.GetDescription();
             Replace(body, @"color: (?<value>[^;]+);", $"{color}");
         }
 

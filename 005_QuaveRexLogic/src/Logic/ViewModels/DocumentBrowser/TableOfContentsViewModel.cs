@@ -9,7 +9,6 @@ using QuaveRex.Infrastructure.DataAccess;
 using QuaveRex.Infrastructure.DataAccess.Entities;
 using QuaveRex.Infrastructure.DataAccess.Enums;
 using QuaveRex.Infrastructure.Logic.Messages;
-using QuaveRex.Infrastructure.Logic.Params;
 using QuaveRex.Infrastructure.Logic.ViewModels.DocumentBrowser;
 using QuaveRex.Infrastructure.Logic.ViewModels.DocumentBrowser.Params;
 using QuaveRex.Infrastructure.Logic.ViewModels.MainWindow;

@@ -229,11 +229,11 @@ namespace QuaveRex.Logic.ViewModels.DocumentBrowser
 
         private void LoadUserFontSettings()
         {
-            var fontFamily = (FontFamily)_userSettingsManager.Get(SettingKey.User.FontFamily, (int)FontFamily.ArialRounded);
-            var fontBackground = (Contrast)_userSettingsManager.Get(SettingKey.User.Contrast, (int)Contrast.BlackText);
+            var fontFamily = (FontFamily)_userSettingsManager.Get(SettingKey.User.UserPreferredFontFamilyId, (int)FontFamily.Arial);
+            var fontBackground = (Contrast)_userSettingsManager.Get(SettingKey.User.Contrast, (int)Contrast.High);
 
             _styleTransformer.FontFamily = fontFamily.GetDescription();
-            _styleTransformer.FontSize = _userSettingsManager.Get(SettingKey.User.FontSize, (byte)12);
+            _styleTransformer.FontSize = _userSettingsManager.Get(SettingKey.User.UserPreferredFontSize, (byte)12);
             _styleTransformer.FontColor = fontBackground.GetDescription();
         }
 

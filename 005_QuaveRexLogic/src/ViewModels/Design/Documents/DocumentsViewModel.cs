@@ -54,7 +54,7 @@ namespace QuaveRex.Logic.ViewModels.Design.Documents
         {
             _visibleDocuments = new ObservableCollection<DocumentModel>();
             HistorySectionsDocuments = new Dictionary<HistorySectionType, List<DocumentModel>>();
-            HistorySectionsDocuments.Add(HistorySectionType.LastWeek, new List<DocumentModel>()
+            HistorySectionsDocuments.Add(HistorySectionType.OlderFromPreviousWeek, new List<DocumentModel>()
             {
                 new DocumentModel()
                 {

@@ -3,6 +3,7 @@ using System.ServiceModel;
 using System.ServiceModel.Channels;
 using System.Threading.Tasks;
 using QuaveRex.Infrastructure.Common;
+using QuaveRex.Infrastructure.DataAccess.Entities;
 using QuaveRex.Infrastructure.Services;
 using QuaveRex.Services.Borg.AuthorizationWebService;
 using QuaveRex.Services.Borg.LogOnWebService;
@@ -137,15 +138,15 @@ namespace QuaveRex.Services
 
             if (logOnCredentials.ExceededMaximumFailedLogOnTrials)
             {
-                sessionError = SessionError.SuspendedLogin;
+                sessionError = SessionError.ExceededMaximumFailedLogInAttempts;
             }
             else if (logOnCredentials.IncorrectPassword)
             {
-                sessionError = SessionError.WrongPassword;
+                sessionError = SessionError.InvalidCredentials;
             }
             else if (!logOnCredentials.HasLicence)
             {
-                sessionError = SessionError.NoLicense;
+                sessionError = SessionError.NoLicence;
             }
             else if (!logOnCredentials.HasAccess)
             {
@@ -232,7 +233,7 @@ namespace QuaveRex.Services
 
         private bool IsPreproductionApiVersionSelected()
         {
-            return _globalSettingsManager.Get<bool>(SettingKey.Global.ApiLogOnPreprodUsing);
+            return _globalSettingsManager.Get<bool>(SettingKey.Global.PreproductionEnabled);
         }
 
         private DateTime ConvertDateToUtc(DateTime date)

@@ -111,7 +111,7 @@ namespace QuaveRex.TrayAddin.ViewModels.Documents
         {
             if(_userContext.User == null)
             {
-                NavigateToLoginIfUserLoggedOut(UserContextChangeType.LoggedOut);
+                NavigateToLoginIfUserLoggedOut(UserContextChangeType.SignedOut);
                 return;
             }
             
@@ -225,7 +225,7 @@ namespace QuaveRex.TrayAddin.ViewModels.Documents
 
         private void NavigateToLoginIfUserLoggedOut(UserContextChangeType changeType)
         {
-            if(changeType != UserContextChangeType.LoggedOut)
+            if(changeType != UserContextChangeType.SignedOut)
             {
                 return;
             }

@@ -116,7 +116,7 @@ namespace QuaveRex.Logic.Synchronization.DocumentSources
 
 		private DateTime GetLastSynchronizationDate()
 		{
-			return new DateTime(_userSettingsManager.Get(SettingKey.User.UserSetting_SynchronizationDate, DateTime.MinValue.Ticks));
+			return new DateTime(_userSettingsManager.Get(SettingKey.User.LastSynchronizationDateTime, DateTime.MinValue.Ticks));
 		}
 
 		private void SetTableOfContentsId(List<DocumentBasicData> commentaries, long id)

@@ -138,7 +138,7 @@ namespace QuaveRex.Logic.ViewModels.DocumentBrowser.Transformers
 
                     newAnchor.SetAttributeValue("href", "#");
                     newAnchor.SetAttributeValue(DocumentCustomAttributes.DataType,
-                        DocumentAnchorDataType.DocumentReference);
+                        DocumentAnchorDataType.Document);
                     newAnchor.SetAttributeValue(DocumentCustomAttributes.DataValue,
                         $"{correspondingDocument.Nro}&{correspondingDocument.Version}");
                     newAnchor.SetValue(anchor.Value);

@@ -37,7 +37,7 @@ namespace QuaveRex.Logic.ViewModels.Design.DocumentVersions
                                                                                    }
                                                  },
                                              },
-                                   Validity = DocumentVersionValidity.Repealed,
+                                   Validity = DocumentVersionValidity.Archive,
                                },
                                new DocumentVersionModel()
                                {
@@ -91,7 +91,7 @@ namespace QuaveRex.Logic.ViewModels.Design.DocumentVersions
                                                                                    }
                                                  },
                                              },
-                                   Validity = DocumentVersionValidity.Binding,
+                                   Validity = DocumentVersionValidity.Actual,
                                }
                            };
 

@@ -23,7 +23,7 @@ namespace QuaveRex.Logic.ViewModels.DocumentBrowser.Transformers
             {
                 var a = new XElement("a");
                 a.SetAttributeValue("class",element.Attribute("class").Value);
-                a.SetAttributeValue(DocumentCustomAttributes.DataType, DocumentAnchorDataType.FootnoteRef.ToString());
+                a.SetAttributeValue(DocumentCustomAttributes.DataType, DocumentAnchorDataType.Tooltip.ToString());
                 a.SetAttributeValue(DocumentCustomAttributes.DataValue, element.Attribute("id").Value.Split('_')[1]);
                 a.SetValue(element.Value);
 

@@ -27,14 +27,14 @@ namespace QuaveRex.Logic.ViewModels.Documents.Filters
                     return IsTodayDate(date);
                 case HistorySectionType.Yesterday:
                     return IsYesterdayDate(date);
-                case HistorySectionType.ThisWeek:
+                case HistorySectionType.OlderFromThisWeek:
                     return !IsTodayDate(date)
                            && !IsYesterdayDate(date)
                            && IsFromThisWeek(date);
-                case HistorySectionType.PreviousWeek:
+                case HistorySectionType.OlderFromPreviousWeek:
                     return !IsYesterdayDate(date)
                            && IsFromPreviousWeek(date);
-                case HistorySectionType.ThisMonth:
+                case HistorySectionType.OlderFromThisMonth:
                     return !IsTodayDate(date)
                            && !IsYesterdayDate(date)
                            && !IsFromThisWeek(date)

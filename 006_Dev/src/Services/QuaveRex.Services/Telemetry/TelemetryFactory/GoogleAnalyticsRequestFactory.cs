@@ -48,12 +48,12 @@ namespace QuaveRex.Services.Telemetry.TelemetryFactory
 
         private bool IsBorgDisabled(IGlobalSettingsManager globalSettingsManager)
         {
-            return globalSettingsManager.Get<bool>(SettingKey.Global.EnableBorgServer);
+            return globalSettingsManager.Get<bool>(SettingKey.Global.ShouldDisableBorg);
         }
 
         private bool IsPreproductionApiVersionSelected(IGlobalSettingsManager globalSettingsManager)
         {
-            return globalSettingsManager.Get<bool>(SettingKey.Global.ApiPreproductionVersionSelectedKey);
+            return globalSettingsManager.Get<bool>(SettingKey.Global.PreproductionEnabled);
         }
     }
 }

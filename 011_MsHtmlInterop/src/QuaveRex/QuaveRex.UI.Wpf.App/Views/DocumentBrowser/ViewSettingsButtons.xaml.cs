@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using QuaveRex.Infrastructure.Dto.DocumentBrowser;
 
 namespace QuaveRex.UI.Wpf.App.Views.DocumentBrowser
 {

@@ -24,7 +24,7 @@ namespace QuaveRex.Logic.ViewModels.DocumentBrowser.MetricsGenerator
         {
             var metricsFields = new List<Infrastructure.Logic.ViewModels.DocumentBrowser.MetricsField>();
 
-            if (DocumentEntity.DocumentType == DocumentType.Monography)
+            if (DocumentEntity.DocumentType == DocumentType.Monograph)
             {
                 if (DocumentEntity.EffectiveDate != null)
                 {

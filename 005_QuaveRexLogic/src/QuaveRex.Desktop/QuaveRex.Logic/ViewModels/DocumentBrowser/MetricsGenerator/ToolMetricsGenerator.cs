@@ -44,7 +44,7 @@ namespace QuaveRex.Logic.ViewModels.DocumentBrowser.MetricsGenerator
                     AddStatementFields(metricsFields);
                     break;
 
-                case DocumentType.AccountsPlan:
+                case DocumentType.AccountingPlan:
                     AddAccountsPlan(metricsFields);
                     break;
             }

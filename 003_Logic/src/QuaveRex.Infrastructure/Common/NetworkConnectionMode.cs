@@ -1,0 +1,10 @@
+namespace QuaveRex.Infrastructure.Common
+{
+    public enum NetworkConnectionMode
+    {
+        Unspecified,
+        Online,
+        Offline,
+        Switching
+    }
+}

@@ -1,0 +1,8 @@
+namespace QuaveRex.Infrastructure.Common
+{
+    public enum UserContextChangeType
+    {
+        LoggedIn,
+        SignedOut
+    }
+}

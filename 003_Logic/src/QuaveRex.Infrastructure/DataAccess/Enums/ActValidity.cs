@@ -1,0 +1,12 @@
+namespace QuaveRex.Infrastructure.DataAccess.Enums
+{
+    public enum ActValidity
+    {
+        Any,
+        Lapsed,
+        NotInForce,
+        NotRepresenting,
+        NotToEvaluate,
+        Validity
+    }
+}

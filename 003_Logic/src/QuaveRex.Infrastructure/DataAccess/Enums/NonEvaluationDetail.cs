@@ -1,0 +1,6 @@
+namespace QuaveRex.Infrastructure.DataAccess.Enums
+{
+    public enum NonEvaluationDetail
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace QuaveRex.Infrastructure.DataAccess.Enums
+{
+    public enum PublicationValidity
+    {
+        Actual,
+        Archive,
+        Waiting
+    }
+}

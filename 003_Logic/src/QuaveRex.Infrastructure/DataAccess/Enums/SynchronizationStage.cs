@@ -1,0 +1,10 @@
+namespace QuaveRex.Infrastructure.DataAccess.Enums
+{
+    public enum SynchronizationStage
+    {
+        WaitingForProcess,
+        NewDocuments,
+        Documents,
+        Finished
+    }
+}

@@ -1,0 +1,8 @@
+namespace QuaveRex.Infrastructure.DataAccess
+{
+    public interface IUnitOfWorkFactory
+    {
+        IUnitOfWork Create();
+        IUnitOfWork CreateReadOnly();
+    }
+}

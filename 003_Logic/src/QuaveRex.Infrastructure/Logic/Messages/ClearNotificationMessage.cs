@@ -1,0 +1,6 @@
+namespace QuaveRex.Infrastructure.Logic.Messages
+{
+    public class ClearNotificationMessage
+    {
+    }
+}

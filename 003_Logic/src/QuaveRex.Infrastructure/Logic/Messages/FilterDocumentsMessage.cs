@@ -1,0 +1,12 @@
+namespace QuaveRex.Infrastructure.Logic.Messages
+{
+    public class FilterDocumentsMessage
+    {
+        public string FilterPhrase { get; }
+
+        public FilterDocumentsMessage(string filterPhrase)
+        {
+            FilterPhrase = filterPhrase;
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace QuaveRex.Infrastructure.Logic.Messages
+{
+    public class NavigateToFragmentMessage
+    {
+        public string TargetFragmentId { get; }
+
+        public NavigateToFragmentMessage(string targetFragmentId)
+        {
+            TargetFragmentId = targetFragmentId;
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace QuaveRex.Infrastructure.Logic.ViewModels.DocumentBrowser.Params
+{
+    public class ViewSettingsParams
+    {
+        public IStyleTransformer StyleTransformer { get; }
+
+        public ViewSettingsParams(IStyleTransformer styleTransformer)
+        {
+            StyleTransformer = styleTransformer;
+        }
+    }
+}

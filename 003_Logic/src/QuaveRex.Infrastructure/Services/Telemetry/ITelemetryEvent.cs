@@ -1,0 +1,6 @@
+namespace QuaveRex.Infrastructure.Services.Telemetry
+{
+    public interface ITelemetryEvent
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace QuaveRex.Infrastructure.Services.TelreRex
+{
+    public class EffectiveDateAnnotatedDto
+    {
+        public bool MainDate { get; set; }
+
+        public DateTime Date { get; set; }
+    }
+}

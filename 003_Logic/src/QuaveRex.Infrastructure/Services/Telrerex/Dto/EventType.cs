@@ -1,0 +1,10 @@
+namespace QuaveRex.Infrastructure.Services.TelreRex
+{
+    public enum EventType
+    {
+        Repealed,
+        Expired,
+        Mortification,
+        RetroactiveEffect
+    }
+}

@@ -1,0 +1,7 @@
+namespace QuaveRex.Infrastructure.Services.TelreRex
+{
+    public class NameDto
+    {
+        public string Name { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace QuaveRex.Infrastructure.Services.TelreRex
+{
+    public class RoleDto
+    {
+        public string ShortName { get; set; }
+    }
+}

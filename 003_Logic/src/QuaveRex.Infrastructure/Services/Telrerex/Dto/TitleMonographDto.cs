@@ -1,0 +1,7 @@
+namespace QuaveRex.Infrastructure.Services.TelreRex
+{
+    public class TitleMonographDto
+    {
+        public TitleMonographTreeDto TitleMonograph { get; set; }
+    }
+}

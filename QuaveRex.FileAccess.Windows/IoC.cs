@@ -1,0 +1,12 @@
+using Autofac;
+
+namespace QuaveRex.FileAccess.Windows
+{
+    public static class IoC
+    {
+        public static void Configure(ContainerBuilder containerBuilder)
+        {
+            containerBuilder.RegisterType<FileManager>().AsImplementedInterfaces();
+        }
+    }
+}
