@@ -18,7 +18,7 @@ namespace QuaveRex.Tests
     // The database as SqliteInitializer creates it and SqliteUnitOfWorkFactory opens it, in a temporary folder.
     public class DataAccessTests : IDisposable
     {
-        private readonly TempFiles _files = new TempFiles();
+        private readonly TestDoubles _files = new TestDoubles();
         private readonly IUnitOfWorkFactory _factory;
 
         public DataAccessTests()
@@ -40,7 +40,7 @@ namespace QuaveRex.Tests
                 Assert.Equal("http://127.0.0.1:5080/api/", uow.GlobalSettingRepository.GetByKey("TelreRexPath").Value);
             }
 
-            using var other = new TempFiles();
+            using var other = new TestDoubles();
             var path = other.GetFilePath(FileStorage.UserProfile, "andromeda.db");
             using (var connection = new SQLiteConnection($"Data Source={path};Password=another key"))
             {
@@ -161,25 +161,6 @@ namespace QuaveRex.Tests
             uow.DocumentRepository.Save(document);
             uow.DocumentRepository.SaveViewDate(document);
             return document;
-        }
-
-        private class TempFiles : IFileManager, ILoggerFactory, IDisposable
-        {
-            private readonly string _directory = Directory.CreateTempSubdirectory("quaverex-data-").FullName;
-
-            public ILogger Create(Type type) => null;
-            public string GetDirectoryPath(FileStorage storage) => _directory;
-            public string GetFilePath(FileStorage storage, string path) => Path.Combine(_directory, path);
-            public bool CheckIfExists(FileStorage storage, string path) => File.Exists(GetFilePath(storage, path));
-            public byte[] GetFile(FileStorage storage, string path) => File.ReadAllBytes(GetFilePath(storage, path));
-            public void SaveFile(FileStorage storage, string path, byte[] data) => File.WriteAllBytes(GetFilePath(storage, path), data);
-            public bool DeleteFile(FileStorage storage, string path)
-            {
-                File.Delete(GetFilePath(storage, path));
-                return true;
-            }
-
-            public void Dispose() => Directory.Delete(_directory, true);
         }
 
         private class TestUserContext : IUserContext

@@ -68,6 +68,7 @@ namespace QuaveRex.TrayAddin
 
             _ipcMutex = Container.Resolve<IIpcMutexFactory>().OpenSynchronizationMaster();
             _ipcMutex.TakeOwnership(false);
+            Container.Resolve<Infrastructure.Logic.Telemetry.ITelemetrySynchronizationService>().Initialize();
 
             _globalMessagesRegister = new GlobalMessagesRegister();
             _globalMessagesRegister.Register();

@@ -33,7 +33,7 @@ namespace QuaveRex.Infrastructure.DataAccess.Repositories
         void SaveTableOfContentsByNroAndVersion(Document entity);
         void SaveDocumentHistory(Document entity);
         void SaveViewDate(Document entity);
-        void SaveSynchronizationFlag(long nro, long version, bool value);
+        void SaveSynchronizationFlag(long nro, long version, bool isSynchronized);
         void DeleteByNro(long nro);
     }
 }

@@ -101,7 +101,7 @@ namespace QuaveRex.Logic.Synchronization.Tasks
         {
             using (var unitOfWork = _unitOfWorkFactory.Create())
             {
-                unitOfWork.DocumentRepository.SaveSynchronizationFlag(_document.Nro, _document.Version, value: true);
+                unitOfWork.DocumentRepository.SaveSynchronizationFlag(_document.Nro, _document.Version, isSynchronized: true);
                 unitOfWork.Commit();
             }
         }

@@ -89,7 +89,7 @@ namespace QuaveRex.Logic.Synchronization.Tasks
             {
                 foreach (var document in _commentaries)
                 {
-                    unitOfWork.DocumentRepository.SaveSynchronizationFlag(document.Nro, document.Version, value: true);
+                    unitOfWork.DocumentRepository.SaveSynchronizationFlag(document.Nro, document.Version, isSynchronized: true);
                 }
 
                 unitOfWork.Commit();
