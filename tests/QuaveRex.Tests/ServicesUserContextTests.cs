@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Autofac;
@@ -46,11 +47,13 @@ namespace QuaveRex.Tests
         [Fact]
         public async Task AStoredSessionRestoresAndLogsOut()
         {
-            // Behind the log-on: the user and session stored as a successful log-on with "remember me" stores them.
+            // Behind the log-on: the user and session stored as a successful log-on with "remember me" stores them;
+            // an expired licence is refused.
+            var user = new User { Login = Login, Name = "Jan Kowalski", LicenceExpirationDate = DateTime.UtcNow.AddDays(-1) };
             using (var uow = _unitOfWorkFactory.Create())
             {
-                var session = Session.CreateValid("S1", "Jan Kowalski");
-                session.User = new User { Login = Login, Name = session.UserName };
+                var session = Session.CreateValid("S1", user.Name);
+                session.User = user;
                 session.SystemUserId = SystemUserId;
                 uow.UserRepository.Save(session.User);
                 uow.SessionRepository.Save(session);
@@ -61,6 +64,14 @@ namespace QuaveRex.Tests
             _userContext.ContextChanged += changes.Add;
 
             Assert.False(_userContext.Restore());
+            Assert.Equal(UserContextResult.ConnectionWithSytatiaOnlineFailed, await _userContext.AutoLogIn());
+            using (var uow = _unitOfWorkFactory.Create())
+            {
+                user.LicenceExpirationDate = DateTime.UtcNow.AddDays(30);
+                uow.UserRepository.Save(user);
+                uow.Commit();
+            }
+
             Assert.Equal(UserContextResult.Success, await _userContext.AutoLogIn());
             Assert.True(_userContext.Restore());
             Assert.Equal(Login, _userContext.User.Login);

@@ -48,6 +48,11 @@ namespace QuaveRex.Common
                 return UserContextResult.InvalidCredentials;
             }
 
+            if (!IsLicenceValid(session.User.LicenceExpirationDate))
+            {
+                return UserContextResult.ConnectionWithSytatiaOnlineFailed;
+            }
+
             try
             {
                 if (!await _sessionService.Refresh(session.SessionId))
@@ -90,7 +95,7 @@ namespace QuaveRex.Common
                 return UserContextResult.CanNotGetAccessToken;
             }
 
-            if (licenceExpirationDate == null || licenceExpirationDate < DateTime.UtcNow)
+            if (!IsLicenceValid(licenceExpirationDate))
             {
                 return UserContextResult.ConnectionWithSytatiaOnlineFailed;
             }
@@ -133,6 +138,11 @@ namespace QuaveRex.Common
             User = user;
             Session = session;
             ContextChanged?.Invoke(changeType);
+        }
+
+        private static bool IsLicenceValid(DateTime? licenceExpirationDate)
+        {
+            return licenceExpirationDate != null && licenceExpirationDate >= DateTime.UtcNow;
         }
 
         private static UserContextResult ToResult(SessionError? error)

@@ -15,7 +15,7 @@ namespace GalaSoft.MvvmLight.CommandWpf
             _canExecute = canExecute;
         }
 
-        public event EventHandler CanExecuteChanged;
+        public event EventHandler CanExecuteChanged { add { } remove { } }
 
         public bool CanExecute(object parameter)
         {

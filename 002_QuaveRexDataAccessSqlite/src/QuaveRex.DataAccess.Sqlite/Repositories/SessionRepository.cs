@@ -16,7 +16,7 @@ namespace QuaveRex.DataAccess.Sqlite.Repositories
             return Context.Connection
                 .Query<Session, User, Session>(
                     @"
-                    select s.*, u.Id, u.Name, u.Login
+                    select s.*, u.Id, u.Name, u.Login, u.LicenceExpirationDate
                     from Session s
                     join User u
                     on s.UserId = u.Id

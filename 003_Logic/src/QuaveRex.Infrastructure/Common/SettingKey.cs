@@ -28,8 +28,7 @@ namespace QuaveRex.Infrastructure.Common
             UserDefaultFontFamilyId,
             UserDefaultFontSize,
             UserPreferredFontFamilyId,
-            UserPreferredFontSize,
-            UserSetting_SynchronizeComments
+            UserPreferredFontSize
         }
 
         public enum Global

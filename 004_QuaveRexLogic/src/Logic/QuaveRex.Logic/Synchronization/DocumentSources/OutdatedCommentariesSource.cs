@@ -32,7 +32,7 @@ namespace QuaveRex.Logic.Synchronization.DocumentSources
 		{
 			try
 			{
-				if (_userSettingsManager.Get(SettingKey.User.UserSetting_SynchronizeComments, defaultValue: false))
+				if (_userSettingsManager.Get(SettingKey.User.ShouldFetchMissingCommentariesParts, defaultValue: false))
 				{
 					return GetCommentaries(existingDocument);
 				}
