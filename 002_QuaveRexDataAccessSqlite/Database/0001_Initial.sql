@@ -41,6 +41,7 @@ INSERT INTO [GlobalSetting] ([Key], [Value]) VALUES
   ('BorgApiLogOnUrlPreprod', 'http://127.0.0.1:5080/borg/LogOnWebService.asmx'),
   ('BorgApiAuthorizationUrl', 'http://127.0.0.1:5080/borg/AuthorizationWebService.asmx'),
   ('BorgApiAuthorizationUrlPreprod', 'http://127.0.0.1:5080/borg/AuthorizationWebService.asmx'),
+  ('UpdateConfigFileUrl', 'http://127.0.0.1:5080/update/update.json'),
   ('PriorityETermsDisabeld', 'False'),
   ('PreproductionEnabled', 'False'),
   ('ShouldDisableBorg', 'False'),

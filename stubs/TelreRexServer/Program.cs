@@ -23,6 +23,7 @@ namespace TelreRexServer
 
             app.MapTelreRex(dataPath);
             app.MapBorg();
+            app.MapUpdateFiles(Path.Combine(AppContext.BaseDirectory, "update"));
 
             return app;
         }

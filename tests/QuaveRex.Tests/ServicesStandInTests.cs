@@ -35,6 +35,7 @@ namespace QuaveRex.Tests
             DataAccess.Sqlite.IoC.Configure(builder);
             Services.IoC.Configure(builder);
             builder.RegisterInstance(_doubles).AsImplementedInterfaces().ExternallyOwned();
+            Configure(builder);
             Container = builder.Build();
 
             new SqliteInitializer(Container.Resolve<IFileManager>()).Initialize();
@@ -45,6 +46,13 @@ namespace QuaveRex.Tests
         }
 
         protected IContainer Container { get; }
+
+        private protected TestDoubles Doubles => _doubles;
+
+        // Further parts joined after the doubles (e.g. Logic, whose real status monitor then replaces the double's).
+        protected virtual void Configure(ContainerBuilder builder)
+        {
+        }
 
         protected IGlobalSettingsManager Settings { get; }
 

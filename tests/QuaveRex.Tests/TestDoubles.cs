@@ -6,11 +6,12 @@ using QuaveRex.Infrastructure.FileAccess;
 using QuaveRex.Infrastructure.Logger;
 using QuaveRex.Infrastructure.Logic.Utils;
 using QuaveRex.Infrastructure.Utils;
+using GalaSoft.MvvmLight.Views;
 
 namespace QuaveRex.Tests
 {
-    // Test double of the file manager (a temporary folder), logger, system user, runtime info and status monitor.
-    internal class TestDoubles : IFileManager, ILoggerFactory, ILogger, ISystemUser, IRuntimeInfo, ITelreRexServiceStatusMonitor, IDisposable
+    // Test double of the file manager (a temporary folder), logger, system user, runtime info, status monitor and navigation (records the page key).
+    internal class TestDoubles : IFileManager, ILoggerFactory, ILogger, ISystemUser, IRuntimeInfo, ITelreRexServiceStatusMonitor, INavigationService, IDisposable
     {
         private readonly string _directory = Directory.CreateTempSubdirectory("quaverex-").FullName;
 
@@ -46,6 +47,11 @@ namespace QuaveRex.Tests
             File.Delete(GetFilePath(storage, path));
             return true;
         }
+
+        public string CurrentPageKey { get; private set; }
+        public void GoBack() { }
+        public void NavigateTo(string pageKey) => CurrentPageKey = pageKey;
+        public void NavigateTo(string pageKey, object parameter) => CurrentPageKey = pageKey;
 
         public void Dispose() => Directory.Delete(_directory, true);
     }

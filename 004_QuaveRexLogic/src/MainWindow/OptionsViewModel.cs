@@ -2,6 +2,7 @@ using GalaSoft.MvvmLight.CommandWpf;
 using GalaSoft.MvvmLight.Messaging;
 using GalaSoft.MvvmLight.Views;
 using QuaveRex.Assets;
+using Resources = QuaveRex.Assets.Resources;
 using QuaveRex.Infrastructure;
 using QuaveRex.Infrastructure.Common;
 using QuaveRex.Infrastructure.DataAccess;

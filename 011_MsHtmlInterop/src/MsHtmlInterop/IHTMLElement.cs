@@ -3,7 +3,7 @@ using System.Runtime.InteropServices;
 
 namespace mshtml
 {
-    [ComImport, TypeIdentifier, Guid("3050F1FF-98B5-11CF-BB82-00AA00BDCE0B")]
+    [ComImport, TypeIdentifier, Guid("3050F1FF-98B5-11CF-BB82-00AA00BDCE0B"), InterfaceType((short)2)]
     public interface IHTMLElement
     {
         [DispId(-2147417111)]

@@ -5,7 +5,7 @@ using System.Runtime.InteropServices;
 
 namespace mshtml
 {
-    [DefaultMember("item"), ComImport, Guid("3050F21F-98B5-11CF-BB82-00AA00BDCE0B"), TypeIdentifier]
+    [DefaultMember("item"), ComImport, Guid("3050F21F-98B5-11CF-BB82-00AA00BDCE0B"), TypeIdentifier, InterfaceType((short)2)]
     public interface IHTMLElementCollection : IEnumerable
     {
         [MethodImpl(MethodImplOptions.InternalCall), DispId(-4)]

@@ -3,7 +3,7 @@ using System.Runtime.InteropServices;
 
 namespace mshtml
 {
-    [ComImport, TypeIdentifier, Guid("3050F32D-98B5-11CF-BB82-00AA00BDCE0B")]
+    [ComImport, TypeIdentifier, Guid("3050F32D-98B5-11CF-BB82-00AA00BDCE0B"), InterfaceType((short)2)]
     public interface IHTMLEventObj
     {
         [DispId(1001)]

@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 
 namespace mshtml
 {
-    [ComImport, TypeIdentifier, Guid("332C4426-26CB-11D0-B483-00C04FD90119"), DefaultMember("item")]
+    [ComImport, TypeIdentifier, Guid("332C4426-26CB-11D0-B483-00C04FD90119"), DefaultMember("item"), InterfaceType((short)2)]
     public interface IHTMLFramesCollection2
     {
         [MethodImpl(MethodImplOptions.InternalCall), DispId(0)]

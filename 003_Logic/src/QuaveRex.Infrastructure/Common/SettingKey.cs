@@ -67,7 +67,8 @@ namespace QuaveRex.Infrastructure.Common
             TelemetryEnabled,
             TelemetryProdKey,
             TelemetryTestKey,
-            TelreRexPath
+            TelreRexPath,
+            UpdateConfigFileUrl
         }
     }
 }

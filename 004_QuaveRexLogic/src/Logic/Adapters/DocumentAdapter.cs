@@ -5,6 +5,7 @@ namespace QuaveRex.Logic.Adapters
     using System.Linq;
     using System.Text.RegularExpressions;
     using Assets;
+    using Resources = QuaveRex.Assets.Resources;
     using Infrastructure.DataAccess.Entities;
     using Infrastructure.DataAccess.Enums;
     using Infrastructure.Extensions;

@@ -26,8 +26,14 @@ namespace QuaveRex.Logic.Utils
         private const string BlueStatusColor = "#65ace2";
         private const string DarkStatusColor = "#a3a3a3";
 
-        private readonly DocumentType[] _publicationsWithRibbon;
-        private readonly ResourceManager _resourceManager;
+        private readonly DocumentType[] _publicationsWithRibbon =
+        {
+            DocumentType.Book,
+            DocumentType.Monograph,
+            DocumentType.PapersInCollection,
+            DocumentType.TechnicalPublication
+        };
+        private readonly ResourceManager _resourceManager = QuaveRex.Assets.Resources.Enums.ResourceManager;
 
         private Document _document;
 

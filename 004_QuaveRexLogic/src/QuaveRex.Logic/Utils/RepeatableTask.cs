@@ -38,7 +38,7 @@ namespace QuaveRex.Logic.Utils
 
             var cancellationToken = _cancellationTokenSource.Token;
             _task = Task.Factory.StartNew(
-                o =>
+                () =>
                 {
                     while (!_syncResetEvent.WaitOne(repeatInterval) && !cancellationToken.IsCancellationRequested)
                     {
@@ -51,7 +51,7 @@ namespace QuaveRex.Logic.Utils
                             _logger.Error(ex, "Repeatable task failed.");
                         }
                     }
-                }, _cancellationTokenSource.Token, TaskCreationOptions.LongRunning);
+                }, _cancellationTokenSource.Token, TaskCreationOptions.LongRunning, TaskScheduler.Default);
         }
 
         public void Cancel()

@@ -245,8 +245,8 @@ namespace QuaveRex.Logic.ViewModels
         /// <returns>The date.</returns>
         private DateTime? GetRecentSynchronizationDate()
         {
-            var lastArchiveSynchronizationDate = _userSettingsManager.Get<long>(SettingKey.User.LastArchiveSynchronizationDate);
-            var lastDocumentSynchronizationDate = _userSettingsManager.Get<long>(SettingKey.User.LastDocumentSynchronizationDate);
+            var lastArchiveSynchronizationDate = _userSettingsManager.Get<long>(SettingKey.User.LastSynchronizationDateTime);
+            var lastDocumentSynchronizationDate = _userSettingsManager.Get<long>(SettingKey.User.LastShortSynchronizationSuccessDate);
 
             if (lastArchiveSynchronizationDate == 0 && lastDocumentSynchronizationDate == 0)
             {

@@ -51,7 +51,7 @@ namespace QuaveRex.TrayAddin.Converters
 
         private Type GetSharedViewModelType(string viewModelName, bool isDesign)
         {
-            return GetViewModelTypeFromAssembly(typeof(IoC).Assembly, viewModelName, isDesign);
+            return GetViewModelTypeFromAssembly(typeof(QuaveRex.Logic.IoC).Assembly, viewModelName, isDesign);
         }
 
         private Type GetViewModelTypeFromAssembly(Assembly assembly, string viewModelName, bool isDesign)

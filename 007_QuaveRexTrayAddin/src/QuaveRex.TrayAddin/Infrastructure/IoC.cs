@@ -13,8 +13,6 @@ using QuaveRex.TrayAddin.Views;
 using QuaveRex.TrayAddin.Utils;
 using QuaveRex.TrayAddin.Logger;
 using QuaveRex.Logic.ViewModels;
-using QuaveRex.Infrastructure.FileAccess.Html;
-using QuaveRex.Infrastructure.FileAccess.Installer;
 using QuaveRex.UI.Wpf.Common;
 
 namespace QuaveRex.TrayAddin

@@ -3,6 +3,7 @@ using QuaveRex.Infrastructure.Logger;
 using NLog;
 using NLog.Config;
 using NLog.Targets;
+using ILogger = QuaveRex.Infrastructure.Logger.ILogger;
 
 namespace QuaveRex.TrayAddin.Logger
 {

@@ -3,6 +3,7 @@ using System.Reflection;
 using System.Windows;
 using QuaveRex.TrayAddin.Views;
 using QuaveRex.TrayAddin.Views.Documents;
+using QuaveRex.Infrastructure.Logic.Navigation;
 using Autofac;
 using GalaSoft.MvvmLight.Views;
 
@@ -75,7 +76,7 @@ namespace QuaveRex.TrayAddin.Navigation
             }
             else
             {
-                NavigationRequested?.Invoke(view as ViewBase, @params);
+                NavigationRequested?.Invoke(view as ViewBase, (@params as NavigationServiceParams)?.Parameter);
                 _activeViewName = viewName;
             }
         }

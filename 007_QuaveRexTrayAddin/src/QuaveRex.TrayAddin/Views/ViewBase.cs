@@ -37,6 +37,7 @@ namespace QuaveRex.TrayAddin.Views
         protected override void OnInitialized(EventArgs e)
         {
             base.OnInitialized(e);
+            ViewModel = DataContext as IViewModelBase;
 
             DataContextChanged += (sender, args) =>
             {

@@ -29,7 +29,7 @@ namespace QuaveRex.UI.Wpf.Common.Controls
 
             if (inArgs.Source is Hyperlink link)
             {
-                Process.Start(link.NavigateUri.ToString());
+                Process.Start(new ProcessStartInfo(link.NavigateUri.ToString()) { UseShellExecute = true });
                 inArgs.Handled = true;
             }
         }

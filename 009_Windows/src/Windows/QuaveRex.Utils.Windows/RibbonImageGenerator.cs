@@ -68,7 +68,7 @@ namespace QuaveRex.Utils.Windows
 
         private float GetScaledFontSize()
         {
-            using (Graphics graphics = Graphics.FromHwnd(IntPtr.Zero))
+            using (Graphics graphics = OperatingSystem.IsWindows() ? Graphics.FromHwnd(IntPtr.Zero) : Graphics.FromImage(new Bitmap(1, 1)))
             {
                 float dpiX = graphics.DpiX;
                 float dpiY = graphics.DpiY;

@@ -1,3 +1,4 @@
+using System;
 using System.Security.Principal;
 using QuaveRex.Infrastructure.Utils;
 
@@ -5,6 +6,6 @@ namespace QuaveRex.Utils.Windows
 {
     public class SystemUser : ISystemUser
     {
-        public string Id => WindowsIdentity.GetCurrent().User?.ToString() ?? new SecurityIdentifier(WellKnownSidType.WorldSid, null).ToString();
+        public string Id => !OperatingSystem.IsWindows() ? Environment.UserName : WindowsIdentity.GetCurrent().User?.ToString() ?? new SecurityIdentifier(WellKnownSidType.WorldSid, null).ToString();
     }
 }

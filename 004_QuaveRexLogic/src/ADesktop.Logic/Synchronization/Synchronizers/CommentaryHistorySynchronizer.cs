@@ -119,7 +119,7 @@ namespace QuaveRex.Logic.Synchronization.Synchronizers
         }
 
         private bool IsSupported(DocumentBasicData document) =>
-            document.DocumentType == DocumentType.OM;
+            document.DocumentType == DocumentType.Commentary;
 
         private IList<Document> GetCommentaries(IList<DocumentBasicData> documents)
         {
@@ -127,7 +127,7 @@ namespace QuaveRex.Logic.Synchronization.Synchronizers
             {
                 return documents
                     .Select(document => unitOfWork.DocumentRepository.GetByNroAndVersion(document.Nro, document.Version))
-                    .Where(x => x.DocumentType == DocumentType.OM)
+                    .Where(x => x.DocumentType == DocumentType.Commentary)
                     .ToList();
             }
         }

@@ -3,6 +3,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using QuaveRex.Assets;
+using Resources = QuaveRex.Assets.Resources;
 using QuaveRex.Infrastructure.DataAccess;
 using QuaveRex.Infrastructure.Logger;
 using QuaveRex.Infrastructure.Logic.Messages;

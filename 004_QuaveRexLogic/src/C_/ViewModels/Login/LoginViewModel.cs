@@ -3,6 +3,7 @@ using System.ComponentModel.DataAnnotations;
 using System.Runtime.CompilerServices;
 using System.Windows.Input;
 using QuaveRex.Assets;
+using Resources = QuaveRex.Assets.Resources;
 using QuaveRex.Infrastructure.Common;
 using QuaveRex.Infrastructure.DataAccess;
 using QuaveRex.Infrastructure.Logger;

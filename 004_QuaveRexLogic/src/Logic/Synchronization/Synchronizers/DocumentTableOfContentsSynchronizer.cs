@@ -58,7 +58,7 @@ namespace QuaveRex.Logic.Synchronization.Synchronizers
                 var response = await _telreRexService.GetDocumentTableOfContents(synchronizationData.Session, document.Nro,
                     document.Version, synchronizationData.StartDate);
 
-                if (response.DocumentToc is null || response.DocumentToc.Count == 0)
+                if (response?.DocumentToc is null || response.DocumentToc.Count == 0)
                 {
                     _logger.Debug($"Document {document.Nro}/{document.Version} has no table of contents.");
                     return null;

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using System.Xml.Linq;
 using QuaveRex.Common.Utils;
 using QuaveRex.Infrastructure.DataAccess;
 using QuaveRex.Infrastructure.DataAccess.Entities;
@@ -219,7 +220,7 @@ namespace QuaveRex.Logic.Synchronization.Synchronizers
 
         private bool IsSupported(DocumentBasicData document)
         {
-            return document.DocumentMainType == DocumentMainType.Single;
+            return document.DocumentMainType == DocumentMainType.Act;
         }
 
         private async Task<string> GetDocumentHistoryContent(long nro, SynchronizationData synchronizationData)

@@ -77,6 +77,12 @@ namespace QuaveRex.Logic.Synchronization.Tasks
                 .ToList();
 
             await tableOfContentsSynchronizer.Synchronize(commentariesCopy, synchronizationData);
+
+            if (commentariesCopy.Count == _commentaries.Count)
+            {
+                commentariesCopy.RemoveAt(0);
+            }
+
             var synchronizedCommentaries = GetSynchronizedCommentaries(commentariesCopy);
             await historySynchronizer.Synchronize(synchronizedCommentaries, synchronizationData);
 

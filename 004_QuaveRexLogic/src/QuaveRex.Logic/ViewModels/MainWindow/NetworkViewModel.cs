@@ -12,6 +12,7 @@ using QuaveRex.Infrastructure.Services.Telemetry.Events;
 using System;
 using System.Windows.Input;
 using QuaveRex.Assets;
+using Resources = QuaveRex.Assets.Resources;
 
 namespace QuaveRex.Logic.ViewModels
 {

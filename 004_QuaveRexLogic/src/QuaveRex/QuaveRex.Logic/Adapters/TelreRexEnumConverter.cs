@@ -9,7 +9,7 @@ namespace QuaveRex.Logic.Adapters
         public static T? Convert<T>(string enumString, T? defaultValue = null) where T : struct, IConvertible
         {
             if (enumString == null)
-                return null;
+                return defaultValue;
 
             if (!typeof(T).IsEnum)
                 throw new ArgumentException("T has to be a enumerated type.");

@@ -1,5 +1,5 @@
 using System;
-using QuaveRex.Assets;
+using Resources = QuaveRex.Assets.Resources;
 using QuaveRex.Infrastructure.Extensions;
 using QuaveRex.Infrastructure.Logger;
 using QuaveRex.Logic.Adapters;

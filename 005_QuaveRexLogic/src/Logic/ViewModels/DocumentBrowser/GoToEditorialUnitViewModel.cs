@@ -4,7 +4,7 @@ using System.Linq;
 using System.Windows.Input;
 using System.Xml.Linq;
 using GalaSoft.MvvmLight.CommandWpf;
-using QuaveRex.Assets;
+using Resources = QuaveRex.Assets.Resources;
 using QuaveRex.Infrastructure.Logger;
 using QuaveRex.Infrastructure.DataAccess;
 using QuaveRex.Infrastructure.Logic.Messages;

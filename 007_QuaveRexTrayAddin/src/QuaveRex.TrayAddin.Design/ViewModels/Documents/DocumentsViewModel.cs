@@ -6,6 +6,7 @@ using QuaveRex.Infrastructure.Logic.ViewModels;
 using QuaveRex.Infrastructure.Logic.ViewModels.Documents;
 using QuaveRex.Infrastructure.Logic.ViewModels.MainWindow;
 using QuaveRex.TrayAddin.ViewModels.Documents;
+using IDocumentsViewModel = QuaveRex.TrayAddin.ViewModels.Documents.IDocumentsViewModel;
 
 namespace QuaveRex.TrayAddin.ViewModels.Design.Documents
 {

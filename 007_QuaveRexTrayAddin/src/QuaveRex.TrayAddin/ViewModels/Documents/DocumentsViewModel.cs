@@ -149,14 +149,14 @@ namespace QuaveRex.TrayAddin.ViewModels.Documents
 
             OpenQuaveRex(new[]
             {
-                ArgumentType.Nro.GetDescription(), document.Nro.ToString(),
-                ArgumentType.Version.GetDescription(), document.Version.ToString()
+                ArgumentType.DocumentNro.GetDescription(), document.Nro.ToString(),
+                ArgumentType.DocumentVersion.GetDescription(), document.Version.ToString()
             });
         }
 
         private void OpenDocumentInExternalBrowser(string website)
         {
-            Process.Start(website);
+            Process.Start(new ProcessStartInfo(website) { UseShellExecute = true });
             _telemetryService.Send<GoToSytatiaPlatformOperationEvent>();
         }
 
@@ -206,8 +206,8 @@ namespace QuaveRex.TrayAddin.ViewModels.Documents
 
         private void SetRecentSynchronizationDate()
         {
-            var lexikonosSynchronizationUtcDate = _userSettingsManager.Get<long>(SettingKey.User.RecentLexikonosSynchronizationUtcDate);
-            var sytatiaConnectSynchronizationUtcDate = _userSettingsManager.Get<long>(SettingKey.User.RecentSytatiaConnectSynchronizationUtcDate);
+            var lexikonosSynchronizationUtcDate = _userSettingsManager.Get<long>(SettingKey.User.LastSynchronizationDateTime);
+            var sytatiaConnectSynchronizationUtcDate = _userSettingsManager.Get<long>(SettingKey.User.LastShortSynchronizationSuccessDate);
 
             if(lexikonosSynchronizationUtcDate == 0 && sytatiaConnectSynchronizationUtcDate == 0)
             {

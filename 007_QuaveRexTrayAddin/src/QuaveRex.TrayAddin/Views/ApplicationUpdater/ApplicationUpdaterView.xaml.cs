@@ -33,7 +33,7 @@ namespace QuaveRex.TrayAddin.Views.ApplicationUpdater
                         m.Result = NotificationResult.Negative;
                     }
                 }
-                else if (m.Type == NotificationMessageType.Warning)
+                else if (m.Type == NotificationMessageType.Error)
                 {
                     System.Windows.MessageBox.Show(this, m.Message, m.Title, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Hand);
                 }

@@ -1,3 +1,6 @@
+using System.Windows;
+using QuaveRex.Infrastructure.Logic.ViewModels.Login;
+
 namespace QuaveRex.TrayAddin.Views.Login
 {
     public partial class LoginView : ViewBase
@@ -10,6 +13,14 @@ namespace QuaveRex.TrayAddin.Views.Login
             {
                 IsValidationEnabled = true;
             };
+        }
+
+        private void PasswordInput_OnPasswordChanged(object sender, RoutedEventArgs e)
+        {
+            if (ViewModel is ILoginViewModel loginViewModel)
+            {
+                loginViewModel.Password = PasswordInput.Password;
+            }
         }
     }
 }

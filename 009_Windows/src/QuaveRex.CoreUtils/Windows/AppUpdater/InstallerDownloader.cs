@@ -3,6 +3,7 @@ using System.Net;
 using System.IO;
 using System.Threading;
 using System.Threading.Tasks;
+using QuaveRex.Infrastructure.Common;
 using QuaveRex.Infrastructure.Logger;
 using QuaveRex.Infrastructure.Utils.AppUpdater;
 using Newtonsoft.Json;
@@ -16,6 +17,7 @@ namespace QuaveRex.Utils.Windows.AppUpdater
         private const int DownloadWaitInterval = 500; //ms
 
         private readonly ILogger _logger;
+        private readonly IGlobalSettingsManager _globalSettingsManager;
         private InstallerDownloaderConfigFile _configFile = new InstallerDownloaderConfigFile();
 
         public int Progress { get; private set; }
@@ -26,9 +28,10 @@ namespace QuaveRex.Utils.Windows.AppUpdater
         public string InstallerVersion => _configFile.Version ?? string.Empty;
         public string InstallerPath { get; }
 
-        public InstallerDownloader(ILoggerFactory loggerFactory)
+        public InstallerDownloader(ILoggerFactory loggerFactory, IGlobalSettingsManager globalSettingsManager)
         {
             _logger = loggerFactory.Create(GetType());
+            _globalSettingsManager = globalSettingsManager;
             InstallerPath = BuildInstallerPath();
         }
 
@@ -72,7 +75,7 @@ namespace QuaveRex.Utils.Windows.AppUpdater
             {
                 try
                 {
-                    _configFile = ParseConfigurationFile(DownloadTextFile(ConfigFileAddress));
+                    _configFile = ParseConfigurationFile(DownloadTextFile(_globalSettingsManager.Get(SettingKey.Global.UpdateConfigFileUrl, ConfigFileAddress)));
                     Changelog = DownloadTextFile(_configFile.ChangelogUrl);
                 }
                 catch (Exception)

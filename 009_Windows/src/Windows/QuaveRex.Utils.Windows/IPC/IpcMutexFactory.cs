@@ -45,12 +45,12 @@ namespace QuaveRex.Utils.Windows.IPC
         private IIpcMutex OpenLocal(string name)
         {
             name = $"{Consts.Guid}_{_systemUser.Id}_{name}";
-            return new IpcMutex(name, CreateMutex(name, new SecurityIdentifier(_systemUser.Id)), _loggerFactory, _synchronizationContext);
+            return new IpcMutex(name, CreateMutex(name, OperatingSystem.IsWindows() ? new SecurityIdentifier(_systemUser.Id) : null), _loggerFactory, _synchronizationContext);
         }
 
         private IIpcMutex OpenGlobal(string name)
         {
-            SecurityIdentifier everyoneSid = new SecurityIdentifier(WellKnownSidType.WorldSid, null);
+            SecurityIdentifier everyoneSid = OperatingSystem.IsWindows() ? new SecurityIdentifier(WellKnownSidType.WorldSid, null) : null;
             name = $"{Consts.Guid}_{name}";
 
             return new IpcMutex(name, CreateMutex(name, everyoneSid), _loggerFactory, _synchronizationContext);
@@ -58,11 +58,14 @@ namespace QuaveRex.Utils.Windows.IPC
 
         private Mutex CreateMutex(string name, SecurityIdentifier sid)
         {
+            if (!OperatingSystem.IsWindows())
+                return new Mutex(false, name);
+
             MutexAccessRule mutexAccessRule = new MutexAccessRule(sid, MutexRights.FullControl, AccessControlType.Allow);
             MutexSecurity mutexSecurity = new MutexSecurity();
             mutexSecurity.AddAccessRule(mutexAccessRule);
 
-            return new Mutex(false, name, out _, mutexSecurity);
+            return MutexAcl.Create(false, name, out _, mutexSecurity);
         }
     }
 }

@@ -1,5 +1,5 @@
 using System.Xml.Linq;
-using QuaveRex.Assets;
+using Resources = QuaveRex.Assets.Resources;
 using QuaveRex.Common.Extensions;
 
 namespace QuaveRex.Logic.ViewModels.DocumentBrowser.Transformers

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.IO.Pipes;
 using QuaveRex.Infrastructure.Logger;
@@ -27,7 +28,8 @@ namespace QuaveRex.Utils.Windows.Pipes
                     writer.WriteLine(argument);
 
                 _logger.Debug("Send {0} arguments ({1}) (pipe name: {2})", arguments.Length, string.Join(", ", arguments), pipeName);
-                stream.WaitForPipeDrain();
+                if (OperatingSystem.IsWindows())
+                    stream.WaitForPipeDrain();
             }
         }
     }

@@ -71,7 +71,7 @@ namespace QuaveRex.Utils.Windows.Pipes
                     Dispose();
                     Start(_pipeName);
                 }
-                catch (ObjectDisposedException exception)
+                catch (Exception exception) when (exception is ObjectDisposedException || _isDisposed)
                 {
                     if (!_isDisposed)
                         _logger.Error(exception);

@@ -33,5 +33,10 @@ namespace QuaveRex.Logic.Synchronization.Features
         {
             return _documentType.NotIn(DocumentType.CommentaryAbstractText, DocumentType.ArticlesAndTranslationsInJournals);
         }
+
+        public bool Theses()
+        {
+            return _documentMainType.In(DocumentMainType.Jurisprudence);
+        }
     }
 }

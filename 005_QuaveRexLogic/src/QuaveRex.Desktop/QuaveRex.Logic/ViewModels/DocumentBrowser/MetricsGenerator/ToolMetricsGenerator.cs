@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using QuaveRex.Assets;
+using Resources = QuaveRex.Assets.Resources;
 using QuaveRex.Infrastructure.DataAccess.Entities;
 using QuaveRex.Infrastructure.DataAccess.Enums;
 using QuaveRex.Infrastructure.Logic.Utils;

@@ -1,6 +1,6 @@
 using System.Linq;
 using System.Xml.Linq;
-using QuaveRex.Assets;
+using Resources = QuaveRex.Assets.Resources;
 using QuaveRex.Common.Extensions;
 using QuaveRex.Infrastructure.DataAccess.Entities;
 using QuaveRex.Infrastructure.Extensions;

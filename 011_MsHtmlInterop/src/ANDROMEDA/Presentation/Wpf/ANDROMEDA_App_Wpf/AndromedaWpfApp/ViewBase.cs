@@ -1,6 +1,5 @@
 using GalaSoft.MvvmLight.Messaging;
 using QuaveRex.Infrastructure.Logic.Messages;
-using QuaveRex.UI.Wpf.Common.Interactivity;
 
 namespace QuaveRex.UI.Wpf.App
 {

@@ -45,7 +45,7 @@ namespace QuaveRex.UI.Wpf.App.Converters
         private Type GetSharedViewModelType(string viewModelName, bool isDesign)
         {
             var viewModelIoC = typeof(Logic.IoC);
-            return GetViewModelTypeFromAssembly(viewModelIoC.Assembly, "ViewModels." + viewModelName, isDesign);
+            return viewModelIoC.Assembly.GetType(viewModelIoC.Namespace + ".ViewModels." + (isDesign ? "Design." : string.Empty) + viewModelName);
         }
 
         private Type GetViewModelTypeFromAssembly(System.Reflection.Assembly assembly, string viewModelName, bool isDesign)

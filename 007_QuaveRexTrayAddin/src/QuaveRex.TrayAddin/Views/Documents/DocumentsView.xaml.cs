@@ -1,0 +1,10 @@
+namespace QuaveRex.TrayAddin.Views.Documents
+{
+    public partial class DocumentsView : ViewBase
+    {
+        public DocumentsView()
+        {
+            InitializeComponent();
+        }
+    }
+}

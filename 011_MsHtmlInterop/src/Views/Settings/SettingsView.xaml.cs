@@ -1,0 +1,10 @@
+namespace QuaveRex.UI.Wpf.App.Views.Settings
+{
+    public partial class SettingsView : ViewBase
+    {
+        public SettingsView()
+        {
+            InitializeComponent();
+        }
+    }
+}

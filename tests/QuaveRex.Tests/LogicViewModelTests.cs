@@ -1,0 +1,51 @@
+using System.Threading.Tasks;
+using Autofac;
+using QuaveRex.Infrastructure.Common;
+using QuaveRex.Logic.ViewModels.Login;
+using QuaveRex.Logic.ViewModels.Settings;
+using Xunit;
+using Resources = QuaveRex.Assets.Resources;
+
+namespace QuaveRex.Tests
+{
+    public class LogicViewModelTests : LogicStandInTests
+    {
+        [Fact]
+        public void SettingsSaveTheIntervalTheSynchronizationReads()
+        {
+            var viewModel = Container.Resolve<SettingsViewModel>();
+
+            viewModel.SelectedIntervalOption = 2;
+
+            Assert.Equal(60, Settings.Get(SettingKey.Global.FullSynchronizationInterval, 15));
+        }
+
+        [Fact]
+        public async Task LoginRefusesAnInvalidEmailAndShowsTheNoLicenceMessage()
+        {
+            var viewModel = Container.Resolve<LoginViewModel>();
+            viewModel.IsValidationEnabled = true;
+            viewModel.Email = "jan.kowalski";
+            viewModel.Password = "secret";
+
+            viewModel.LoginCommand.Execute(null);
+
+            Assert.Equal(Resources.Shared.ValidEmail_ValidationError, viewModel[nameof(viewModel.Email)]);
+            Assert.Null(viewModel.CommonValidationMessage);
+
+            var message = new TaskCompletionSource<string>(TaskCreationOptions.RunContinuationsAsynchronously);
+            viewModel.PropertyChanged += (sender, e) =>
+            {
+                if (e.PropertyName == nameof(viewModel.CommonValidationMessage))
+                {
+                    message.TrySetResult(viewModel.CommonValidationMessage);
+                }
+            };
+            viewModel.Email = Login;
+            viewModel.LoginCommand.Execute(null);
+
+            Assert.Equal(Resources.Login.LoginNoLicence, await message.Task.WaitAsync(Timeout));
+            Assert.Null(Doubles.CurrentPageKey);
+        }
+    }
+}

@@ -1,0 +1,253 @@
+using System;
+using System.ComponentModel;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
+using System.Threading.Tasks;
+using System.Xml.Linq;
+using Autofac;
+using GalaSoft.MvvmLight.Messaging;
+using QuaveRex.Infrastructure.Logic.Messages;
+using QuaveRex.Infrastructure.Logic.Synchronization;
+using QuaveRex.Infrastructure.Logic.ViewModels;
+using QuaveRex.Infrastructure.Logic.ViewModels.DocumentBrowser;
+using QuaveRex.Infrastructure.Logic.ViewModels.DocumentBrowser.Enums;
+using QuaveRex.Infrastructure.Logic.ViewModels.DocumentBrowser.Params;
+using QuaveRex.Infrastructure.Logic.ViewModels.Documents;
+using QuaveRex.Infrastructure.Logic.ViewModels.DocumentVersions;
+using Xunit;
+
+namespace QuaveRex.Tests
+{
+    // View models (005) resolved from the parts joined as the desktop app joins them (its views and navigation left out:
+    // the test doubles record the page navigated to), over documents the synchronization stored from the stand-in,
+    // behind the log-on. Act 1003 (stand-in data) holds a link to act 1001, a footnote and art(n)/par(n) units.
+    [Collection("Logic")]
+    public class ViewModelsTests : LogicStandInTests
+    {
+        private const long Act = 1003;
+
+        protected override void Configure(ContainerBuilder builder)
+        {
+            base.Configure(builder);
+            Logic.ViewModels.IoC.Configure(builder);
+        }
+
+        [Fact]
+        public void EveryViewModelResolvesFromTheContainer()
+        {
+            var viewModels = typeof(Logic.ViewModels.IoC).Assembly.GetTypes()
+                .Where(t => !t.IsAbstract && typeof(Logic.ViewModels.ViewModelBase).IsAssignableFrom(t))
+                .SelectMany(t => t.GetInterfaces().Where(i => i != typeof(IViewModelBase) && typeof(IViewModelBase).IsAssignableFrom(i)))
+                .ToList();
+
+            Assert.NotEmpty(viewModels);
+            Assert.All(viewModels, i => Assert.NotNull(Container.Resolve(i)));
+        }
+
+        [Fact]
+        public async Task TheListShowsHistoryAndBriefcaseFiltersAndSorts()
+        {
+            await SignInAndSynchronize();
+            var documents = Container.Resolve<IDocumentsViewModel>();
+            documents.Initialize();
+
+            var all = documents.VisibleDocuments.ToList();
+            Assert.Contains(all, d => d.Nro == 2001 && d.IsHistory && !d.IsBriefcase);
+            Assert.Contains(all, d => d.Nro == 4001 && d.IsBriefcase && !d.IsHistory);
+            Assert.Contains(all, d => d.Nro == 3001 && d.IsBriefcase && d.IsHistory);
+
+            Messenger.Default.Send(new FilterDocumentsMessage("dz.u. 2022"));
+            Assert.Equal(new long[] { Act }, documents.VisibleDocuments.Select(d => d.Nro));
+
+            documents.FilterToHistorySectionDocumentsCommand.Execute(HistorySectionType.Older);
+            Assert.Equal(all.Where(d => d.IsHistory).Select(d => d.Nro).OrderBy(n => n), documents.VisibleDocuments.Select(d => d.Nro).OrderBy(n => n));
+            Assert.NotEmpty(documents.HistorySectionsDocuments[HistorySectionType.Older]);
+            documents.FilterToHistorySectionDocumentsCommand.Execute(HistorySectionType.Today);
+            Assert.Empty(documents.VisibleDocuments);
+
+            Messenger.Default.Send(new FilterDocumentsMessage(""));
+            var orders = new Dictionary<DocumentsSortingMode, Func<IEnumerable<DocumentModel>, IEnumerable<DocumentModel>>>
+            {
+                [DocumentsSortingMode.Default] = ds => ds.OrderByDescending(d => d.EntryDateTime),
+                [DocumentsSortingMode.AlphabeticallyAscending] = ds => ds.OrderBy(d => d.Title),
+                [DocumentsSortingMode.AlphabeticallyDescending] = ds => ds.OrderByDescending(d => d.Title),
+                [DocumentsSortingMode.ByDateFromNewest] = ds => ds.OrderByDescending(d => d.DocumentDate),
+                [DocumentsSortingMode.ByDateFromOldest] = ds => ds.OrderBy(d => d.DocumentDate),
+            };
+            foreach (DocumentsSortingMode mode in Enum.GetValues(typeof(DocumentsSortingMode)))
+            {
+                documents.SortingMode = mode;
+                var visible = documents.VisibleDocuments.ToList();
+                Assert.Equal(all.Count, visible.Count);
+                Assert.Equal(orders[mode](visible).Select(d => d.Nro), visible.Select(d => d.Nro));
+            }
+        }
+
+        [Fact]
+        public async Task OpeningAnActGivesHtmlWithHeaderMetricsResolvedLinkAndFootnote()
+        {
+            await SignInAndSynchronize();
+            var browser = await Open(Act, 1);
+
+            Assert.Equal("Rozporządzenie w sprawie rejestru danych", browser.DocumentHeader.Title);
+            Assert.StartsWith("Dz.U. 2022 poz. 5", browser.DocumentHeader.Signature);
+            var html = XDocument.Parse(browser.Html);
+            Assert.NotNull(html.Descendants().SingleOrDefault(e => e.Name.LocalName == "head"));
+            var metrics = html.Descendants().Single(e => HasClass(e, "metrics"));
+            Assert.Contains("In force from", metrics.Value);
+            var link = html.Descendants().Single(e => (string)e.Attribute("data-type") == "Document");
+            Assert.Equal("ustawy", link.Value);
+            Assert.StartsWith("1001&", (string)link.Attribute("data-value"));
+            var footnote = html.Descendants().Single(e => (string)e.Attribute("data-type") == "Tooltip");
+            Assert.Equal("1", (string)footnote.Attribute("data-value"));
+
+            browser.SetTooltipCommand.Execute("1");
+            Assert.Contains("Administrator rejestru", browser.TooltipHtml);
+            Assert.DoesNotContain("fn-lab", browser.TooltipHtml);
+        }
+
+        [Fact]
+        public async Task ContentsAndGoToNavigateToTheirElements()
+        {
+            await SignInAndSynchronize();
+            var browser = await Open(Act, 1);
+            var targets = new List<string>();
+            Messenger.Default.Register<NavigateToElementMessage>(this, m => targets.Add(m.TargetElementId));
+            try
+            {
+                var contents = browser.TableOfContents;
+                Assert.True(contents.HasContents);
+                var paragraph = contents.Elements.Single(e => e.HtmlId == "art(2)").Children.Single();
+                contents.SetSelectedElementCommand.Execute(paragraph);
+                Assert.Equal(new[] { "art(2)_par(1)" }, targets);
+
+                var goTo = browser.GoToEditorialUnit;
+                Assert.True(goTo.IsVisible);
+                goTo.GoToEditorialUnitCommand.Execute("2");
+                Assert.Equal("art(2)", targets.Last());
+                Assert.Equal(string.Empty, ((IDataErrorInfo)goTo)[nameof(goTo.EditorialUnitNumber)]);
+
+                goTo.GoToEditorialUnitCommand.Execute("9");
+                Assert.Equal(2, targets.Count);
+                Assert.Equal(Assets.Resources.DocumentBrowser.GoToInvalidEditorialUnitTooltip, ((IDataErrorInfo)goTo)[nameof(goTo.EditorialUnitNumber)]);
+            }
+            finally
+            {
+                Messenger.Default.Unregister(this);
+            }
+        }
+
+        [Fact]
+        public async Task SearchFindsThePhraseAcrossTheDocumentButNotInFootnotes()
+        {
+            await SignInAndSynchronize();
+            var browser = await Open(Act, 1);
+            browser.ExportSettings.IsInPrintPreviewMode = true;
+            browser.ExportSettings.AreFootnotesIncluded = false;
+            browser.ExportSettings.IsInPrintPreviewMode = false;
+
+            var searcher = browser.TextSearcher;
+            searcher.SearchPhrase = "REJESTR";
+            searcher.SearchCommand.Execute(null);
+
+            Assert.Equal(2, searcher.TotalResultsCount);
+            var html = XDocument.Parse(browser.Html);
+            Assert.Equal(2, html.Descendants().Count(e => HasClass(e, "search-result")));
+            Assert.DoesNotContain(html.Descendants().Single(e => HasClass(e, "fn-cnt")).Descendants(), e => HasClass(e, "search-result"));
+        }
+
+        [Fact]
+        public async Task FontAndContrastChangeTheStyleAndAreKeptForTheNextDocument()
+        {
+            await SignInAndSynchronize();
+            var settings = (await Open(Act, 1)).ViewSettings;
+            settings.FontSize = 16;
+            settings.FontFamily = FontFamily.Verdana;
+            settings.Contrast = Contrast.Normal;
+
+            var next = await Open(1001, 2);
+            var style = BodyStyle(next.Html);
+            Assert.Contains("font-size: 16pt;", style);
+            Assert.Contains("font-family: Verdana;", style);
+            Assert.Contains("color: #333;", style);
+            Assert.Equal(Contrast.Normal, next.ViewSettings.Contrast);
+
+            next.ViewSettings.Contrast = Contrast.High;
+            Assert.Contains("color: #000;", BodyStyle(next.Html));
+        }
+
+        [Fact]
+        public async Task PrintPreviewHonoursTheExportOptions()
+        {
+            await SignInAndSynchronize();
+            var browser = await Open(Act, 1);
+            var export = browser.ExportSettings;
+            browser.ViewSettings.FontSize = 14;
+            export.AreMetricsIncluded = true;
+            Assert.Contains("font-size: 14pt;", BodyStyle(browser.Html));
+
+            export.IsInPrintPreviewMode = true;
+            export.AreMetricsIncluded = false;
+            export.AreFootnotesIncluded = false;
+            export.FontSize = 10;
+            var preview = XDocument.Parse(browser.Html);
+            Assert.Contains("font-size: 10pt;", BodyStyle(browser.Html));
+            Assert.True(HasClass(preview.Descendants().Single(e => HasClass(e, "metrics")), "hidden-print"));
+            Assert.True(HasClass(preview.Descendants().Single(e => HasClass(e, "fn-cnt")), "hidden-print"));
+            Assert.DoesNotContain(preview.Descendants(), e => e.Name.LocalName == "a");
+
+            export.IsInPrintPreviewMode = false;
+            Assert.Contains("font-size: 14pt;", BodyStyle(browser.Html));
+            Assert.False(HasClass(XDocument.Parse(browser.Html).Descendants().Single(e => HasClass(e, "metrics")), "hidden-print"));
+        }
+
+        [Fact]
+        public async Task VersionsListTheActHistory()
+        {
+            await SignInAndSynchronize();
+            var browser = await Open(1001, 2);
+            Assert.True(browser.IsVersioned);
+            browser.ShowDocumentVersionsCommand.Execute(null);
+            Assert.Equal("DocumentVersions", Doubles.CurrentPageKey);
+
+            var versions = Container.Resolve<IDocumentVersionsViewModel>();
+            versions.SetParams(new DocumentVersionsParams(1001, 2));
+            versions.Initialize();
+
+            Assert.True(versions.IsDocumentAct);
+            Assert.Equal(new[] { 2023, 2020 }, versions.Versions.Select(v => v.Date.Year));
+            Assert.Equal(new[] { DocumentVersionValidity.Actual, DocumentVersionValidity.Archive }, versions.Versions.Select(v => v.Validity));
+            Assert.Contains(versions.Versions[0].Changes.SelectMany(c => c.ReferencedChangingDocuments), d => d.Nro == 1002 && d.EditorialUnit == "art_1");
+        }
+
+        private async Task SignInAndSynchronize()
+        {
+            await SignIn();
+            Assert.True(await Synchronize(() => Container.Resolve<ISynchronizationService>().EnqueueFullSynchronization()));
+        }
+
+        // As the document browser view does on navigation: parameters, then Initialize (which loads on a worker).
+        private async Task<IDocumentBrowserViewModel> Open(long nro, long version)
+        {
+            var browser = Container.Resolve<IDocumentBrowserViewModel>();
+            browser.SetParams(new DocumentBrowserParams(nro, version, null, false));
+            browser.Initialize();
+            var waited = TimeSpan.Zero;
+            while (browser.IsBusy && waited < Timeout)
+            {
+                await Task.Delay(50);
+                waited += TimeSpan.FromMilliseconds(50);
+            }
+
+            Assert.False(browser.IsBusy);
+            return browser;
+        }
+
+        private static bool HasClass(XElement element, string name) =>
+            ((string)element.Attribute("class") ?? string.Empty).Split(' ').Contains(name);
+
+        private static string BodyStyle(string html) =>
+            Regex.Match(XDocument.Parse(html).Descendants().First(e => e.Name.LocalName == "style").Value, @"body\s+{.*?}", RegexOptions.Singleline).Value;
+    }
+}
