@@ -1,4 +1,5 @@
 using System;
+using System.Threading;
 using System.Threading.Tasks;
 using Autofac;
 using QuaveRex.Infrastructure.Common;
@@ -26,6 +27,7 @@ namespace QuaveRex.Tests
         {
             _synchronizationMaster = Container.Resolve<IIpcMutexFactory>().OpenSynchronizationMaster();
             _synchronizationMaster.TakeOwnership(false);
+            ResolveIpcService(Container);
         }
 
         protected override void Configure(ContainerBuilder builder)
@@ -34,11 +36,10 @@ namespace QuaveRex.Tests
             Utils.Windows.IoC.Configure(builder);
             builder.RegisterType<NamedPipeIpcServiceServer>().AsImplementedInterfaces().SingleInstance();
             builder.RegisterInstance(Doubles).As<ISystemUser>().ExternallyOwned();
-            builder.RegisterInstance(new DebugLog()).As<QuaveRex.Infrastructure.Logger.ILoggerFactory>();
         }
 
         // The desktop app's container on the same database: the IPC client, no synchronization master mutex.
-        protected IContainer BuildAppContainer()
+        protected IContainer BuildAppContainer(Action<ContainerBuilder> configure = null)
         {
             var builder = new ContainerBuilder();
             Common.IoC.Configure(builder);
@@ -49,8 +50,20 @@ namespace QuaveRex.Tests
             Utils.Windows.IoC.Configure(builder);
             builder.RegisterType<NamedPipeIpcServiceClient>().AsImplementedInterfaces().SingleInstance();
             builder.RegisterInstance(Doubles).As<ISystemUser>().ExternallyOwned();
-            builder.RegisterInstance(new DebugLog { P = "APP " }).As<QuaveRex.Infrastructure.Logger.ILoggerFactory>();
-            return builder.Build();
+            configure?.Invoke(builder);
+            var container = builder.Build();
+            ResolveIpcService(container);
+            return container;
+        }
+
+        // The programs resolve the IPC service on their UI thread, whose context runs the message handlers;
+        // a plain context stands in for the dispatcher here.
+        private static void ResolveIpcService(IContainer container)
+        {
+            var previous = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(previous ?? new SynchronizationContext());
+            container.Resolve<IIpcService>();
+            SynchronizationContext.SetSynchronizationContext(previous);
         }
 
         // Behind the log-on: the user and session stored as a successful log-on with "remember me" stores them.

@@ -16,6 +16,7 @@ using Resources = QuaveRex.Assets.Resources;
 
 namespace QuaveRex.Tests
 {
+    [Collection("Logic")]
     public class LogicSynchronizationTests : LogicStandInTests
     {
         [Fact]
@@ -125,9 +126,9 @@ namespace QuaveRex.Tests
         [Fact]
         public async Task TheAppAsksTheTrayToSynchronizeAndMirrorsItsProgress()
         {
+            using var app = BuildAppContainer();
             var user = await SignIn();
             Container.Resolve<ISynchronizationService>();
-            using var app = BuildAppContainer();
             await SignIn(app);
             app.Resolve<Infrastructure.Utils.IPC.IIpcService>().WaitForConnection(Timeout);
             var appNotifications = app.Resolve<ISynchronizationNotificationsService>();

@@ -8,6 +8,7 @@ using Resources = QuaveRex.Assets.Resources;
 
 namespace QuaveRex.Tests
 {
+    [Collection("Logic")]
     public class LogicViewModelTests : LogicStandInTests
     {
         [Fact]

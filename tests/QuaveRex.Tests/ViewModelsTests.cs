@@ -7,6 +7,7 @@ using System.Threading.Tasks;
 using System.Xml.Linq;
 using Autofac;
 using GalaSoft.MvvmLight.Messaging;
+using QuaveRex.Infrastructure.Common;
 using QuaveRex.Infrastructure.Logic.Messages;
 using QuaveRex.Infrastructure.Logic.Synchronization;
 using QuaveRex.Infrastructure.Logic.ViewModels;
@@ -20,17 +21,18 @@ using Xunit;
 namespace QuaveRex.Tests
 {
     // View models (005) resolved from the parts joined as the desktop app joins them (its views and navigation left out:
-    // the test doubles record the page navigated to), over documents the synchronization stored from the stand-in,
+    // the test doubles record the page navigated to), over documents the tray's synchronization stored from the stand-in,
     // behind the log-on. Act 1003 (stand-in data) holds a link to act 1001, a footnote and art(n)/par(n) units.
     [Collection("Logic")]
-    public class ViewModelsTests : LogicStandInTests
+    public class ViewModelsTests : LogicStandInTests, IDisposable
     {
         private const long Act = 1003;
 
-        protected override void Configure(ContainerBuilder builder)
+        private readonly Autofac.IContainer _app;
+
+        public ViewModelsTests()
         {
-            base.Configure(builder);
-            Logic.ViewModels.IoC.Configure(builder);
+            _app = BuildAppContainer(Logic.ViewModels.IoC.Configure);
         }
 
         [Fact]
@@ -42,14 +44,14 @@ namespace QuaveRex.Tests
                 .ToList();
 
             Assert.NotEmpty(viewModels);
-            Assert.All(viewModels, i => Assert.NotNull(Container.Resolve(i)));
+            Assert.All(viewModels, i => Assert.True(((IViewModelBase)_app.Resolve(i)).OnFinish()));
         }
 
         [Fact]
         public async Task TheListShowsHistoryAndBriefcaseFiltersAndSorts()
         {
             await SignInAndSynchronize();
-            var documents = Container.Resolve<IDocumentsViewModel>();
+            var documents = _app.Resolve<IDocumentsViewModel>();
             documents.Initialize();
 
             var all = documents.VisibleDocuments.ToList();
@@ -82,6 +84,8 @@ namespace QuaveRex.Tests
                 Assert.Equal(all.Count, visible.Count);
                 Assert.Equal(orders[mode](visible).Select(d => d.Nro), visible.Select(d => d.Nro));
             }
+
+            documents.OnFinish();
         }
 
         [Fact]
@@ -131,6 +135,37 @@ namespace QuaveRex.Tests
                 goTo.GoToEditorialUnitCommand.Execute("9");
                 Assert.Equal(2, targets.Count);
                 Assert.Equal(Assets.Resources.DocumentBrowser.GoToInvalidEditorialUnitTooltip, ((IDataErrorInfo)goTo)[nameof(goTo.EditorialUnitNumber)]);
+            }
+            finally
+            {
+                Messenger.Default.Unregister(this);
+            }
+        }
+
+        [Fact]
+        public async Task CommentaryAndMonographContentsOpenTheirParts()
+        {
+            await SignIn();
+            await SignIn(_app);
+            Container.Resolve<IUserSettingsManager>().Set(SettingKey.User.ShouldFetchMissingCommentariesParts, true);
+            Assert.True(await Synchronize(() => Container.Resolve<ISynchronizationService>().EnqueueFullSynchronization()));
+            var opened = new List<long>();
+            var targets = new List<string>();
+            Messenger.Default.Register<OpenDocumentMessage>(this, m => opened.Add(m.Document.Nro));
+            Messenger.Default.Register<NavigateToElementMessage>(this, m => targets.Add(m.TargetElementId));
+            try
+            {
+                var commentary = (await Open(2001, 2)).TableOfContents;
+                Assert.True(commentary.IsVisible);
+                Assert.Equal(new[] { "Komentarz do art. 1", "Komentarz do art. 2" }, commentary.Elements.Select(e => e.Label));
+                commentary.SetSelectedElementCommand.Execute(commentary.Elements.Single(e => e.Nro == 2002));
+                Assert.Equal(new long[] { 2002 }, opened);
+
+                var monograph = await Open(4001, 1);
+                var chapter = monograph.TableOfContents.Elements.Single(e => e.Label == "Rozdział 2. Obowiązki");
+                monograph.TableOfContents.SetSelectedElementCommand.Execute(chapter);
+                Assert.Equal("13", targets.Last());
+                Assert.Contains(XDocument.Parse(monograph.Html).Descendants(), e => (string)e.Attribute("id") == "13");
             }
             finally
             {
@@ -211,7 +246,7 @@ namespace QuaveRex.Tests
             browser.ShowDocumentVersionsCommand.Execute(null);
             Assert.Equal("DocumentVersions", Doubles.CurrentPageKey);
 
-            var versions = Container.Resolve<IDocumentVersionsViewModel>();
+            var versions = _app.Resolve<IDocumentVersionsViewModel>();
             versions.SetParams(new DocumentVersionsParams(1001, 2));
             versions.Initialize();
 
@@ -221,16 +256,23 @@ namespace QuaveRex.Tests
             Assert.Contains(versions.Versions[0].Changes.SelectMany(c => c.ReferencedChangingDocuments), d => d.Nro == 1002 && d.EditorialUnit == "art_1");
         }
 
+        public new void Dispose()
+        {
+            _app.Dispose();
+            base.Dispose();
+        }
+
         private async Task SignInAndSynchronize()
         {
             await SignIn();
+            await SignIn(_app);
             Assert.True(await Synchronize(() => Container.Resolve<ISynchronizationService>().EnqueueFullSynchronization()));
         }
 
         // As the document browser view does on navigation: parameters, then Initialize (which loads on a worker).
         private async Task<IDocumentBrowserViewModel> Open(long nro, long version)
         {
-            var browser = Container.Resolve<IDocumentBrowserViewModel>();
+            var browser = _app.Resolve<IDocumentBrowserViewModel>();
             browser.SetParams(new DocumentBrowserParams(nro, version, null, false));
             browser.Initialize();
             var waited = TimeSpan.Zero;

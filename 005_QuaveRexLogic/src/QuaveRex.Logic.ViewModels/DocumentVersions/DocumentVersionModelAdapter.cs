@@ -166,14 +166,14 @@ namespace QuaveRex.Logic.ViewModels.DocumentVersions
             var actualVersionIndex = versions.IndexOf(actualVersion);
             var isActualEntryIntoForce = entryIntoForce == actualVersion;
 
-            for (var i = 0; i < actualVersionIndex; i++)
+            for (var i = actualVersionIndex + 1; i < versions.Count; i++)
             {
                 versions[i].Validity = DocumentVersionValidity.Archive;
             }
 
             actualVersion.Validity = DocumentVersionValidity.Actual;
 
-            for (var i = actualVersionIndex + 1; i < versions.Count; i++)
+            for (var i = 0; i < actualVersionIndex; i++)
             {
                 versions[i].Validity = isActualEntryIntoForce ? DocumentVersionValidity.Actual : DocumentVersionValidity.Waiting;
             }

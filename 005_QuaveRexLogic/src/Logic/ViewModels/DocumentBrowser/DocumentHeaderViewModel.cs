@@ -160,10 +160,12 @@ namespace QuaveRex.Logic.ViewModels.DocumentBrowser
             StatusColor = _documentStatus.StatusHexColor;
 
             IsNovelty = _documentStatus.IsNovelty;
+            Signature = null;
+            VersionDetails = null;
 
             switch (_document.DocumentMainType)
             {
-                case DocumentMainType.Law:
+                case DocumentMainType.Act:
                     SetActHeaderProperties();
                     break;
                 case DocumentMainType.InternalAct:

@@ -212,16 +212,21 @@ namespace QuaveRex.Logic.ViewModels.DocumentBrowser
 
             if (IsInPrintPreviewMode)
             {
-                _backupFontSize = _styleTransformer.FontSize;
-                _backupFontFamily = _styleTransformer.FontFamily;
+                if (_backupFontSize == 0)
+                {
+                    _backupFontSize = _styleTransformer.FontSize;
+                    _backupFontFamily = _styleTransformer.FontFamily;
+                }
+
                 ApplyFontSettings();
             }
-            else
+            else if (_backupFontSize != 0)
             {
                 RestoreFontSettings();
 
                 // Return without applying to let user select another options.
                 SetFontSizeWithoutApplying(_backupFontSize);
+                _backupFontSize = 0;
             }
         }
 

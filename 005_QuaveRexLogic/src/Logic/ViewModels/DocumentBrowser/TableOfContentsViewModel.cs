@@ -169,7 +169,7 @@ namespace QuaveRex.Logic.ViewModels.DocumentBrowser
             {
                 Messenger.Send(new NavigateToFragmentMessage(contentsElement.HtmlId));
             }
-            else if (_document.DocumentType == DocumentType.CurrentVersionIndex)
+            else if (_document.DocumentType == DocumentType.Commentary)
             {
                 Document document;
                 using (var unitOfWork = UnitOfWorkFactory.CreateReadOnly())

@@ -3,6 +3,7 @@ using QuaveRex.Assets.Resources;
 using QuaveRex.Infrastructure.DataAccess;
 using QuaveRex.Infrastructure.DataAccess.Entities;
 using QuaveRex.Infrastructure.DataAccess.Enums;
+using QuaveRex.Infrastructure.Extensions;
 using QuaveRex.Infrastructure.Logic.ViewModels.DocumentBrowser;
 using QuaveRex.Logic.ViewModels.DocumentBrowser.ContentsGenerator;
 
@@ -22,7 +23,7 @@ namespace QuaveRex.Logic.ViewModels.DocumentBrowser
             if (document.TableOfContents == null)
                 return BuildEmptyTree();
 
-            if (document.DocumentMainType == DocumentMainType.Literature)
+            if (document.DocumentMainType.In(DocumentMainType.Commentary, DocumentMainType.Monograph))
             {
                 if (document.DocumentType == DocumentType.Commentary)
                 {
@@ -32,7 +33,7 @@ namespace QuaveRex.Logic.ViewModels.DocumentBrowser
                     }
                 }
 
-                if (document.DocumentType == DocumentType.FragmentedDocument)
+                if (document.DocumentType == DocumentType.Monograph)
                 {
                     return new FragmentedDocumentContentsGenerator().Process(document.TableOfContents);
                 }

@@ -305,7 +305,7 @@ namespace QuaveRex.Logic.ViewModels.DocumentBrowser
                 TableOfContents.SetParams(new TableOfContentsParams(_documentTransformer.ToString(), document));
                 TableOfContents.Initialize();
 
-                GoToEditorialUnit.SetParams(new GoToEditorialUnitParams(document.DocumentMainType == DocumentMainType.Regulation, _documentTransformer));
+                GoToEditorialUnit.SetParams(new GoToEditorialUnitParams(document.DocumentMainType == DocumentMainType.Act, _documentTransformer));
                 GoToEditorialUnit.Initialize();
 
                 DocumentHeader.SetParams(new DocumentHeaderParams(document));

@@ -61,7 +61,7 @@ namespace QuaveRex.Logic.ViewModels.DocumentBrowser.Transformers
         private void SearchTextOccurrences()
         {
             var elementsWithText = (
-                _document.Root.XPathSelectElements("//*[local-name()='p' and not(ancestor::*[local-name()='div' and @class=\"fn-cnt\"])] | //*[local-name()='span' and not(ancestor::*[local-name()='p']) and not(ancestor::*[local-name()='span'])and not(ancestor::*[local-name()='div' and @class=\"fn-cnt\"])]")
+                _document.Root.XPathSelectElements("//*[local-name()='p' and not(ancestor::*[local-name()='div' and contains(concat(' ', @class, ' '), ' fn-cnt ')])] | //*[local-name()='span' and not(ancestor::*[local-name()='p']) and not(ancestor::*[local-name()='span'])and not(ancestor::*[local-name()='div' and contains(concat(' ', @class, ' '), ' fn-cnt ')])]")
                     .Where(e => e.Value.ToUpper().Contains(_upperPhrase))).Reverse();
 
             foreach (XElement element in elementsWithText)

@@ -18,7 +18,7 @@ namespace QuaveRex.Logic.ViewModels.Documents.Filters
                                   && document.Title.ToUpperInvariant().Contains(_upperCaseFilter);
             var isAuthorsMatching = document.Authors != null
                                     && document.Authors.ToUpperInvariant().Contains(_upperCaseFilter);
-            var isSignatureMatching = document.DocumentMainType == DocumentMainType.Regulation
+            var isSignatureMatching = document.DocumentMainType == DocumentMainType.Act
                                       && document.Signature != null
                                       && document.Signature.ToUpperInvariant().Contains(_upperCaseFilter);
             return isTitleMatching || isAuthorsMatching || isSignatureMatching;
