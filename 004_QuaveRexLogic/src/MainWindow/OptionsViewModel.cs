@@ -68,7 +68,7 @@ namespace QuaveRex.Logic.ViewModels
             try
             {
                 _telemetryService.Send<ViewHelpScreenOperationEvent>();
-                Process.Start(Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), Infrastructure.Consts.HelpFilePath));
+                Process.Start(new ProcessStartInfo(Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), Infrastructure.Consts.HelpFilePath)) { UseShellExecute = true });
             }
             catch (Exception exception)
             {

@@ -559,7 +559,7 @@ namespace QuaveRex.Logic.ViewModels.Documents
         {
             string seamlessAuthDocumentUrl = _sessionService.GetSeamlessAuthRedirectUrl(documentUrl, _userContext.Session.SessionId);
 
-            Process.Start(seamlessAuthDocumentUrl);
+            Process.Start(new ProcessStartInfo(seamlessAuthDocumentUrl) { UseShellExecute = true });
         }
 
         private void PersistState()

@@ -38,12 +38,12 @@ namespace QuaveRex.Logic.ViewModels.About
 
         private void OpenWebsite(string url)
         {
-            Process.Start(url);
+            Process.Start(new ProcessStartInfo(url) { UseShellExecute = true });
         }
 
         private void OpenEmail(string email)
         {
-            Process.Start($"mailto:{email}");
+            Process.Start(new ProcessStartInfo($"mailto:{email}") { UseShellExecute = true });
         }
     }
 }

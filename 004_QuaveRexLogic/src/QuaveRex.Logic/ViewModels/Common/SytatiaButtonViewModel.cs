@@ -33,7 +33,7 @@ namespace QuaveRex.Logic.ViewModels
 
         private void OpenSytatiaInBrowser()
         {
-            Process.Start(GetRedirectedUrl());
+            Process.Start(new ProcessStartInfo(GetRedirectedUrl()) { UseShellExecute = true });
             _telemetryService.Send<GoToSytatiaPlatformOperationEvent>();
         }
 

@@ -458,7 +458,7 @@ namespace QuaveRex.Logic.ViewModels.DocumentBrowser
 
         private void OpenDocumentInExternalBrowser(string documentUrl)
         {
-            Process.Start(_sessionService.GetSeamlessAuthRedirectUrl(documentUrl, _userContext.Session.SessionId));
+            Process.Start(new ProcessStartInfo(_sessionService.GetSeamlessAuthRedirectUrl(documentUrl, _userContext.Session.SessionId)) { UseShellExecute = true });
         }
 
         private void RegisterMessageHandlers()

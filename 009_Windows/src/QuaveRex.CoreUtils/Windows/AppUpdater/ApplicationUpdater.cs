@@ -53,7 +53,7 @@ namespace QuaveRex.Utils.Windows.AppUpdater
 
         public void RunInstaller()
         {
-            Process.Start(new ProcessStartInfo(_installerDownloader.InstallerPath));
+            Process.Start(new ProcessStartInfo(_installerDownloader.InstallerPath) { UseShellExecute = true });
         }
     }
 }
