@@ -1,6 +1,7 @@
 using QuaveRex.Infrastructure.FileAccess;
 using QuaveRex.Infrastructure.Logger;
 using NLog;
+using QuaveRex.UI.Wpf.Common.Logger;
 using NLog.Layouts;
 using System;
 using ILogger = QuaveRex.Infrastructure.Logger.ILogger;

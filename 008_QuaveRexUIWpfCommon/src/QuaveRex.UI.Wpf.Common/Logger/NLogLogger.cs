@@ -2,9 +2,9 @@ using System;
 using NLog;
 using ILogger = QuaveRex.Infrastructure.Logger.ILogger;
 
-namespace QuaveRex.TrayAddin.Logger
+namespace QuaveRex.UI.Wpf.Common.Logger
 {
-    internal class NLogLogger : ILogger
+    public class NLogLogger : ILogger
     {
         private readonly NLog.Logger _logger;
 
@@ -30,7 +30,7 @@ namespace QuaveRex.TrayAddin.Logger
 
         public void Error(Exception exception)
         {
-            _logger.Error(exception);
+            _logger.Error(exception, exception.Message);
         }
 
         public void Error(Exception exception, string message)
@@ -40,7 +40,7 @@ namespace QuaveRex.TrayAddin.Logger
 
         public void Fatal(Exception exception)
         {
-            _logger.Fatal(exception);
+            _logger.Fatal(exception, exception.Message);
         }
     }
 }
