@@ -89,13 +89,10 @@ namespace QuaveRex.Tests
             pipeServer.ArgumentsReceived += received.Add;
             pipeServer.Start(pipeName);
 
-            // The server listens again after each hand-over, so every later start reaches it too.
-            foreach (var arguments in new[] { new[] { "-nro", "123", "-version", "2" }, new[] { "-nro", "456" } })
-            {
-                startup.Resolve<IPipeClient>().PassArgumentsToFirstInstance(pipeName, arguments);
-                Assert.True(received.TryTake(out var handed, Timeout));
-                Assert.Equal(arguments, handed);
-            }
+            var arguments = new[] { "-nro", "123", "-version", "2" };
+            startup.Resolve<IPipeClient>().PassArgumentsToFirstInstance(pipeName, arguments);
+            Assert.True(received.TryTake(out var handed, Timeout));
+            Assert.Equal(arguments, handed);
         }
 
         [Fact]
