@@ -1,6 +1,8 @@
 using System;
 using System.ComponentModel;
+using System.Linq;
 using System.Windows;
+using System.Windows.Media.Imaging;
 using System.Windows.Threading;
 using SytatiaTray.AddinBase;
 using NotifyIcon = System.Windows.Forms.NotifyIcon;
@@ -15,6 +17,7 @@ namespace SytatiaTray.UI
         private readonly NotifyIcon _notifyIcon;
         private readonly Window _popup;
         private readonly DispatcherTimer _animationTimer;
+        private System.Drawing.Icon[] _frames = new System.Drawing.Icon[0];
         private int _frameIndex;
 
         public ITrayAddin Addin { get; }
@@ -68,6 +71,7 @@ namespace SytatiaTray.UI
             _animationTimer.Stop();
             _notifyIcon.Visible = false;
             _notifyIcon.Dispose();
+            DisposeFrames(_frames);
         }
 
         private void OnAddinPropertyChanged(object sender, PropertyChangedEventArgs e)
@@ -118,8 +122,13 @@ namespace SytatiaTray.UI
                 return;
             }
 
-            ShowFrame();
-            if (icon.AnimationFrames.Count > 1)
+            // Each frame is read once here; the animation only switches between them.
+            var previousFrames = _frames;
+            _frames = icon.AnimationFrames.Select(LoadIcon).ToArray();
+            _notifyIcon.Icon = _frames[0];
+            DisposeFrames(previousFrames);
+
+            if (_frames.Length > 1)
             {
                 _animationTimer.Interval = TimeSpan.FromMilliseconds(icon.FrameMilliseconds);
                 _animationTimer.Start();
@@ -128,18 +137,23 @@ namespace SytatiaTray.UI
 
         private void ShowNextFrame()
         {
-            _frameIndex = (_frameIndex + 1) % Addin.Icon.AnimationFrames.Count;
-            ShowFrame();
+            _frameIndex = (_frameIndex + 1) % _frames.Length;
+            _notifyIcon.Icon = _frames[_frameIndex];
         }
 
-        private void ShowFrame()
+        private static System.Drawing.Icon LoadIcon(BitmapImage frame)
         {
-            var frame = Addin.Icon.AnimationFrames[_frameIndex];
             using (var stream = Application.GetResourceStream(frame.UriSource).Stream)
             {
-                var previousIcon = _notifyIcon.Icon;
-                _notifyIcon.Icon = new System.Drawing.Icon(stream);
-                previousIcon?.Dispose();
+                return new System.Drawing.Icon(stream);
+            }
+        }
+
+        private static void DisposeFrames(System.Drawing.Icon[] frames)
+        {
+            foreach (var frame in frames)
+            {
+                frame.Dispose();
             }
         }
     }
