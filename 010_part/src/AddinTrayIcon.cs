@@ -97,7 +97,7 @@ namespace SytatiaTray.UI
             }));
         }
 
-        private void ShowPopup()
+        public void ShowPopup()
         {
             var workArea = SystemParameters.WorkArea;
             _popup.Left = workArea.Right - _popup.Width;

@@ -23,7 +23,11 @@ namespace SytatiaTray.UI
                 try
                 {
                     addin.OnInitialize(addin.GetContainerBuilder().Build());
-                    _trayIcons.Add(new AddinTrayIcon(addin));
+                    var trayIcon = new AddinTrayIcon(addin);
+                    _trayIcons.Add(trayIcon);
+
+                    // The addin's views start their work (log-in, synchronization) when first shown.
+                    trayIcon.ShowPopup();
                 }
                 catch (Exception exception)
                 {

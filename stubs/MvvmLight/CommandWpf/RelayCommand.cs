@@ -15,7 +15,23 @@ namespace GalaSoft.MvvmLight.CommandWpf
             _canExecute = canExecute;
         }
 
-        public event EventHandler CanExecuteChanged { add { } remove { } }
+        public event EventHandler CanExecuteChanged
+        {
+            add
+            {
+                if (_canExecute != null)
+                {
+                    RequerySuggested.Add(value);
+                }
+            }
+            remove
+            {
+                if (_canExecute != null)
+                {
+                    RequerySuggested.Remove(value);
+                }
+            }
+        }
 
         public bool CanExecute(object parameter)
         {
