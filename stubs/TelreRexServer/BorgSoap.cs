@@ -1,5 +1,6 @@
 // Stand-in for the Borg log-on SOAP service (sign-in and licence): LogOn always answers HasLicence=false,
-// GetLicenceInfo always an expired licence, Refresh true for a non-empty session, GetUsedSession a fixed name.
+// GetLicenceInfo always an expired licence, Refresh true for a non-empty session, GetUsedSession a fixed name;
+// and its seamless sign-in redirect, a plain redirect to returnUrl for a non-empty session.
 // It never hands out a valid licence.
 using System.Linq;
 using System.Threading.Tasks;
@@ -32,6 +33,8 @@ namespace TelreRexServer
         {
             app.MapPost("/borg/LogOnWebService.asmx", Answer);
             app.MapPost("/borg/AuthorizationWebService.asmx", Answer);
+            app.MapGet("/borg/SeamlessAuth", (string sessionId, string returnUrl) =>
+                string.IsNullOrEmpty(sessionId) ? Results.Unauthorized() : Results.Redirect(returnUrl));
         }
 
         private static async Task Answer(HttpContext context)

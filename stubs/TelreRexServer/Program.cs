@@ -1,7 +1,9 @@
-// Stand-in for the TelreRex server host: the TelreRex REST API under /api/ and the Borg log-on SOAP service.
+// Stand-in for the TelreRex server host: the TelreRex REST API under /api/, the Borg log-on SOAP service
+// and a plain page for the Sytatia platform (LexplatformUrl) at /lexplatform/.
 using System;
 using System.IO;
 using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Http;
 
 namespace TelreRexServer
 {
@@ -23,6 +25,7 @@ namespace TelreRexServer
 
             app.MapTelreRex(dataPath);
             app.MapBorg();
+            app.MapGet("/lexplatform/", () => Results.Content("<html><body><h1>Sytatia</h1></body></html>", "text/html"));
             app.MapUpdateFiles(Path.Combine(AppContext.BaseDirectory, "update"));
 
             return app;

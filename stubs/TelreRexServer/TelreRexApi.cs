@@ -131,6 +131,11 @@ namespace TelreRexServer
                 result[field] = document[field].DeepClone();
             }
 
+            if (fields.Contains("actHistory") && document["actHistory"] == null)
+            {
+                result["actHistory"] = new JsonArray();
+            }
+
             return result;
         }
 

@@ -43,6 +43,8 @@ namespace QuaveRex.Tests
             Settings.Set(SettingKey.Global.TelreRexPath, url + "/api/");
             Settings.Set(SettingKey.Global.BorgApiLogOnUrl, url + "/borg/LogOnWebService.asmx");
             Settings.Set(SettingKey.Global.BorgApiAuthorizationUrl, url + "/borg/AuthorizationWebService.asmx");
+            Settings.Set(SettingKey.Global.BorgApiSeamlessAuthRedirectUrl, url + "/borg/SeamlessAuth?productCode={0}&sessionId={1}&returnUrl={2}");
+            Settings.Set(SettingKey.Global.LexplatformUrl, url + "/lexplatform/");
         }
 
         protected IContainer Container { get; }

@@ -2,6 +2,8 @@ using System;
 using System.ComponentModel;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net.Http;
+using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using System.Xml.Linq;
@@ -254,6 +256,40 @@ namespace QuaveRex.Tests
             Assert.Equal(new[] { 2023, 2020 }, versions.Versions.Select(v => v.Date.Year));
             Assert.Equal(new[] { DocumentVersionValidity.Actual, DocumentVersionValidity.Archive }, versions.Versions.Select(v => v.Validity));
             Assert.Contains(versions.Versions[0].Changes.SelectMany(c => c.ReferencedChangingDocuments), d => d.Nro == 1002 && d.EditorialUnit == "art_1");
+        }
+
+        [Fact]
+        public async Task OpeningTheOtherVersionOfAnActGivesThatVersionsText()
+        {
+            await SignInAndSynchronize();
+            var versions = _app.Resolve<IDocumentVersionsViewModel>();
+            versions.SetParams(new DocumentVersionsParams(1001, 2));
+            versions.Initialize();
+            var other = versions.Versions.Single(v => v.Date.Year == 2020).ReferencedDocumentVersion;
+            Assert.True(other.IsAvailable);
+
+            versions.OpenDocumentCommand.Execute(other);
+
+            Assert.Equal("DocumentBrowser", Doubles.CurrentPageKey);
+            var text = XDocument.Parse((await Open(other.Nro, other.Version)).Html).Root.Value;
+            Assert.Contains("zasady ochrony danych.", text);
+            Assert.DoesNotContain("osobowych", text);
+        }
+
+        [Fact]
+        public async Task SytatiaButtonGoesThroughTheSignInRedirectToThePlatformPage()
+        {
+            await SignIn();
+            await SignIn(_app);
+            var button = _app.Resolve<ISytatiaButtonViewModel>();
+            var address = (string)button.GetType().GetMethod("GetRedirectedUrl", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(button, null);
+            Assert.Contains("/borg/SeamlessAuth?productCode=SYTATIA&sessionId=S1&returnUrl=", address);
+
+            using var client = new HttpClient();
+            using var response = await client.GetAsync(address);
+
+            Assert.Equal(Settings.Get<string>(SettingKey.Global.LexplatformUrl), response.RequestMessage.RequestUri.ToString());
+            Assert.Contains("Sytatia", await response.Content.ReadAsStringAsync());
         }
 
         public new void Dispose()

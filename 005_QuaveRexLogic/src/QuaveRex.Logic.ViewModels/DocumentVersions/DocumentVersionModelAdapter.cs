@@ -67,7 +67,7 @@ namespace QuaveRex.Logic.ViewModels.DocumentVersions
             {
                 var date = i.EventInfo.EventDate.Date;
 
-                return date.ToUniversalTime();
+                return date.ConvertToUtc();
             });
         }
 

@@ -4,6 +4,7 @@ using System.Windows.Input;
 using QuaveRex.Infrastructure.DataAccess;
 using QuaveRex.Infrastructure.DataAccess.Entities;
 using QuaveRex.Infrastructure.DataAccess.Enums;
+using QuaveRex.Infrastructure.Extensions;
 using QuaveRex.Infrastructure.Logger;
 using QuaveRex.Infrastructure.Logic.Navigation;
 using QuaveRex.Infrastructure.Logic.ViewModels.DocumentBrowser;
@@ -114,7 +115,7 @@ namespace QuaveRex.Logic.ViewModels.DocumentVersions
 
             if (documentOfSelectedNroAndVersion.EffectiveDate != null)
                 SelectedVersion = Versions.FirstOrDefault(v =>
-                    v.Date.ToUniversalTime() == documentOfSelectedNroAndVersion.EffectiveDate);
+                    v.Date.ConvertToUtc() == documentOfSelectedNroAndVersion.EffectiveDate);
         }
 
         private void UpdateReferencedDocumentsAvailability()
@@ -135,7 +136,7 @@ namespace QuaveRex.Logic.ViewModels.DocumentVersions
             foreach (var version in Versions)
             {
                 var matchedDocument =
-                    availableDocuments.FirstOrDefault(d => d.EffectiveDate == version.Date.ToUniversalTime());
+                    availableDocuments.FirstOrDefault(d => d.EffectiveDate == version.Date.ConvertToUtc());
                 if (matchedDocument == null)
                     continue;
 
