@@ -150,9 +150,22 @@ namespace QuaveRex.Tests
             Assert.Equal("http://127.0.0.1:5080/api/", globalSettings.Get<string>(SettingKey.TelreRexPath));
             Assert.False(globalSettings.Get<bool>(SettingKey.Global.PriorityETermsDisabeld));
             Assert.Equal(15, globalSettings.Get(SettingKey.Global.FullSynchronizationInterval, 60));
-            Assert.Null(globalSettings.Get<string>(SettingKey.Global.LexplatformUrl));
+            Assert.Null(globalSettings.Get<string>(SettingKey.Global.SsoSytatiaPlatformUrl));
             globalSettings.Set(SettingKey.Global.FullSynchronizationInterval, 30);
             Assert.Equal(30, globalSettings.Get<int>(SettingKey.Global.FullSynchronizationInterval));
+        }
+
+        [Fact]
+        public void AUnitOfWorkThatCannotOpenTheDatabaseDoesNotBreakTheThreadsNextOne()
+        {
+            var missing = new TestDoubles();
+            missing.Dispose();
+            Assert.Throws<SQLiteException>(() => new SqliteUnitOfWorkFactory(missing).Create());
+
+            using (var uow = _factory.CreateReadOnly())
+            {
+                Assert.NotNull(uow.GlobalSettingRepository.GetByKey("TelreRexPath"));
+            }
         }
 
         private static Document SaveDocument(IUnitOfWork uow, long nro, long version, DateTime? viewDate)

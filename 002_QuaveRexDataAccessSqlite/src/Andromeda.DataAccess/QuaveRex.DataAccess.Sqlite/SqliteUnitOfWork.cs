@@ -79,7 +79,18 @@ namespace QuaveRex.DataAccess.Sqlite
                 _transaction = new TransactionScope();
             }
 
-            _context = new SqliteContext(_fileManager, isReadOnly);
+            try
+            {
+                _context = new SqliteContext(_fileManager, isReadOnly);
+            }
+            catch
+            {
+                // A unit of work that could not open the database is not counted: the thread's next one opens it again.
+                _unitOfWorksCount--;
+                _transaction?.Dispose();
+                _transaction = null;
+                throw;
+            }
         }
 
         private void CompleteTransaction()

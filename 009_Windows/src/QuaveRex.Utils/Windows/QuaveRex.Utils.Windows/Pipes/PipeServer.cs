@@ -40,9 +40,9 @@ namespace QuaveRex.Utils.Windows.Pipes
             if (_isDisposed)
                 return;
             
+            _isDisposed = true;
             _pipeServerStream.Close();
             _pipeServerStream.Dispose();
-            _isDisposed = true;
         }
 
         private NamedPipeServerStream CreatePipeServerStream()
