@@ -89,7 +89,8 @@ namespace QuaveRex.Utils.Windows.AppUpdater
 
         private void SetStatusOfDownloadedFile(System.ComponentModel.AsyncCompletedEventArgs args)
         {
-            IsSuccess = Progress >= 100;
+            // WebClient posts its progress and completion to the thread pool: the last progress may come after completion.
+            IsSuccess = !args.Cancelled;
             if (args.Error != null)
             {
                 _logger.Error(args.Error);
