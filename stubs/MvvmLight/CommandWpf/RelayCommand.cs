@@ -17,20 +17,8 @@ namespace GalaSoft.MvvmLight.CommandWpf
 
         public event EventHandler CanExecuteChanged
         {
-            add
-            {
-                if (_canExecute != null)
-                {
-                    RequerySuggested.Add(value);
-                }
-            }
-            remove
-            {
-                if (_canExecute != null)
-                {
-                    RequerySuggested.Remove(value);
-                }
-            }
+            add => RequerySuggested.Add(value, _canExecute != null);
+            remove => RequerySuggested.Remove(value, _canExecute != null);
         }
 
         public bool CanExecute(object parameter)

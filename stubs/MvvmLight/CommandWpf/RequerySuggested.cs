@@ -10,14 +10,21 @@ namespace GalaSoft.MvvmLight.CommandWpf
         private static readonly EventInfo Event =
             Type.GetType("System.Windows.Input.CommandManager, PresentationCore")?.GetEvent("RequerySuggested");
 
-        public static void Add(EventHandler handler)
+        // Only a command with a can-execute test is re-queried.
+        public static void Add(EventHandler handler, bool hasCanExecute)
         {
-            Event?.AddEventHandler(null, handler);
+            if (hasCanExecute)
+            {
+                Event?.AddEventHandler(null, handler);
+            }
         }
 
-        public static void Remove(EventHandler handler)
+        public static void Remove(EventHandler handler, bool hasCanExecute)
         {
-            Event?.RemoveEventHandler(null, handler);
+            if (hasCanExecute)
+            {
+                Event?.RemoveEventHandler(null, handler);
+            }
         }
     }
 }
