@@ -45,6 +45,7 @@ namespace QuaveRex.Tests
                 var briefcase = uow.BriefcaseRepository.GetAll(user.Id);
                 Assert.All(new long[] { 1001, 3001, 4001 }, nro => Assert.Contains(nro, briefcase.Select(b => b.Nro)));
                 Assert.All(briefcase, b => Assert.True(b.IsAvailable));
+                Assert.Equal("Umowy<>Orzeczenia", briefcase.Single(b => b.Nro == 3001).Folders);
 
                 Assert.Contains("art_2", uow.TableOfContentsRepository.GetByDocumentNroAndVersion(1001, 2).Contents);
                 Assert.Contains("AMENDMENT", uow.DocumentHistoryRepository.GetByDocumentNro(1001).Content);

@@ -1,6 +1,9 @@
 using System.Threading.Tasks;
 using Autofac;
 using QuaveRex.Infrastructure.Common;
+using QuaveRex.Infrastructure.Logic.Navigation;
+using QuaveRex.Infrastructure.Logic.ViewModels.Login;
+using QuaveRex.Infrastructure.Logic.ViewModels.MainWindow;
 using QuaveRex.Logic.ViewModels.Login;
 using QuaveRex.Logic.ViewModels.Settings;
 using Xunit;
@@ -47,6 +50,22 @@ namespace QuaveRex.Tests
 
             Assert.Equal(Resources.Login.LoginNoLicence, await message.Task.WaitAsync(Timeout));
             Assert.Null(Doubles.CurrentPageKey);
+        }
+
+        [Fact]
+        public async Task ALoginAfterAFailedAutoLoginOpensTheDocumentTheAppWasStartedWith()
+        {
+            var viewModel = Container.Resolve<LoginViewModel>();
+            viewModel.SetParams(new LoginParams { DocumentToOpen = new DocumentIdentifier { Nro = 1001, Version = 2 } });
+            viewModel.Initialize();
+            Assert.True(viewModel.IsMainPageVisible);
+            Assert.Null(Doubles.CurrentPageKey);
+
+            await SignIn();
+
+            Assert.Equal("default", Doubles.CurrentPageKey);
+            var document = ((MainWindowParams)((NavigationServiceParams)Doubles.CurrentParameter).Parameter).DocumentToOpen;
+            Assert.Equal((1001L, 2L), (document.Nro, document.Version));
         }
     }
 }

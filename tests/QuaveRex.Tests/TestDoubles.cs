@@ -10,7 +10,7 @@ using GalaSoft.MvvmLight.Views;
 
 namespace QuaveRex.Tests
 {
-    // Test double of the file manager (a temporary folder), logger, system user, runtime info, status monitor and navigation (records the page key).
+    // Test double of the file manager (a temporary folder), logger, system user, runtime info, status monitor and navigation (records the page key and parameter).
     internal class TestDoubles : IFileManager, ILoggerFactory, ILogger, ISystemUser, IRuntimeInfo, ITelreRexServiceStatusMonitor, INavigationService, IDisposable
     {
         private readonly string _directory = Directory.CreateTempSubdirectory("quaverex-").FullName;
@@ -49,9 +49,10 @@ namespace QuaveRex.Tests
         }
 
         public string CurrentPageKey { get; private set; }
+        public object CurrentParameter { get; private set; }
         public void GoBack() { }
-        public void NavigateTo(string pageKey) => CurrentPageKey = pageKey;
-        public void NavigateTo(string pageKey, object parameter) => CurrentPageKey = pageKey;
+        public void NavigateTo(string pageKey) => NavigateTo(pageKey, null);
+        public void NavigateTo(string pageKey, object parameter) => (CurrentPageKey, CurrentParameter) = (pageKey, parameter);
 
         public void Dispose() => Directory.Delete(_directory, true);
     }

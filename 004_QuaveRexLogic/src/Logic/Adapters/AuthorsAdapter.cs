@@ -84,7 +84,7 @@ namespace QuaveRex.Logic.Adapters
 
         private static string[] SplitToCollection(string commaSeparatedAuthors)
         {
-            return commaSeparatedAuthors.Split(new[] { Separator }, StringSplitOptions.RemoveEmptyEntries);
+            return (commaSeparatedAuthors ?? string.Empty).Split(new[] { Separator }, StringSplitOptions.RemoveEmptyEntries);
         }
 
         private static string MergeCollection(IList<string> collection)

@@ -262,7 +262,10 @@ namespace QuaveRex.Logic.ViewModels.Login
         {
             if (changeType == UserContextChangeType.LoggedIn)
             {
-                _navigationService.NavigateToDefaultView();
+                _navigationService.NavigateToDefaultView(_documentToOpen == null ? null : new NavigationServiceParams
+                {
+                    Parameter = new MainWindowParams(_documentToOpen)
+                });
                 Finish();
             }
         }

@@ -12,7 +12,7 @@ namespace QuaveRex.Logic.Synchronization.Synchronizers
 {
     internal class NewDocumentsInBriefcaseSynchronizer : ISynchronizer
     {
-        private const string FoldersSeparator = "; ";
+        private const string FoldersSeparator = Consts.FolderDatabaseSeparator;
         private readonly IUnitOfWorkFactory _unitOfWorkFactory;
         private readonly ILogger _logger;
 

@@ -36,7 +36,7 @@ namespace QuaveRex.Logic.Synchronization.ServiceLogic
         {
             lock (_lockObject)
             {
-                return synchronizationTasks.Select(EnqueueTask).All(r => r);
+                return synchronizationTasks.Select(EnqueueTask).ToList().All(r => r);
             }
         }
 

@@ -93,7 +93,7 @@ namespace QuaveRex.Logic.Synchronization.Tasks
         {
             using (var unitOfWork = _unitOfWorkFactory.Create())
             {
-                foreach (var document in _commentaries)
+                foreach (var document in GetSynchronizedCommentaries(_notSynchronizedCommentaries.ToList()))
                 {
                     unitOfWork.DocumentRepository.SaveSynchronizationFlag(document.Nro, document.Version, isSynchronized: true);
                 }

@@ -75,7 +75,7 @@ namespace QuaveRex.Logic.Synchronization.Documents
                 foreach (var groupedVersions in groupedNros.GroupBy(dto => dto.VersionDate))
                 {
                     var baseDocument = groupedVersions.First();
-                    var versionDate = baseDocument.VersionDate != null ? baseDocument.VersionDate.ConvertFromTimeZoneToUtc() : synchronizationData.StartDate;
+                    var versionDate = !string.IsNullOrEmpty(baseDocument.VersionDate) ? baseDocument.VersionDate.ConvertFromTimeZoneToUtc() : synchronizationData.StartDate;
 
                     var documentDto = await _telreRexService.GetDocumentBasedOnPit(synchronizationData.Session, nro, versionDate);
                     if(documentDto == null)
