@@ -119,6 +119,22 @@ namespace QuaveRex.Tests
                 Assert.True(uow.BriefcaseRepository.GetAll(ben.Id).Single().IsAvailable);
                 Assert.Equal(new long[] { 4, 5 }, uow.DocumentRepository.GetOrphansNro(DateTime.UtcNow.AddDays(-30)).Select(d => d.Nro).OrderBy(n => n));
             }
+
+            // Reopening a document saves its existing entry with the new date and SIP URL.
+            using (var uow = _factory.Create())
+            {
+                var reopened = uow.HistoryRepository.GetAll(anna.Id).Single(h => h.Document.Nro == 1);
+                reopened.Date = DateTime.UtcNow.AddMinutes(1);
+                reopened.DocumentSipUrl = "sip/1b";
+                uow.HistoryRepository.Save(reopened);
+                uow.Commit();
+            }
+
+            using (var uow = _factory.CreateReadOnly())
+            {
+                Assert.Equal(new long[] { 1, 2 }, uow.HistoryRepository.GetAll(anna.Id).Select(h => h.Document.Nro));
+                Assert.Equal("sip/1b", uow.HistoryRepository.GetSipUrlByUserAndDocument(anna.Id, act.Id));
+            }
         }
 
         [Fact]

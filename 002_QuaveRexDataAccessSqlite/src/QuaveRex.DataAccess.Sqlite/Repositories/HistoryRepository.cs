@@ -123,6 +123,8 @@ namespace QuaveRex.DataAccess.Sqlite.Repositories
                     new
                     {
                         Id = entity.Id,
+                        entity.Date,
+                        entity.DocumentSipUrl,
                         DocumentId = entity.Document.Id
                     });
         }
