@@ -2,6 +2,7 @@ using System;
 using System.Collections.Concurrent;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using Autofac;
 using Microsoft.AspNetCore.Builder;
@@ -61,7 +62,7 @@ namespace QuaveRex.Tests
         }
 
         [Fact]
-        public void SynchronizationMutexIsExclusiveUntilReleased()
+        public async Task SynchronizationMutexIsExclusiveUntilReleased()
         {
             using var tray = BuildContainer();
             using var app = BuildContainer();
@@ -73,6 +74,14 @@ namespace QuaveRex.Tests
             first.Release();
             Assert.True(second.TakeOwnership());
             second.Release();
+
+            // A release that fails reaches its caller, and the mutexes' thread goes on serving the next call.
+            using var closed = tray.Resolve<IIpcMutexFactory>().OpenUserContextMaster();
+            Assert.True(closed.TakeOwnership());
+            closed.Dispose();
+            await Assert.ThrowsAsync<ObjectDisposedException>(() => Task.Run(closed.Release).WaitAsync(Timeout));
+            Assert.True(first.TakeOwnership());
+            first.Release();
         }
 
         [Fact]
@@ -93,6 +102,15 @@ namespace QuaveRex.Tests
             startup.Resolve<IPipeClient>().PassArgumentsToFirstInstance(pipeName, arguments);
             Assert.True(received.TryTake(out var handed, Timeout));
             Assert.Equal(arguments, handed);
+
+            // A handler that fails leaves the server listening for the next start.
+            pipeServer.ArgumentsReceived += _ => throw new InvalidOperationException();
+            for (var start = 0; start < 2; start++)
+            {
+                Thread.Sleep(500);
+                startup.Resolve<IPipeClient>().PassArgumentsToFirstInstance(pipeName, arguments);
+                Assert.True(received.TryTake(out handed, Timeout));
+            }
         }
 
         [Fact]

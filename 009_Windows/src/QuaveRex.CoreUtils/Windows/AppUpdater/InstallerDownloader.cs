@@ -55,6 +55,11 @@ namespace QuaveRex.Utils.Windows.AppUpdater
                     {
                         Thread.Sleep(DownloadWaitInterval);
                     }
+
+                    if (!IsCompleted)
+                    {
+                        webClient.CancelAsync();
+                    }
                 }
 
                 Progress = 0;

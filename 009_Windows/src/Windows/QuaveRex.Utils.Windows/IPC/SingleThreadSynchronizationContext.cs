@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.ExceptionServices;
 using System.Threading;
 using System.Threading.Tasks;
 
@@ -13,6 +14,7 @@ namespace QuaveRex.Utils.Windows.IPC
 
         private Task _dispatcherTask;
         private Action _actionToExecute;
+        private ExceptionDispatchInfo _actionException;
 
         public SingleThreadSynchronizationContext()
         {
@@ -30,6 +32,10 @@ namespace QuaveRex.Utils.Windows.IPC
                 _actionToExecute = () => d(state);
                 _enqueuedActionMre.Set();
                 _actionExecutedMre.WaitOne();
+
+                var actionException = _actionException;
+                _actionException = null;
+                actionException?.Throw();
             }
         }
 
@@ -56,7 +62,14 @@ namespace QuaveRex.Utils.Windows.IPC
                 while (!_dispatcherTaskMre.WaitOne(0))
                 {
                     _enqueuedActionMre.WaitOne();
-                    _actionToExecute?.Invoke();
+                    try
+                    {
+                        _actionToExecute?.Invoke();
+                    }
+                    catch (Exception exception)
+                    {
+                        _actionException = ExceptionDispatchInfo.Capture(exception);
+                    }
                     _actionToExecute = null;
                     _actionExecutedMre.Set();
                 }

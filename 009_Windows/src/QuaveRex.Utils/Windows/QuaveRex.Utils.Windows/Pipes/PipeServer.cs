@@ -71,10 +71,14 @@ namespace QuaveRex.Utils.Windows.Pipes
                     Dispose();
                     Start(_pipeName);
                 }
-                catch (Exception exception) when (exception is ObjectDisposedException || _isDisposed)
+                catch (Exception exception)
                 {
                     if (!_isDisposed)
+                    {
                         _logger.Error(exception);
+                        Dispose();
+                        Start(_pipeName);
+                    }
                 }
             }
         }
