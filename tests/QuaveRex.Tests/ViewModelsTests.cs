@@ -10,6 +10,7 @@ using System.Xml.Linq;
 using Autofac;
 using GalaSoft.MvvmLight.Messaging;
 using QuaveRex.Infrastructure.Common;
+using QuaveRex.Infrastructure.DataAccess;
 using QuaveRex.Infrastructure.Logic.Messages;
 using QuaveRex.Infrastructure.Logic.Synchronization;
 using QuaveRex.Infrastructure.Logic.ViewModels;
@@ -86,6 +87,14 @@ namespace QuaveRex.Tests
                 Assert.Equal(all.Count, visible.Count);
                 Assert.Equal(orders[mode](visible).Select(d => d.Nro), visible.Select(d => d.Nro));
             }
+
+            // Clearing the search phrase lists every document in the selected order.
+            documents.SortingMode = DocumentsSortingMode.AlphabeticallyAscending;
+            Messenger.Default.Send(new FilterDocumentsMessage("dz.u."));
+            Messenger.Default.Send(new FilterDocumentsMessage(""));
+            var cleared = documents.VisibleDocuments.ToList();
+            Assert.Equal(all.Count, cleared.Count);
+            Assert.Equal(orders[documents.SortingMode](cleared).Select(d => d.Nro), cleared.Select(d => d.Nro));
 
             documents.OnFinish();
         }
@@ -192,6 +201,11 @@ namespace QuaveRex.Tests
             var html = XDocument.Parse(browser.Html);
             Assert.Equal(2, html.Descendants().Count(e => HasClass(e, "search-result")));
             Assert.DoesNotContain(html.Descendants().Single(e => HasClass(e, "fn-cnt")).Descendants(), e => HasClass(e, "search-result"));
+
+            // With the selection cleared, turning the highlight on selects no result.
+            searcher.SelectedResultIndex = -1;
+            searcher.IsHighlightEnabled = true;
+            Assert.Null(searcher.SelectedResultId);
         }
 
         [Fact]
@@ -256,6 +270,20 @@ namespace QuaveRex.Tests
             Assert.Equal(new[] { 2023, 2020 }, versions.Versions.Select(v => v.Date.Year));
             Assert.Equal(new[] { DocumentVersionValidity.Actual, DocumentVersionValidity.Archive }, versions.Versions.Select(v => v.Validity));
             Assert.Contains(versions.Versions[0].Changes.SelectMany(c => c.ReferencedChangingDocuments), d => d.Nro == 1002 && d.EditorialUnit == "art_1");
+
+            // An act whose history lies wholly in the future has no version in force yet: each one is waiting.
+            using (var uow = Container.Resolve<IUnitOfWorkFactory>().Create())
+            {
+                var history = uow.DocumentHistoryRepository.GetByDocumentNro(Act);
+                history.Content = history.Content.Replace("2022-", "2999-");
+                uow.DocumentHistoryRepository.Save(history);
+                uow.Commit();
+            }
+
+            versions.SetParams(new DocumentVersionsParams(Act, 1));
+            versions.Initialize();
+            Assert.Equal(new[] { DocumentVersionValidity.Waiting }, versions.Versions.Select(v => v.Validity));
+            Assert.DoesNotContain(versions.Versions, v => v.IsActualLawState);
         }
 
         [Fact]

@@ -163,15 +163,15 @@ namespace QuaveRex.Logic.ViewModels.DocumentVersions
         {
             var entryIntoForce = versions.SingleOrDefault(version => version.IsEntryIntoForce);
             var actualVersion = GetActualVersion(versions, nowDateTime);
-            var actualVersionIndex = versions.IndexOf(actualVersion);
-            var isActualEntryIntoForce = entryIntoForce == actualVersion;
+            var actualVersionIndex = actualVersion == null ? versions.Count : versions.IndexOf(actualVersion);
+            var isActualEntryIntoForce = actualVersion != null && entryIntoForce == actualVersion;
 
             for (var i = actualVersionIndex + 1; i < versions.Count; i++)
             {
                 versions[i].Validity = DocumentVersionValidity.Archive;
             }
 
-            actualVersion.Validity = DocumentVersionValidity.Actual;
+            actualVersion?.Validity = DocumentVersionValidity.Actual;
 
             for (var i = 0; i < actualVersionIndex; i++)
             {
@@ -182,12 +182,12 @@ namespace QuaveRex.Logic.ViewModels.DocumentVersions
         private void SetActualLawState(List<DocumentVersionModel> versions, DateTime nowDateTime)
         {
             var actualVersion = GetActualVersion(versions, nowDateTime);
-            actualVersion.IsActualLawState = true;
+            actualVersion?.IsActualLawState = true;
         }
 
         private DocumentVersionModel GetActualVersion(List<DocumentVersionModel> versions, DateTime nowDateTime)
         {
-            return versions.First(v => v.Date <= nowDateTime);
+            return versions.FirstOrDefault(v => v.Date <= nowDateTime);
         }
 
         private void ConvertDatesToLocalTime(List<DocumentVersionModel> versions)

@@ -408,6 +408,7 @@ namespace QuaveRex.Logic.ViewModels.Documents
             {
                 _workingDocuments = _userDocuments;
 
+                ApplySortingMode();
                 ResetDisplayedDocuments();
                 ResetPersistedState();
 

@@ -377,6 +377,7 @@ namespace QuaveRex.Logic.ViewModels.DocumentBrowser
         private async void ReloadDocument(long nro, long version)
         {
             SetDocumentIdentifiers(new DocumentBrowserParams(nro, version, null, false));
+            _displayedFragmendId = "1";
 
             PersistState();
 

@@ -137,7 +137,7 @@ namespace QuaveRex.Logic.ViewModels.DocumentBrowser
 
         private string GetSelectedResultId()
         {
-            if (!HasResults)
+            if (!HasResults || _selectedResultIndex < 0)
                 return null;
 
             return _results[_selectedResultIndex].Id;
