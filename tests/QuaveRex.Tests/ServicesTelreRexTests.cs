@@ -32,6 +32,8 @@ namespace QuaveRex.Tests
         {
             await Assert.ThrowsAsync<UnauthorizedAccessException>(
                 () => _telreRexService.GetHistory(Session.CreateValid("", "Test User"), DateTime.UtcNow));
+            await Assert.ThrowsAsync<UnauthorizedAccessException>(
+                () => _telreRexService.GetDefaultDocumentFragment(Session.CreateValid("", "Test User"), 4001, 1, DateTime.UtcNow));
         }
 
         [Fact]

@@ -201,6 +201,8 @@ namespace QuaveRex.Services
             request.AddJsonBody(search);
             var response = await restClient.ExecutePostTaskAsync<Response<FragmentedDocumentDto>>(request);
 
+            HandleResponseStatus(response);
+
             return response.Data.Results.SingleOrDefault();
         }
 
