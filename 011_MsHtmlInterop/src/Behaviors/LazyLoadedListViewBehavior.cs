@@ -47,6 +47,12 @@ namespace QuaveRex.UI.Wpf.App.Behaviors
             {
                 _registeredBehaviors.Remove(this);
             };
+
+            AssociatedObject.Loaded += (sender, args) =>
+            {
+                if (!_registeredBehaviors.Contains(this))
+                    _registeredBehaviors.Add(this);
+            };
         }
 
         private static void NotifyBehaviorsWhenScrollChanged(object sender, ScrollChangedEventArgs e)
