@@ -7,10 +7,13 @@ namespace QuaveRex.UI.Wpf.Common.Behaviors
     {
         protected override void OnAttached()
         {
-            var parent = Window.GetWindow(AssociatedObject);
-            if (parent == null)
-                return;
-            AssociatedObject.Click += (sender, e) => { parent.WindowState = WindowState.Minimized; };
+            AssociatedObject.Click += (sender, e) =>
+            {
+                var parent = Window.GetWindow(AssociatedObject);
+                if (parent == null)
+                    return;
+                parent.WindowState = WindowState.Minimized;
+            };
         }
     }
 }

@@ -8,11 +8,11 @@ namespace QuaveRex.UI.Wpf.Common.Behaviors
     {
         protected override void OnAttached()
         {
-            var parent = Window.GetWindow(AssociatedObject);
-            if (parent == null)
-                return;
             AssociatedObject.Click += (sender, e) =>
             {
+                var parent = Window.GetWindow(AssociatedObject);
+                if (parent == null)
+                    return;
                 parent.WindowState = parent.WindowState == WindowState.Maximized
                     ? WindowState.Normal
                     : WindowState.Maximized;
