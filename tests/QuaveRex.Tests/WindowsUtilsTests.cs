@@ -103,7 +103,8 @@ namespace QuaveRex.Tests
             Assert.True(received.TryTake(out var handed, Timeout));
             Assert.Equal(arguments, handed);
 
-            // A handler that fails leaves the server listening for the next start.
+            // A handler that fails leaves the server listening for the next start. The server restarts after each
+            // hand-over: each start, and the end of the test, wait for it.
             pipeServer.ArgumentsReceived += _ => throw new InvalidOperationException();
             for (var start = 0; start < 2; start++)
             {
@@ -111,6 +112,8 @@ namespace QuaveRex.Tests
                 startup.Resolve<IPipeClient>().PassArgumentsToFirstInstance(pipeName, arguments);
                 Assert.True(received.TryTake(out handed, Timeout));
             }
+
+            Thread.Sleep(500);
         }
 
         [Fact]
