@@ -14,7 +14,6 @@ using QuaveRex.TrayAddin.Utils;
 using SytatiaTray.AddinBase;
 using System.Windows.Controls;
 using QuaveRex.Infrastructure.Utils.IPC;
-using QuaveRex.TrayAddin.Logger;
 using GlobalMessagesRegister = QuaveRex.TrayAddin.GlobalMessagesRegister;
 
 namespace QuaveRex.TrayAddin

@@ -11,7 +11,6 @@ using QuaveRex.Utils.Windows;
 using QuaveRex.Utils.Windows.IPC;
 using QuaveRex.TrayAddin.Views;
 using QuaveRex.TrayAddin.Utils;
-using QuaveRex.TrayAddin.Logger;
 using QuaveRex.Logic.ViewModels;
 using QuaveRex.UI.Wpf.Common;
 
