@@ -51,8 +51,8 @@ namespace QuaveRex.TrayAddin.Navigation
         {
             if (viewName == "default")
             {
-                var viewHost = _context.Resolve<DocumentsView>();
-                ShowView(viewHost, @params, viewName);
+                var documentsView = _context.Resolve<DocumentsView>();
+                ShowView(documentsView, @params, viewName);
                 return;
             }
 

@@ -87,7 +87,7 @@ namespace QuaveRex.TrayAddin.ViewModels.Documents
             IUpdatesViewModel updates,
             IOptionsViewModel options,
             ISynchronizationNotificationsService synchronizationNotificationsService,
-            ITelemetryService analyticsService)
+            ITelemetryService telemetryService)
             : base(loggerFactory, unitOfWorkFactory)
         {
             _userContext = userContext;
@@ -95,7 +95,7 @@ namespace QuaveRex.TrayAddin.ViewModels.Documents
             _userSettingsManager = userSettingsManager;
             _navigationService = navigationService;
             _synchronizationNotificationsService = synchronizationNotificationsService;
-            _telemetryService = analyticsService;
+            _telemetryService = telemetryService;
 
             OpenQuaveRexCommand = new RelayCommand(OpenAndromedaWithoutArguments);
             OpenDocumentCommand = new RelayCommand<DocumentModel>(OpenDocument);
