@@ -41,26 +41,26 @@ namespace QuaveRex.Utils.Windows.IPC
 
         public abstract void WaitForConnection(TimeSpan timeout);
 
-        public void RegisterHandler<T>(object recipent, Action<T> handler)
+        public void RegisterHandler<T>(object recipient, Action<T> handler)
         {
             Type type = typeof (T);
 
             if (!_messageHandlers.ContainsKey(type))
                 _messageHandlers.Add(type, new List<MessageHandlerBase>());
 
-            if (_messageHandlers[type].Any(messageHandler => messageHandler.Recipent == recipent))
+            if (_messageHandlers[type].Any(messageHandler => messageHandler.Recipient == recipient))
                 throw new InvalidOperationException($"This recipent is already registered for {type.Name}.");
 
-            _messageHandlers[type].Add(new MessageHandler<T>(recipent, handler));
+            _messageHandlers[type].Add(new MessageHandler<T>(recipient, handler));
 
             Logger.Debug($"Registered message handler for type: {type.Name}.");
         }
 
-        public void UnregisterHandler(object recipent)
+        public void UnregisterHandler(object recipient)
         {
-            foreach (List<MessageHandlerBase> value in _messageHandlers.Values)
+            foreach (List<MessageHandlerBase> handlers in _messageHandlers.Values)
             {
-                value.RemoveAll(handler => handler.Recipent == recipent);
+                handlers.RemoveAll(handler => handler.Recipient == recipient);
             }
 
             Logger.Debug($"Unregistered message handler.");
@@ -135,16 +135,16 @@ namespace QuaveRex.Utils.Windows.IPC
         private abstract class MessageHandlerBase
         {
             public abstract void Invoke(object message);
-            public object Recipent { get; set; }
+            public object Recipient { get; set; }
         }
 
         private class MessageHandler<T> : MessageHandlerBase
         {
             public Action<T> Handler { private get; set; }
 
-            public MessageHandler(object recipent, Action<T> handler)
+            public MessageHandler(object recipient, Action<T> handler)
             {
-                Recipent = recipent;
+                Recipient = recipient;
                 Handler = handler;
             }
 

@@ -12,8 +12,8 @@ namespace QuaveRex.Infrastructure.Utils.IPC
 
         void SendMessage(object message);
 
-        void RegisterHandler<T>(object recipent, Action<T> handler);
+        void RegisterHandler<T>(object recipient, Action<T> handler);
 
-        void UnregisterHandler(object recipent);
+        void UnregisterHandler(object recipient);
     }
 }
