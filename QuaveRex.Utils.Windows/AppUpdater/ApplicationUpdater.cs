@@ -9,7 +9,7 @@ namespace QuaveRex.Utils.Windows.AppUpdater
     public class ApplicationUpdater : IApplicationUpdater
     {
         private readonly IInstallerDownloader _installerDownloader;
-        private CancellationTokenSource _cancellationToken;
+        private CancellationTokenSource _cancellationTokenSource;
 
         public const int MaxProgress = 100;
 
@@ -27,14 +27,14 @@ namespace QuaveRex.Utils.Windows.AppUpdater
 
         public async Task CheckAndDownloadUpdates()
         {
-            _cancellationToken = new CancellationTokenSource();
+            _cancellationTokenSource = new CancellationTokenSource();
 
             if (!await CheckUpdates())
             {
                 return;
             }
 
-            await _installerDownloader.DownloadInstaller(_cancellationToken);
+            await _installerDownloader.DownloadInstaller(_cancellationTokenSource);
         }
 
         public async Task<bool> CheckUpdates()
@@ -45,9 +45,9 @@ namespace QuaveRex.Utils.Windows.AppUpdater
 
         public void CancelDownloading()
         {
-            if (_cancellationToken.Token.CanBeCanceled)
+            if (_cancellationTokenSource.Token.CanBeCanceled)
             {
-                _cancellationToken.Cancel();
+                _cancellationTokenSource.Cancel();
             }
         }
 

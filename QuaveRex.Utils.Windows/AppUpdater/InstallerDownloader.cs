@@ -35,7 +35,7 @@ namespace QuaveRex.Utils.Windows.AppUpdater
             InstallerPath = BuildInstallerPath();
         }
 
-        public Task DownloadInstaller(CancellationTokenSource cancellationToken)
+        public Task DownloadInstaller(CancellationTokenSource cancellationTokenSource)
         {
             Progress = 0;
             IsSuccess = false;
@@ -50,8 +50,8 @@ namespace QuaveRex.Utils.Windows.AppUpdater
                         (sender, args) => { SetStatusOfDownloadedFile(args); };
                     webClient.DownloadProgressChanged +=
                         (sender, e) => { Progress = e.ProgressPercentage; };
-                    webClient.DownloadFileAsync(new Uri(_configFile.InstallerUrl), InstallerPath, cancellationToken);
-                    while (!cancellationToken.IsCancellationRequested && !IsCompleted)
+                    webClient.DownloadFileAsync(new Uri(_configFile.InstallerUrl), InstallerPath, cancellationTokenSource);
+                    while (!cancellationTokenSource.IsCancellationRequested && !IsCompleted)
                     {
                         Thread.Sleep(DownloadWaitInterval);
                     }
@@ -63,7 +63,7 @@ namespace QuaveRex.Utils.Windows.AppUpdater
                 }
 
                 Progress = 0;
-            }, cancellationToken.Token);
+            }, cancellationTokenSource.Token);
         }
 
         public bool IsNewerVersion()

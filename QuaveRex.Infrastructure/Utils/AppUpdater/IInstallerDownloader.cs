@@ -40,12 +40,12 @@ namespace QuaveRex.Infrastructure.Utils.AppUpdater
         //     Downloads the latest version of Installer app.
         //
         // Parameters:
-        //   cancellationToken:
+        //   cancellationTokenSource:
         //     Allow to interry XhrRequest
         //
         // Returns:
         //     Returns Task
-        Task DownloadInstaller(CancellationTokenSource cancellationToken);
+        Task DownloadInstaller(CancellationTokenSource cancellationTokenSource);
 
         //
         // Summary:
