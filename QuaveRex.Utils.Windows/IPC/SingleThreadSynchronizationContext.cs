@@ -7,8 +7,8 @@ namespace QuaveRex.Utils.Windows.IPC
 {
     internal class SingleThreadSynchronizationContext : SynchronizationContext, IDisposable
     {
-        private readonly AutoResetEvent _enqueuedActionMre;
-        private readonly AutoResetEvent _actionExecutedMre;
+        private readonly AutoResetEvent _actionEnqueuedEvent;
+        private readonly AutoResetEvent _actionExecutedEvent;
         private readonly ManualResetEvent _dispatcherTaskMre;
         private readonly object _lockObject = new object();
 
@@ -18,8 +18,8 @@ namespace QuaveRex.Utils.Windows.IPC
 
         public SingleThreadSynchronizationContext()
         {
-            _enqueuedActionMre = new AutoResetEvent(false);
-            _actionExecutedMre = new AutoResetEvent(false);
+            _actionEnqueuedEvent = new AutoResetEvent(false);
+            _actionExecutedEvent = new AutoResetEvent(false);
             _dispatcherTaskMre = new ManualResetEvent(false);
 
             InitializeDispatcherTask();
@@ -30,8 +30,8 @@ namespace QuaveRex.Utils.Windows.IPC
             lock (_lockObject)
             {
                 _actionToExecute = () => d(state);
-                _enqueuedActionMre.Set();
-                _actionExecutedMre.WaitOne();
+                _actionEnqueuedEvent.Set();
+                _actionExecutedEvent.WaitOne();
 
                 var actionException = _actionException;
                 _actionException = null;
@@ -47,12 +47,12 @@ namespace QuaveRex.Utils.Windows.IPC
         public void Dispose()
         {
             _dispatcherTaskMre.Set();
-            _enqueuedActionMre.Set();
+            _actionEnqueuedEvent.Set();
             _dispatcherTask.Wait();
 
             _dispatcherTaskMre.Dispose();
-            _enqueuedActionMre.Dispose();
-            _actionExecutedMre.Dispose();
+            _actionEnqueuedEvent.Dispose();
+            _actionExecutedEvent.Dispose();
         }
 
         private void InitializeDispatcherTask()
@@ -61,7 +61,7 @@ namespace QuaveRex.Utils.Windows.IPC
             {
                 while (!_dispatcherTaskMre.WaitOne(0))
                 {
-                    _enqueuedActionMre.WaitOne();
+                    _actionEnqueuedEvent.WaitOne();
                     try
                     {
                         _actionToExecute?.Invoke();
@@ -71,7 +71,7 @@ namespace QuaveRex.Utils.Windows.IPC
                         _actionException = ExceptionDispatchInfo.Capture(exception);
                     }
                     _actionToExecute = null;
-                    _actionExecutedMre.Set();
+                    _actionExecutedEvent.Set();
                 }
             }, TaskCreationOptions.LongRunning);
         }
