@@ -111,8 +111,7 @@ namespace QuaveRex.Utils.Windows
                 image.Save(ms, format);
                 byte[] imageBytes = ms.ToArray();
 
-                string base64String = Convert.ToBase64String(imageBytes);
-                return base64String;
+                return Convert.ToBase64String(imageBytes);
             }
         }
     }

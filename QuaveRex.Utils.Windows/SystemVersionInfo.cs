@@ -17,9 +17,9 @@ namespace QuaveRex.Utils.Windows
                 var information = searcher.Get();
                 if (information != null)
                 {
-                    foreach (ManagementObject obj in information)
+                    foreach (ManagementObject operatingSystem in information)
                     {
-                        _osVersion = $"Windows NT {obj["Version"].ToString()}";
+                        _osVersion = $"Windows NT {operatingSystem["Version"].ToString()}";
                     }
                 }
             }

@@ -59,14 +59,14 @@ namespace QuaveRex.Utils.Windows.Pipes
                 {
                     server.EndWaitForConnection(asyncResult);
 
-                    List<string> stuffRead = new List<string>();
+                    List<string> receivedArguments = new List<string>();
 
                     while (reader.EndOfStream == false)
-                        stuffRead.Add(reader.ReadLine());
+                        receivedArguments.Add(reader.ReadLine());
 
-                    _logger.Debug("Received {0} arguments ({1}) (pipe name: {2})", stuffRead.Count, string.Join(", ", stuffRead), _pipeName);
+                    _logger.Debug("Received {0} arguments ({1}) (pipe name: {2})", receivedArguments.Count, string.Join(", ", receivedArguments), _pipeName);
 
-                    RaiseArgumentsReceived(stuffRead.ToArray());
+                    RaiseArgumentsReceived(receivedArguments.ToArray());
 
                     Dispose();
                     Start(_pipeName);
