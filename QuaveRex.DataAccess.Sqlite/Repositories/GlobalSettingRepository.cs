@@ -19,12 +19,12 @@ namespace QuaveRex.DataAccess.Sqlite.Repositories
         /// <inheritdoc />
         public GlobalSetting GetByKey(string key)
         {
-            var entites = Context.Connection
+            var entities = Context.Connection
                 .Query<GlobalSetting>(@"
                     select *
                     from GlobalSetting
                     where Key = @Key", new { Key = key });
-            return entites.SingleOrDefault();
+            return entities.SingleOrDefault();
         }
 
         /// <inheritdoc />

@@ -19,7 +19,7 @@ namespace QuaveRex.DataAccess.Sqlite.Repositories
         /// <inheritdoc />
         public UserSetting GetByKeyAndUser(string key, long userId)
         {
-            var entites = Context.Connection
+            var entities = Context.Connection
                 .Query<UserSetting, User, UserSetting>(@"
                     select *
                     from UserSetting s
@@ -32,7 +32,7 @@ namespace QuaveRex.DataAccess.Sqlite.Repositories
                     }
                     , new { Key = key, UserId = userId });
 
-            return entites.SingleOrDefault();
+            return entities.SingleOrDefault();
         }
 
         /// <inheritdoc />
