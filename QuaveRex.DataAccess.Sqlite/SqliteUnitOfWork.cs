@@ -16,7 +16,7 @@ namespace QuaveRex.DataAccess.Sqlite
         [ThreadStatic]
         private static int _unitOfWorksCount;
         private readonly IFileManager _fileManager;
-        private bool _isCommited;
+        private bool _isCommitted;
 
         public IDocumentRepository DocumentRepository { get; }
         public IUserRepository UserRepository { get; }
@@ -58,7 +58,7 @@ namespace QuaveRex.DataAccess.Sqlite
                 throw new InvalidOperationException("Unit of Work is in read-only mode.");
             }
 
-            _isCommited = true;
+            _isCommitted = true;
         }
 
         public void Dispose()
@@ -101,7 +101,7 @@ namespace QuaveRex.DataAccess.Sqlite
                 return;
             }
 
-            if (_isCommited)
+            if (_isCommitted)
             {
                 _transaction?.Complete();
             }
