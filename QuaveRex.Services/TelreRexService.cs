@@ -468,20 +468,17 @@ namespace QuaveRex.Services
         {
             if (IsBorgDisabled())
             {
-                var offlineValue = _globalSettingsManager.Get<string>(SettingKey.SecondaryTelreRexPath);
-                return offlineValue;
+                return _globalSettingsManager.Get<string>(SettingKey.SecondaryTelreRexPath);
             }
             else
             {
                 if (IsPreproductionApiVersionSelected())
                 {
-                    var prodValue = _globalSettingsManager.Get<string>(SettingKey.PreproductionTelreRexPath);
-                    return prodValue;
+                    return _globalSettingsManager.Get<string>(SettingKey.PreproductionTelreRexPath);
                 }
                 else
                 {
-                    var prodValue = _globalSettingsManager.Get<string>(SettingKey.TelreRexPath);
-                    return prodValue;
+                    return _globalSettingsManager.Get<string>(SettingKey.TelreRexPath);
                 }
 
             }
@@ -489,13 +486,11 @@ namespace QuaveRex.Services
         }
         private bool IsBorgDisabled()
         {
-            var isBorgDisabled = _globalSettingsManager.Get<bool>(SettingKey.Global.ShouldDisableBorg);
-            return isBorgDisabled;
+            return _globalSettingsManager.Get<bool>(SettingKey.Global.ShouldDisableBorg);
         }
         private bool IsPreproductionApiVersionSelected()
         {
-            var preprodEnabled = _globalSettingsManager.Get<bool>(SettingKey.Global.PreproductionEnabled);
-            return preprodEnabled;
+            return _globalSettingsManager.Get<bool>(SettingKey.Global.PreproductionEnabled);
         }
     }
 }
