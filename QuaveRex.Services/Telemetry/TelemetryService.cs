@@ -150,9 +150,9 @@ namespace QuaveRex.Services.Telemetry
             return true;
         }
 
-        private TPlayload InitializePayload<TPlayload>(Action<TPlayload> payloadInitializer) where TPlayload : IEventPayload, new()
+        private TPayload InitializePayload<TPayload>(Action<TPayload> payloadInitializer) where TPayload : IEventPayload, new()
         {
-            TPlayload payload = new TPlayload
+            TPayload payload = new TPayload
             {
                 OSVersion = _runtimeInfo.OSVersion,
                 ApplicationVersion = _runtimeInfo.Version,
@@ -164,9 +164,9 @@ namespace QuaveRex.Services.Telemetry
             return payload;
         }
 
-        private bool IsTypeImplementedByEvent(Type eventType, Type implemenetedType)
+        private bool IsTypeImplementedByEvent(Type eventType, Type implementedType)
         {
-            return eventType.GetInterfaces().Any(x => x.IsGenericType && x.GetGenericTypeDefinition() == implemenetedType);
+            return eventType.GetInterfaces().Any(x => x.IsGenericType && x.GetGenericTypeDefinition() == implementedType);
         }
     }
 }
