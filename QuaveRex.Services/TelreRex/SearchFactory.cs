@@ -13,7 +13,7 @@ namespace QuaveRex.Services.TelreRex
                 .PointInTime(date)
                 .Filter(new Filter { Field = "nro", Eq = nro })
                 .Filter(new Filter { Field = "version", In = versions })
-                .Size(25);
+                .Size(Search.MaxSize);
             
             return search;
         }
@@ -47,7 +47,7 @@ namespace QuaveRex.Services.TelreRex
             var search = new Search()
                 .Fields("nro", "version", "userHistory", "contentChangeDate", "metadataChangeDate", "documentMainType", "documentType", "hasContent")
                 .PointInTime(date)
-                .Size(25);
+                .Size(Search.MaxSize);
 
             if (lastSynchronizationDate != null)
             {
@@ -67,7 +67,7 @@ namespace QuaveRex.Services.TelreRex
                 .Fields("nro", "version", "objectValidity")
                 .PointInTime(date)
                 .Filter(new Filter { Field = "thesisDocumentNro", Eq = nro })
-                .Size(25);
+                .Size(Search.MaxSize);
             
             return search;
         }
@@ -113,7 +113,7 @@ namespace QuaveRex.Services.TelreRex
             var search = new Search()
                 .Fields("nro", "actHistory")
                 .Filter(new Filter { Field = "nro", Eq = nro })
-                .Size(25);
+                .Size(Search.MaxSize);
 
             return search;
         }
@@ -134,7 +134,7 @@ namespace QuaveRex.Services.TelreRex
             var search = new Search {VersionBasedOnPit = false}
                 .Fields("version", "effectiveDate", "expirationDate")
                 .Filter(new Filter { Field = "nro", Eq = nro })
-                .Size(25);
+                .Size(Search.MaxSize);
             
             return search;
         }
@@ -144,7 +144,7 @@ namespace QuaveRex.Services.TelreRex
             var search = new Search()
                 .Fields("nro", "sipUrl")
                 .Filter(new Filter { Field = "nro", In = nros})
-                .Size(25);
+                .Size(Search.MaxSize);
             
             return search;
         }
