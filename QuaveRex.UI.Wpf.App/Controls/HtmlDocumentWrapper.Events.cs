@@ -12,7 +12,7 @@ namespace QuaveRex.UI.Wpf.App.Controls
             _internetExplorerPrintEventsWrapper.PrintTemplateTeardown += RestorePrintPageSetupDefaults;
         }
 
-        private void DeattachEvents()
+        private void DetachEvents()
         {
             _internetExplorerPrintEventsWrapper.PrintTemplateTeardown -= RestorePrintPageSetupDefaults;
             ChangeEventHandlers(false);

@@ -44,7 +44,7 @@ namespace QuaveRex.UI.Wpf.App.Controls
 
         public void Dispose()
         {
-            DeattachEvents();
+            DetachEvents();
             Marshal.ReleaseComObject(_windowEvents);
             Marshal.ReleaseComObject(_htmlDocument);
             _internetExplorerPrintPageSetup.Dispose();
@@ -251,7 +251,7 @@ namespace QuaveRex.UI.Wpf.App.Controls
         public void Print(string documentTitle)
         {
             SetupPrintPage(documentTitle);
-            ((DispHTMLDocument)_htmlDocument).execCommand("Print", true, null);
+            _htmlDocument.execCommand("Print", true, null);
         }
 
         private void RaiseSizeChanged(IHTMLEventObj e)
@@ -377,7 +377,7 @@ namespace QuaveRex.UI.Wpf.App.Controls
         private bool ScrollDocumentByWheel(IHTMLEventObj e)
         {
             dynamic delta = ((dynamic)e).wheelDelta;
-            IHTMLWindow2 window2 = _htmlDocument.parentWindow;
+            IHTMLWindow2 window = _htmlDocument.parentWindow;
             dynamic htmlElement = _htmlDocument.documentElement;
 
             try
@@ -388,12 +388,12 @@ namespace QuaveRex.UI.Wpf.App.Controls
                     return false;
                 }
 
-                window2.scrollBy(0, -delta);
+                window.scrollBy(0, -delta);
                 Scroll?.Invoke(htmlElement.scrollTop);
             }
             finally
             {
-                Marshal.ReleaseComObject(window2);
+                Marshal.ReleaseComObject(window);
                 Marshal.ReleaseComObject(htmlElement);
             }
             return true;
@@ -432,18 +432,18 @@ namespace QuaveRex.UI.Wpf.App.Controls
         {
             int keyCode = e.keyCode;
             dynamic htmlElement = _htmlDocument.documentElement;
-            IHTMLWindow2 window2 = _htmlDocument.parentWindow;
+            IHTMLWindow2 window = _htmlDocument.parentWindow;
 
             try
             {
                 int delta = htmlElement.clientHeight;
-                window2.scrollBy(0, keyCode == PageDownKeyCode ? delta : -delta);
+                window.scrollBy(0, keyCode == PageDownKeyCode ? delta : -delta);
                 Scroll?.Invoke(htmlElement.scrollTop);
             }
             finally
             {
                 Marshal.ReleaseComObject(htmlElement);
-                Marshal.ReleaseComObject(window2);
+                Marshal.ReleaseComObject(window);
             }
 
         }
