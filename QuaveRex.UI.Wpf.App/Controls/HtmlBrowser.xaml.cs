@@ -233,9 +233,9 @@ namespace QuaveRex.UI.Wpf.App.Controls
 
             _document = new HtmlDocumentWrapper((HTMLDocument) WebBrowser.Document);
 
-            _document.Scroll += (i =>
+            _document.Scroll += (position =>
             {
-                _scrollPosition = i;
+                _scrollPosition = position;
                 VerticalScrollBar.Value = _scrollPosition;
             });
 
