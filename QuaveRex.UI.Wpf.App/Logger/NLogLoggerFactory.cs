@@ -16,8 +16,8 @@ namespace QuaveRex.UI.Wpf.App.Logger
         {
             if (!LogManager.Configuration.Variables.ContainsKey(GlobalPathKey))
             {
-                string dbPath = fileManager.GetDirectoryPath(FileStorage.UserProfile);
-                LogManager.Configuration.Variables.Add(GlobalPathKey, new SimpleLayout(dbPath));
+                string userProfilePath = fileManager.GetDirectoryPath(FileStorage.UserProfile);
+                LogManager.Configuration.Variables.Add(GlobalPathKey, new SimpleLayout(userProfilePath));
             }
         }
 

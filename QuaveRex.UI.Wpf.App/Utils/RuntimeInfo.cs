@@ -19,9 +19,9 @@ namespace QuaveRex.UI.Wpf.App.Utils
 
         private void SetVersion()
         {
-            var version = Assembly.GetExecutingAssembly().GetName();
+            var assemblyName = Assembly.GetExecutingAssembly().GetName();
 
-            Version = $"{version.Version.Major}.{version.Version.Minor}.{version.Version.Build}";
+            Version = $"{assemblyName.Version.Major}.{assemblyName.Version.Minor}.{assemblyName.Version.Build}";
         }
     }
 }
