@@ -24,7 +24,7 @@ namespace QuaveRex.UI.Wpf.App.Views.DocumentBrowser
             };
 
             // Workaround - This user control is reloaded only when a document is opened
-            // Visibility is changing from Collapsed to Visibile every time when a user opens a document.
+            // Visibility is changing from Collapsed to Visible every time when a user opens a document.
             // We hook into this event and refresh search results.
             IsVisibleChanged += (sender, args) =>
             {
