@@ -4,6 +4,6 @@ namespace QuaveRex.Infrastructure.Logic.Synchronization
 {
     public interface IOutdatedCommentariesSource
     {
-        OutdatedCommentaries GetDocuments(SynchronizationData synchronizationData, IList<DocumentBasicData> existingDocument);
+        OutdatedCommentaries GetDocuments(SynchronizationData synchronizationData, IList<DocumentBasicData> existingDocuments);
     }
 }

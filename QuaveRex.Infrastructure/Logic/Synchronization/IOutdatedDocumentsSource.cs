@@ -4,6 +4,6 @@ namespace QuaveRex.Infrastructure.Logic.Synchronization
 {
     public interface IOutdatedDocumentsSource
     {
-        IList<DocumentBasicData> GetDocuments(SynchronizationData synchronizationData, IList<DocumentBasicData> existingDocument);
+        IList<DocumentBasicData> GetDocuments(SynchronizationData synchronizationData, IList<DocumentBasicData> existingDocuments);
     }
 }

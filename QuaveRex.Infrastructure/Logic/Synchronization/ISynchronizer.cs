@@ -5,7 +5,7 @@ namespace QuaveRex.Infrastructure.Logic.Synchronization
 {
     public interface ISynchronizer<T> : ISynchronizer
     {
-        Task<T> Download(DocumentBasicData documents, SynchronizationData synchronizationData);
+        Task<T> Download(DocumentBasicData document, SynchronizationData synchronizationData);
 
         void Save(T data, SynchronizationData synchronizationData);
     }
