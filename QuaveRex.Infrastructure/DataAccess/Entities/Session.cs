@@ -11,8 +11,8 @@ namespace QuaveRex.Infrastructure.DataAccess.Entities
         public SessionError? Error { get; private set; }
         public bool IsAuthenticated => Error == null && SessionId != null;
 
-        public static Session CreateValid(string sessionId, string user) =>
-            new Session { SessionId = sessionId, UserName = user };
+        public static Session CreateValid(string sessionId, string userName) =>
+            new Session { SessionId = sessionId, UserName = userName };
 
         public static Session CreateInvalid(SessionError error) => new Session { Error = error };
     }
