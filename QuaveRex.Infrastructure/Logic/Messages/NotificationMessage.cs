@@ -1,6 +1,5 @@
 using System;
 using QuaveRex.Infrastructure.Common;
-using QuaveRex.Infrastructure.Logic.Messages;
 
 namespace QuaveRex.Infrastructure.Logic.Messages
 {
