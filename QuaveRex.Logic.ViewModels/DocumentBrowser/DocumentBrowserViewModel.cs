@@ -41,7 +41,7 @@ namespace QuaveRex.Logic.ViewModels.DocumentBrowser
         private readonly ITelreRexService _telreRexService;
         private readonly IUserContext _userContext;
         private readonly SynchronizationContext _synchronizationContext = SynchronizationContext.Current;
-        private string _displayedFragmendId;
+        private string _displayedFragmentId;
         private string _displayedEditorialUnit;
         private string _documentUrl;
 
@@ -206,7 +206,7 @@ namespace QuaveRex.Logic.ViewModels.DocumentBrowser
 
         public override async void Initialize()
         {
-            _displayedFragmendId = "1";
+            _displayedFragmentId = "1";
             LoadUserFontSettings();
 
             await Load();
@@ -230,11 +230,11 @@ namespace QuaveRex.Logic.ViewModels.DocumentBrowser
         private void LoadUserFontSettings()
         {
             var fontFamily = (FontFamily)_userSettingsManager.Get(SettingKey.User.UserPreferredFontFamilyId, (int)FontFamily.Arial);
-            var fontBackground = (Contrast)_userSettingsManager.Get(SettingKey.User.Contrast, (int)Contrast.High);
+            var contrast = (Contrast)_userSettingsManager.Get(SettingKey.User.Contrast, (int)Contrast.High);
 
             _styleTransformer.FontFamily = fontFamily.GetDescription();
             _styleTransformer.FontSize = _userSettingsManager.Get(SettingKey.User.UserPreferredFontSize, (byte)12);
-            _styleTransformer.FontColor = fontBackground.GetDescription();
+            _styleTransformer.FontColor = contrast.GetDescription();
         }
 
         private async Task Load(bool reloadOnlyFragment = false)
@@ -268,10 +268,10 @@ namespace QuaveRex.Logic.ViewModels.DocumentBrowser
                         return;
                     }
 
-                    var sip = uow.BriefcaseRepository.GetSipUrlByUserAndDocument(_userContext.User.Id, document.Id);
-                    sip = sip ?? uow.HistoryRepository.GetSipUrlByUserAndDocument(_userContext.User.Id, document.Id);
+                    var sipUrl = uow.BriefcaseRepository.GetSipUrlByUserAndDocument(_userContext.User.Id, document.Id);
+                    sipUrl = sipUrl ?? uow.HistoryRepository.GetSipUrlByUserAndDocument(_userContext.User.Id, document.Id);
 
-                    _documentUrl = sip;
+                    _documentUrl = sipUrl;
                     IsVersioned = uow.DocumentRepository.HasHistory(document.Id);
                     document.DocumentHistory = uow.DocumentHistoryRepository.GetByDocumentNro(document.Nro);
 
@@ -289,7 +289,7 @@ namespace QuaveRex.Logic.ViewModels.DocumentBrowser
                 
                 _styleTransformer.Reset();
 
-                _documentTransformer.Load(document, html, _styleTransformer.ToString(), _displayedFragmendId);
+                _documentTransformer.Load(document, html, _styleTransformer.ToString(), _displayedFragmentId);
 
                 TextSearcher.SetParams(new TextSearcherParams(_documentTransformer, document.DocumentMainType));
                 TextSearcher.Initialize();
@@ -377,7 +377,7 @@ namespace QuaveRex.Logic.ViewModels.DocumentBrowser
         private async void ReloadDocument(long nro, long version)
         {
             SetDocumentIdentifiers(new DocumentBrowserParams(nro, version, null, false));
-            _displayedFragmendId = "1";
+            _displayedFragmentId = "1";
 
             PersistState();
 
@@ -466,7 +466,7 @@ namespace QuaveRex.Logic.ViewModels.DocumentBrowser
         {
             Messenger.Register<NavigateToFragmentMessage>(this, async msg =>
             {
-                _displayedFragmendId = msg.TargetFragmentId;
+                _displayedFragmentId = msg.TargetFragmentId;
                 await Load(true);
             });
         }
