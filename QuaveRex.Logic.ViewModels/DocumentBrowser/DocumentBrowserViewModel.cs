@@ -233,7 +233,7 @@ namespace QuaveRex.Logic.ViewModels.DocumentBrowser
             var contrast = (Contrast)_userSettingsManager.Get(SettingKey.User.Contrast, (int)Contrast.High);
 
             _styleTransformer.FontFamily = fontFamily.GetDescription();
-            _styleTransformer.FontSize = _userSettingsManager.Get(SettingKey.User.UserPreferredFontSize, (byte)12);
+            _styleTransformer.FontSize = _userSettingsManager.Get(SettingKey.User.UserPreferredFontSize, Consts.DefaultFontSize);
             _styleTransformer.FontColor = contrast.GetDescription();
         }
 

@@ -262,8 +262,8 @@ namespace QuaveRex.Logic.ViewModels.DocumentBrowser
         /// </summary>
         private void LoadUserExportSettings()
         {
-            SetFontSizeWithoutApplying(_userSettingsManager.Get<byte>(SettingKey.User.ExportFontSize, 12));
-            SetFontFamilyWithoutApplying((FontFamily)_userSettingsManager.Get<int>(SettingKey.User.ExportFontFamily, 1));
+            SetFontSizeWithoutApplying(_userSettingsManager.Get<byte>(SettingKey.User.ExportFontSize, Consts.DefaultFontSize));
+            SetFontFamilyWithoutApplying((FontFamily)_userSettingsManager.Get<int>(SettingKey.User.ExportFontFamily, (int)FontFamily.OpenSans));
             SetAreMetricsIncludedWithoutApplying(_userSettingsManager.Get<bool>(SettingKey.User.ExportAreMetricsIncluded, true));
             SetAreFootnotesIncludedWithoutApplying(_userSettingsManager.Get<bool>(SettingKey.User.ExportAreFootnotesIncluded, true));
         }

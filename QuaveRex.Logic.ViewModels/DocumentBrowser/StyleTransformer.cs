@@ -109,7 +109,7 @@ namespace QuaveRex.Logic.ViewModels.DocumentBrowser
         /// <param name="body">Body tag of the style.</param>
         private void SetFontSize(StringBuilder body)
         {
-            var fontSize = FontSize == 0 ? (byte)12 : FontSize;
+            var fontSize = FontSize == 0 ? Consts.DefaultFontSize : FontSize;
             Replace(body, @"font-size: (?<value>[^;]+)pt;", $"{fontSize.ToString()}");
         }
 
