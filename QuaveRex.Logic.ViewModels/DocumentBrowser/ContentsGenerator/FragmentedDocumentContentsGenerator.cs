@@ -30,7 +30,7 @@ namespace QuaveRex.Logic.ViewModels.DocumentBrowser.ContentsGenerator
                 Children = new List<ContentsElement>()
             };
 
-            if ((long?) (tableOfContentsChildDto.FragmentId) == defaultFragmentId)
+            if (tableOfContentsChildDto.FragmentId == defaultFragmentId)
             {
                 contentsElement.IsDefault = true;
 

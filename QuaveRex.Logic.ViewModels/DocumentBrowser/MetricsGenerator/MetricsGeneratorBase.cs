@@ -46,7 +46,7 @@ namespace QuaveRex.Logic.ViewModels.DocumentBrowser.MetricsGenerator
             };
 
         protected string ConvertDateTimeToString(DateTime dateTime)
-            => DateTimeExtensions.ConvertToDayFullMonthYearString(DateTimeExtensions.ConvertFromUtc(dateTime));
+            => dateTime.ConvertFromUtc().ConvertToDayFullMonthYearString();
 
         protected string GenerateRibbonImage(string text, string color)
         {

@@ -67,14 +67,13 @@ namespace QuaveRex.Logic.ViewModels.Documents.Filters
 
         private bool IsFromThisWeek(DateTime date)
         {
-            var isFromBeginningOfYear = date.Year != _utcNowDate.Year;
-            if (isFromBeginningOfYear)
+            var isFromAnotherYear = date.Year != _utcNowDate.Year;
+            if (isFromAnotherYear)
             {
                 return false;
             }
 
-            var isFromThisWeek = date.GetWeekOfYear() == _utcNowDate.GetWeekOfYear();
-            return isFromThisWeek;
+            return date.GetWeekOfYear() == _utcNowDate.GetWeekOfYear();
         }
 
         private bool IsFromPreviousWeek(DateTime date)
@@ -84,8 +83,7 @@ namespace QuaveRex.Logic.ViewModels.Documents.Filters
                 return false;
             }
 
-            var isFromPreviousWeek = date.GetWeekOfYear() == _utcNowDate.AddDays(-7).GetWeekOfYear();
-            return isFromPreviousWeek;
+            return date.GetWeekOfYear() == _utcNowDate.AddDays(-7).GetWeekOfYear();
         }
     }
 }
