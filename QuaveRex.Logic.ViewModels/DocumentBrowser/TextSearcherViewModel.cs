@@ -125,12 +125,12 @@ namespace QuaveRex.Logic.ViewModels.DocumentBrowser
             if (Results == null || _results == null)
                 return;
 
-            var iterator = Results.Count;
+            var index = Results.Count;
             var counter = 0;
 
-            while (iterator < _results.Count && counter < DefaultResultsCount)
+            while (index < _results.Count && counter < DefaultResultsCount)
             {
-                Results.Add(_results[iterator++]);
+                Results.Add(_results[index++]);
                 counter++;
             }
         }

@@ -64,14 +64,14 @@ namespace QuaveRex.Logic.ViewModels.DocumentVersions
 
         public override void SetParams(object @params)
         {
-            if (!(@params is DocumentVersionsParams paramsObject))
+            if (!(@params is DocumentVersionsParams documentVersionsParams))
             {
                 Logger.Warn("No valid parameters provided.");
                 return;
             }
 
-            _nro = paramsObject.Nro;
-            _version = paramsObject.Version;
+            _nro = documentVersionsParams.Nro;
+            _version = documentVersionsParams.Version;
         }
 
         public override void Initialize()

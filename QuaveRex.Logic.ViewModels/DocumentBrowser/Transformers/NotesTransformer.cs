@@ -21,13 +21,13 @@ namespace QuaveRex.Logic.ViewModels.DocumentBrowser.Transformers
                                    .ToList();
             foreach (XElement element in elements)
             {
-                var a = new XElement("a");
-                a.SetAttributeValue("class",element.Attribute("class").Value);
-                a.SetAttributeValue(DocumentCustomAttributes.DataType, DocumentAnchorDataType.Tooltip.ToString());
-                a.SetAttributeValue(DocumentCustomAttributes.DataValue, element.Attribute("id").Value.Split('_')[1]);
-                a.SetValue(element.Value);
+                var anchor = new XElement("a");
+                anchor.SetAttributeValue("class",element.Attribute("class").Value);
+                anchor.SetAttributeValue(DocumentCustomAttributes.DataType, DocumentAnchorDataType.Tooltip.ToString());
+                anchor.SetAttributeValue(DocumentCustomAttributes.DataValue, element.Attribute("id").Value.Split('_')[1]);
+                anchor.SetValue(element.Value);
 
-                element.ReplaceWith(a);
+                element.ReplaceWith(anchor);
             }
         }
 
