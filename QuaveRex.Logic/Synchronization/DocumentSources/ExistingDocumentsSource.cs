@@ -32,14 +32,14 @@ namespace QuaveRex.Logic.Synchronization.DocumentSources
 			Task<IList<DocumentBasicData>> historyTask = GetHistoryDocuments(synchronizationData);
 			Task<IList<DocumentBasicData>> briefcaseTask = GetBriefcaseDocuments(synchronizationData);
 			IList<DocumentBasicData> history = await historyTask;
-			IList<DocumentBasicData> source = await briefcaseTask;
+			IList<DocumentBasicData> briefcase = await briefcaseTask;
 			try
 			{
-				IList<Document> databaseDocuments = GetDatabaseDocuments(GetNros(history, source));
+				IList<Document> databaseDocuments = GetDatabaseDocuments(GetNros(history, briefcase));
 				return new ExistingDocuments
 				{
 					History = FilterDocumentsByDb(history, databaseDocuments),
-					Briefcase = FilterDocumentsByDb(source, databaseDocuments)
+					Briefcase = FilterDocumentsByDb(briefcase, databaseDocuments)
 				};
 			}
 			catch (System.Exception e)

@@ -46,14 +46,14 @@ namespace QuaveRex.Logic.Synchronization.DocumentSources
 
             var filteredHistoryDocuments = FilterHistory(synchronizationData.User, historyTask.Result);
             var filteredBriefcaseDocuments = FilterBriefcase(synchronizationData.User, briefcaseTask.Result.Documents);
-            var filteredDocumentsDocuments = FilterDocuments(filteredHistoryDocuments, filteredBriefcaseDocuments);
+            var filteredDocuments = FilterDocuments(filteredHistoryDocuments, filteredBriefcaseDocuments);
 
             return new NewDocuments
             {
                 History = filteredHistoryDocuments.NewDocuments,
                 Briefcase = filteredBriefcaseDocuments.NewDocuments,
-                Documents = filteredDocumentsDocuments.NewDocuments,
-                DocumentsWithoutContent = filteredDocumentsDocuments.DocumentsWithoutContent,
+                Documents = filteredDocuments.NewDocuments,
+                DocumentsWithoutContent = filteredDocuments.DocumentsWithoutContent,
                 BriefcaseSyncActualizationId = briefcaseTask.Result.ActualizationId
             };
         }

@@ -21,19 +21,19 @@ namespace QuaveRex.Logic.Synchronization.DocumentSources
 
 		public List<DocumentBasicData> GetNotSynchronizedDocuments(User user)
 		{
-			List<History> list;
+			List<History> history;
 			using (IUnitOfWork unitOfWork = _unitOfWorkFactory.Create())
 			{
-				list = unitOfWork.HistoryRepository.GetAllBasicData(user.Id).Where((History h) => !h.Document.IsSynchronized).ToList();
+				history = unitOfWork.HistoryRepository.GetAllBasicData(user.Id).Where((History h) => !h.Document.IsSynchronized).ToList();
 			}
-			List<Briefcase> list2;
-			using (IUnitOfWork unitOfWork2 = _unitOfWorkFactory.Create())
+			List<Briefcase> briefcase;
+			using (IUnitOfWork unitOfWork = _unitOfWorkFactory.Create())
 			{
-				list2 = unitOfWork2.BriefcaseRepository.GetAllBasicData(user.Id).Where((Briefcase b) => !b.Document.IsSynchronized).ToList();
+				briefcase = unitOfWork.BriefcaseRepository.GetAllBasicData(user.Id).Where((Briefcase b) => !b.Document.IsSynchronized).ToList();
 			}
-			IEnumerable<(Document Document, System.DateTime Date)> first = list.Select((History h) => (Document: h.Document, Date: h.Date));
-			IEnumerable<(Document Document, System.DateTime Date)> second = list2.Select((Briefcase b) => (Document: b.Document, Date: b.Date));
-			return (from d in first.Concat(second).OrderByDescending<(Document Document, System.DateTime Date), System.DateTime>(((Document Document, System.DateTime Date) d) => d.Date)
+			IEnumerable<(Document Document, System.DateTime Date)> historyDocuments = history.Select((History h) => (Document: h.Document, Date: h.Date));
+			IEnumerable<(Document Document, System.DateTime Date)> briefcaseDocuments = briefcase.Select((Briefcase b) => (Document: b.Document, Date: b.Date));
+			return (from d in historyDocuments.Concat(briefcaseDocuments).OrderByDescending<(Document Document, System.DateTime Date), System.DateTime>(((Document Document, System.DateTime Date) d) => d.Date)
 				select d.Document).Select(GetDocumentBasicData).Distinct()
 				.ToList();
 		}

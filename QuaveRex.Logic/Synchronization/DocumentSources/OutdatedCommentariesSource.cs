@@ -47,28 +47,28 @@ namespace QuaveRex.Logic.Synchronization.DocumentSources
 
 		private OutdatedCommentaries GetCommentaries(IList<DocumentBasicData> documents)
 		{
-			List<DocumentBasicData> list2 = new List<DocumentBasicData>();
-			DocumentBasicDataAdapter documentBasicDataUpdater = new DocumentBasicDataAdapter();
-			List<DocumentBasicData> source = documents.Where((DocumentBasicData x) => x.DocumentType == DocumentType.Commentary).ToList();
+			List<DocumentBasicData> commentariesToFullSynchronization = new List<DocumentBasicData>();
+			DocumentBasicDataAdapter documentBasicDataAdapter = new DocumentBasicDataAdapter();
+			List<DocumentBasicData> commentaries = documents.Where((DocumentBasicData x) => x.DocumentType == DocumentType.Commentary).ToList();
 			List<Document> commentariesFromDb = GetCommentariesFromDb();
-			foreach (DocumentBasicData item in source)
+			foreach (DocumentBasicData commentary in commentaries)
 			{
-				TableOfContents tableOfContentsFromDb = GetTableOfContentsFromDb(item);
+				TableOfContents tableOfContentsFromDb = GetTableOfContentsFromDb(commentary);
 				if (tableOfContentsFromDb?.Contents == null)
 				{
 					continue;
 				}
-				List<DocumentBasicData> list3 = JsonConvert.DeserializeObject<LocalCommentaryRefsResultDto>(tableOfContentsFromDb.Contents).LocalCommentaryRefs.Select((CommentaryRefDto x) => documentBasicDataUpdater.Adapt(x)).ToList();
-				SetTableOfContentsId(list3, tableOfContentsFromDb.Id);
-				foreach (DocumentBasicData content in list3)
+				List<DocumentBasicData> localCommentaries = JsonConvert.DeserializeObject<LocalCommentaryRefsResultDto>(tableOfContentsFromDb.Contents).LocalCommentaryRefs.Select((CommentaryRefDto x) => documentBasicDataAdapter.Adapt(x)).ToList();
+				SetTableOfContentsId(localCommentaries, tableOfContentsFromDb.Id);
+				foreach (DocumentBasicData localCommentary in localCommentaries)
 				{
-					if (!commentariesFromDb.Any((Document x) => x.Nro == content.Nro && x.Version == content.Version))
+					if (!commentariesFromDb.Any((Document x) => x.Nro == localCommentary.Nro && x.Version == localCommentary.Version))
 					{
-						list2.Add(content);
+						commentariesToFullSynchronization.Add(localCommentary);
 					}
 				}
 			}
-			return CreateOutdatedCommentaries(commentariesFromDb, list2);
+			return CreateOutdatedCommentaries(commentariesFromDb, commentariesToFullSynchronization);
 		}
 
 		private TableOfContents GetTableOfContentsFromDb(DocumentBasicData document)
@@ -98,11 +98,11 @@ namespace QuaveRex.Logic.Synchronization.DocumentSources
 
 		private List<DocumentBasicData> GetCommentariesToPartialSynchronization(IList<Document> dbCommentaries)
 		{
-			List<Document> source = FilterDocumentsToSynchronization(dbCommentaries);
-			DocumentBasicDataAdapter documentBasicDataUpdater = new DocumentBasicDataAdapter();
-			return source.Select(delegate(Document document)
+			List<Document> documentsToSynchronization = FilterDocumentsToSynchronization(dbCommentaries);
+			DocumentBasicDataAdapter documentBasicDataAdapter = new DocumentBasicDataAdapter();
+			return documentsToSynchronization.Select(delegate(Document document)
 			{
-				DocumentBasicData documentBasicData = documentBasicDataUpdater.Adapt(document);
+				DocumentBasicData documentBasicData = documentBasicDataAdapter.Adapt(document);
 				documentBasicData.HasContent = true;
 				return documentBasicData;
 			}).ToList();
