@@ -57,20 +57,20 @@ namespace QuaveRex.Logic.Synchronization.Synchronizers
         }
 
         public async Task<Document> Download(
-            DocumentBasicData documents,
+            DocumentBasicData document,
             SynchronizationData synchronizationData
         )
         {
             try
             {
-                if (!IsSupported(documents))
+                if (!IsSupported(document))
                 {
                     return null;
                 }
 
-                var commentaries = GetCommentaries(new List<DocumentBasicData> {documents});
+                var commentaries = GetCommentaries(new List<DocumentBasicData> {document});
 
-                var commentary = commentaries.First(x => x.Nro == documents.Nro && x.Version == documents.Version);
+                var commentary = commentaries.First(x => x.Nro == document.Nro && x.Version == document.Version);
                 var nro = commentary.Nro;
 
                 var commentaryHistoryContent = await _telreRexService.GetCommentaryHistory(synchronizationData.Session, nro);

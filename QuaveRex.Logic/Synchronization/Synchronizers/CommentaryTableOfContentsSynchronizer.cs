@@ -60,13 +60,13 @@ namespace QuaveRex.Logic.Synchronization.Synchronizers
             }, synchronizationData);
         }
 
-        public async Task<List<Document>> Download(DocumentBasicData documents, SynchronizationData synchronizationData)
+        public async Task<List<Document>> Download(DocumentBasicData document, SynchronizationData synchronizationData)
         {
             try
             {
-                if (!IsSupported(documents)) return null;
+                if (!IsSupported(document)) return null;
 
-                return await DownloadDocuments(new List<DocumentBasicData> { documents }, synchronizationData);
+                return await DownloadDocuments(new List<DocumentBasicData> { document }, synchronizationData);
             }
             catch (Exception e)
             {
@@ -108,9 +108,9 @@ namespace QuaveRex.Logic.Synchronization.Synchronizers
 
             if (commentaryTableOfContents == null)
             {
-                var comm = commentariesCopy.FirstOrDefault();
+                var firstCommentary = commentariesCopy.FirstOrDefault();
                 
-                _logger.Warn($"The table of contents for commentary {comm?.Nro}/{comm?.Version} is null.");
+                _logger.Warn($"The table of contents for commentary {firstCommentary?.Nro}/{firstCommentary?.Version} is null.");
 
                 return new List<Document>();
             }

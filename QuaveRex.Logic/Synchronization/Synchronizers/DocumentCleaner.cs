@@ -40,17 +40,17 @@ namespace QuaveRex.Logic.Synchronization.Synchronizers
 
                 var orphansToRemove = FilterCommentaries(orphanedNros);
 
-                foreach (var orphanId in orphansToRemove)
+                foreach (var orphanNro in orphansToRemove)
                 {
                     try
                     {
                         using (IUnitOfWork unitOfWork = _unitOfWorkFactory.Create())
                         {
-                            _logger.Debug($"Removing document {orphanId}.");
-                            unitOfWork.ThesisRepository.DeleteByDocumentNro(orphanId);
-                            unitOfWork.TableOfContentsRepository.DeleteByDocumentNro(orphanId);
-                            unitOfWork.DocumentHistoryRepository.DeleteByDocumentNro(orphanId);
-                            unitOfWork.DocumentRepository.DeleteByNro(orphanId);
+                            _logger.Debug($"Removing document {orphanNro}.");
+                            unitOfWork.ThesisRepository.DeleteByDocumentNro(orphanNro);
+                            unitOfWork.TableOfContentsRepository.DeleteByDocumentNro(orphanNro);
+                            unitOfWork.DocumentHistoryRepository.DeleteByDocumentNro(orphanNro);
+                            unitOfWork.DocumentRepository.DeleteByNro(orphanNro);
                             unitOfWork.Commit();
                         }
 
@@ -62,7 +62,7 @@ namespace QuaveRex.Logic.Synchronization.Synchronizers
                     }
                     catch (Exception ex)
                     {
-                        _logger.Error(ex, $"Removing {orphanId} failed.");
+                        _logger.Error(ex, $"Removing {orphanNro} failed.");
                     }
                 }
 
@@ -82,7 +82,7 @@ namespace QuaveRex.Logic.Synchronization.Synchronizers
                 return orphanedDocuments;
             }
 
-            var orphansToPreseve = new System.Collections.Generic.List<long>();
+            var orphansToPreserve = new System.Collections.Generic.List<long>();
             var remainingOrphans = new System.Collections.Generic.List<long>(orphanedDocuments);
 
             while (remainingOrphans.Count > 0) 
@@ -106,13 +106,13 @@ namespace QuaveRex.Logic.Synchronization.Synchronizers
 
                 if(documentsForTableOfContents.Any(nro => orphanedDocuments.All(o => o != nro)))
                 {
-                    orphansToPreseve.AddRange(orphanedDocuments.Where(orphanNro => documentsForTableOfContents.Contains(orphanNro)));
+                    orphansToPreserve.AddRange(orphanedDocuments.Where(orphanNro => documentsForTableOfContents.Contains(orphanNro)));
                 }
 
                 remainingOrphans.RemoveAll(nro => documentsForTableOfContents.Contains(nro));
             }
 
-            return orphanedDocuments.Where(o => !orphansToPreseve.Contains(o));
+            return orphanedDocuments.Where(o => !orphansToPreserve.Contains(o));
         }
     }
 }

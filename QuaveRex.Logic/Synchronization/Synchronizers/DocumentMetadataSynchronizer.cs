@@ -442,7 +442,7 @@ namespace QuaveRex.Logic.Synchronization.Synchronizers
                 return null;
             }
 
-            var firstWordFragment = await _telreRexService.GetDefaultDocumentFragment(
+            var defaultFragment = await _telreRexService.GetDefaultDocumentFragment(
                 synchronizationData.Session, document.Nro, document.Version,
                 synchronizationData.StartDate);
 
@@ -450,7 +450,7 @@ namespace QuaveRex.Logic.Synchronization.Synchronizers
             {
                 Checksum = Checksum.Generate(tableOfContents),
                 Contents = tableOfContents,
-                DefaultFragmentId = firstWordFragment?.FragmentId
+                DefaultFragmentId = defaultFragment?.FragmentId
             };
         }
 

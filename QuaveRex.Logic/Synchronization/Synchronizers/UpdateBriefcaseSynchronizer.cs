@@ -62,8 +62,8 @@ namespace QuaveRex.Logic.Synchronization.Synchronizers
 
         private void SaveNewBriefcase(IList<DocumentBasicData> documents, SynchronizationData synchronizationData)
         {
-            var history = _synchronizerFactory.CreateNewDocumentsInBriefcaseSynchronizer();
-            history.Synchronize(documents, synchronizationData);
+            var briefcaseSynchronizer = _synchronizerFactory.CreateNewDocumentsInBriefcaseSynchronizer();
+            briefcaseSynchronizer.Synchronize(documents, synchronizationData);
         }
 
         private void RemoveCurrentUserBriefcase(IUnitOfWork unitOfWork, User user)
