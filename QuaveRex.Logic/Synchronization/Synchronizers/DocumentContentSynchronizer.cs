@@ -151,7 +151,7 @@ namespace QuaveRex.Logic.Synchronization.Synchronizers
                     synchronizationData.StartDate);
 
             documentContent.Content = string.IsNullOrWhiteSpace(content.Item1)
-                ? "<html xmlns=\"http://www.w3.org/1999/xhtml\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xsi:schemaLocation=\"http://www.w3.org/1999/xhtml ../XSD/andro-xhtml.xsd\"><body></body></html>"
+                ? Consts.DefaultContent
                 : content.Item1;
 
             documentContent.AbstractText = GetFormattedAbstractText(content.Item2);
@@ -170,7 +170,7 @@ namespace QuaveRex.Logic.Synchronization.Synchronizers
                     synchronizationData.StartDate);
 
             documentContent.Content = string.IsNullOrWhiteSpace(content)
-                ? "<html xmlns=\"http://www.w3.org/1999/xhtml\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xsi:schemaLocation=\"http://www.w3.org/1999/xhtml ../XSD/andro-xhtml.xsd\"><body></body></html>"
+                ? Consts.DefaultContent
                 : content;
 
             documentContent.AbstractText = null;

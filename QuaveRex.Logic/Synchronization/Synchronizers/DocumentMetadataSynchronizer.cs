@@ -409,13 +409,13 @@ namespace QuaveRex.Logic.Synchronization.Synchronizers
             if (documentFragment == null || !documentFragment.HasContent)
             {
                 _logger.Debug($"No content in {nro}/{version}");
-                return "<html xmlns=\"http://www.w3.org/1999/xhtml\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xsi:schemaLocation=\"http://www.w3.org/1999/xhtml ../XSD/andro-xhtml.xsd\"><body></body></html>";
+                return Consts.DefaultContent;
             }
 
             var fragmentsWithContent = fragments.Results.Where(r => !string.IsNullOrEmpty(r.Content)).ToList();
             if (!fragmentsWithContent.Any())
             {
-                return "<html xmlns=\"http://www.w3.org/1999/xhtml\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xsi:schemaLocation=\"http://www.w3.org/1999/xhtml ../XSD/andro-xhtml.xsd\"><body></body></html>";
+                return Consts.DefaultContent;
             }
 
             string fullContent;
@@ -427,7 +427,7 @@ namespace QuaveRex.Logic.Synchronization.Synchronizers
             catch (System.Exception e)
             {
                 _logger.Error(e, $"Error while handling content of {document.Nro}.");
-                fullContent = "<html xmlns=\"http://www.w3.org/1999/xhtml\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xsi:schemaLocation=\"http://www.w3.org/1999/xhtml ../XSD/andro-xhtml.xsd\"><body></body></html>";
+                fullContent = Consts.DefaultContent;
             }
 
             return fullContent;

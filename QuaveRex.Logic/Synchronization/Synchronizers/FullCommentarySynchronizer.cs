@@ -121,7 +121,7 @@ namespace QuaveRex.Logic.Synchronization.Synchronizers
 
             return !string.IsNullOrWhiteSpace(commentaryContent)
                 ? commentaryContent
-                : @"<html xmlns=""http://www.w3.org/1999/xhtml"" xmlns:xsi=""http://www.w3.org/2001/XMLSchema-instance"" xsi:schemaLocation=""http://www.w3.org/1999/xhtml ../XSD/andro-xhtml.xsd""><body></body></html>";
+                : Consts.DefaultContent;
         }
 
         private void SaveTableOfContents(IUnitOfWork unitOfWork, Document apiDocument, TableOfContents tableOfContents)
