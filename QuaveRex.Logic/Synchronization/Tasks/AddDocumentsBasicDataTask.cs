@@ -89,7 +89,7 @@ namespace QuaveRex.Logic.Synchronization.Tasks
             var newDocumentSynchronizer = _synchronizerFactory.CreateDocumentMetadataSynchronizer();
             var newDocumentInHistorySynchronizer = _synchronizerFactory.CreateNewDocumentsInHistorySynchronizer();
             var newDocumentsInBriefcaseSynchronizer = _synchronizerFactory.CreateNewDocumentsInBriefcaseSynchronizer();
-            var documentsWithoutContentSynchronizer = _synchronizerFactory.CreateDocumentContentSynchronizer();
+            var documentContentSynchronizer = _synchronizerFactory.CreateDocumentContentSynchronizer();
 
             await newDocumentSynchronizer.Synchronize(_newDocuments.Documents, synchronizationData);
 
@@ -99,9 +99,9 @@ namespace QuaveRex.Logic.Synchronization.Tasks
 
             _synchronizationNotificationsService.NotifyNewDocumentsAdded(_newDocuments.Documents.Count + _newDocuments.DocumentsWithoutContent.Count);
 
-            await documentsWithoutContentSynchronizer.Synchronize(_newDocuments.Documents, synchronizationData);
+            await documentContentSynchronizer.Synchronize(_newDocuments.Documents, synchronizationData);
 
-            await documentsWithoutContentSynchronizer.Synchronize(_newDocuments.DocumentsWithoutContent, synchronizationData);
+            await documentContentSynchronizer.Synchronize(_newDocuments.DocumentsWithoutContent, synchronizationData);
 
             return true;
         }
@@ -110,24 +110,20 @@ namespace QuaveRex.Logic.Synchronization.Tasks
         {
             var ignoredTypes = new[] { DocumentType.Monograph, DocumentType.Commentary };
 
-            var taskList = _notSynchronizedDocuments
+            return _notSynchronizedDocuments
                 .Where(d => !ignoredTypes.Contains(d.DocumentType))
                 .ScatterSort(data => data.Nro)
                 .Select(d => _synchronizationTaskFactory.CreateAddDocumentDetailsTask(d))
                 .ToList();
-
-            return taskList;
         }
 
         private List<ISynchronizationTask> CreateAddDocumentDetailsTasksForMonograph()
         {
-            var taskList = _notSynchronizedDocuments
+            return _notSynchronizedDocuments
                 .Where(d => d.DocumentType == DocumentType.Monograph)
                 .ScatterSort(data => data.Nro)
                 .Select(d => _synchronizationTaskFactory.CreateAddDocumentDetailsTask(d))
                 .ToList();
-
-            return taskList;
         }
 
         private ISynchronizationTask CreateCommentaryTasks()
@@ -136,8 +132,7 @@ namespace QuaveRex.Logic.Synchronization.Tasks
                 .Where(d => d.DocumentType == DocumentType.Commentary)
                 .ToList();
 
-            var task = _synchronizationTaskFactory.CreateCommentaryTask(commentariesList);
-            return task;
+            return _synchronizationTaskFactory.CreateCommentaryTask(commentariesList);
         }
 
         private void SetShortSynchronizationDate(SynchronizationData synchronizationData, string actualizationIdentifier)

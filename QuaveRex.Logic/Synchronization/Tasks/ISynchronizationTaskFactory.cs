@@ -11,6 +11,6 @@ namespace QuaveRex.Logic.Synchronization.Tasks
         ISynchronizationTask CreateUpdateDocumentsTask();
         ISynchronizationTask CreateUpdateDocumentTask(DocumentBasicData document);
         ISynchronizationTask CreateUpdateHistoryAndBriefcaseTask();
-        ISynchronizationTask CreateFullCommentaryTask(DocumentBasicData commentaries);
+        ISynchronizationTask CreateFullCommentaryTask(DocumentBasicData commentary);
     }
 }

@@ -76,9 +76,9 @@ namespace QuaveRex.Logic.Synchronization.Tasks
                 _existingDocumentsSource, _simpleCache);
         }
 
-        public ISynchronizationTask CreateFullCommentaryTask(DocumentBasicData commentaries)
+        public ISynchronizationTask CreateFullCommentaryTask(DocumentBasicData commentary)
         {
-            return new FullCommentaryTask(_synchronizerFactory, commentaries, _synchronizationNotificationsService);
+            return new FullCommentaryTask(_synchronizerFactory, commentary, _synchronizationNotificationsService);
         }
     }
 }

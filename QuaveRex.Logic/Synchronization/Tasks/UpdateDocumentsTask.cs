@@ -76,12 +76,10 @@ namespace QuaveRex.Logic.Synchronization.Tasks
         }
         private IList<ISynchronizationTask> CreateUpdateDocumentTask(IList<DocumentBasicData> documents)
         {
-            var result = documents
+            return documents
                 .ScatterSort(data => data.Nro)
                 .Select(document => _synchronizationTaskFactory.CreateUpdateDocumentTask(document))
                 .ToList();
-
-            return result;
         }
 
         private List<ISynchronizationTask> CreateFullCommentaryTask()
@@ -94,8 +92,7 @@ namespace QuaveRex.Logic.Synchronization.Tasks
 
         private ISynchronizationTask CreateUpdateHistoryAndBriefcaseTask()
         {
-            var task = _synchronizationTaskFactory.CreateUpdateHistoryAndBriefcaseTask();
-            return task;
+            return _synchronizationTaskFactory.CreateUpdateHistoryAndBriefcaseTask();
         }
     }
 }
