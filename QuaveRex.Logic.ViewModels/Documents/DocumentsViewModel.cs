@@ -26,7 +26,7 @@ using GalaSoft.MvvmLight.Views;
 
 namespace QuaveRex.Logic.ViewModels.Documents
 {
-    [IgnoreNestedInitalization]
+    [IgnoreNestedInitialization]
     public class DocumentsViewModel : ViewModelBase, IDocumentsViewModel
     {
         private const int FetchInitialDocumentsCount = 10;

@@ -160,11 +160,11 @@ namespace QuaveRex.Logic.ViewModels
         /// </summary>
         protected void InitializeNestedViewModels()
         {
-            // We ignore inner view models with the IgnoreNestedInitalizationAttribute
+            // We ignore inner view models with the IgnoreNestedInitializationAttribute
             // (if we take the MainViewModel as an example - we don't want to initialize MainWindowViewModel and
             // MainViewModel here, because we have a different mechanism for Initializing them, we only want to
             // initialize other inner view models grabbed from a shelf)
-            var properties = GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance).Where(x => x.PropertyType.IsAssignableTo<IViewModelBase>()).Select(x => x.GetValue(this) as IViewModelBase).Where(x => x != null).Where(x => !x.GetType().HasClassAttribute<IgnoreNestedInitalizationAttribute>());
+            var properties = GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance).Where(x => x.PropertyType.IsAssignableTo<IViewModelBase>()).Select(x => x.GetValue(this) as IViewModelBase).Where(x => x != null).Where(x => !x.GetType().HasClassAttribute<IgnoreNestedInitializationAttribute>());
             foreach (var property in properties)
             {
                 property.Initialize();
@@ -176,11 +176,11 @@ namespace QuaveRex.Logic.ViewModels
         /// </summary>
         protected void FinishNestedViewModels()
         {
-            // We ignore inner view models with the IgnoreNestedInitalizationAttribute
+            // We ignore inner view models with the IgnoreNestedInitializationAttribute
             // (if we take the MainViewModel as an example - we don't want to finish MainWindowViewModel and MainViewModel here,
             // because we have a different mechanism for finishing them,
             // we only want to finish other inner view models grabbed from a shelf)
-            var properties = GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance).Where(x => x.PropertyType.IsAssignableTo<IViewModelBase>()).Select(x => x.GetValue(this) as ViewModelBase).Where(x => x != null).Where(x => !x.GetType().HasClassAttribute<IgnoreNestedInitalizationAttribute>());
+            var properties = GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance).Where(x => x.PropertyType.IsAssignableTo<IViewModelBase>()).Select(x => x.GetValue(this) as ViewModelBase).Where(x => x != null).Where(x => !x.GetType().HasClassAttribute<IgnoreNestedInitializationAttribute>());
             foreach (var property in properties)
             {
                 property.Finish();

@@ -3,5 +3,5 @@ using System;
 namespace QuaveRex.Logic.Attributes
 {
     [AttributeUsage(AttributeTargets.Class)]
-    public class IgnoreNestedInitalizationAttribute : Attribute { }
+    public class IgnoreNestedInitializationAttribute : Attribute { }
 }
