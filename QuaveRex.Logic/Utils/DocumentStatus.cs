@@ -135,9 +135,9 @@ namespace QuaveRex.Logic.Utils
             {
                 return null;
             }
-            string type = Enum.GetName(value.GetType(), (object)value);
+            string valueName = Enum.GetName(value.GetType(), value);
 
-            switch (type)
+            switch (valueName)
             {
                 case "Actual":
                     StatusHexColor = GreenStatusColor;

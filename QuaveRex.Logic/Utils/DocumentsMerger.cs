@@ -12,15 +12,15 @@ namespace QuaveRex.Logic.Utils
         {
             var adapter = new DocumentModelAdapter();
             var firstPart = from briefcase in briefcaseDocuments
-                            join history in historyDocuments on briefcase.Document.Id equals history.Document.Id into tempHistoryPost
-                            from history in tempHistoryPost.DefaultIfEmpty()
+                            join history in historyDocuments on briefcase.Document.Id equals history.Document.Id into matchingHistory
+                            from history in matchingHistory.DefaultIfEmpty()
                             select new { briefcase, history };
-            var seconndPart = from history in historyDocuments
-                              join briefcase in briefcaseDocuments on history.Document.Id equals briefcase.Document.Id into tempBriefcasePost
-                              from briefcase in tempBriefcasePost.DefaultIfEmpty()
+            var secondPart = from history in historyDocuments
+                              join briefcase in briefcaseDocuments on history.Document.Id equals briefcase.Document.Id into matchingBriefcase
+                              from briefcase in matchingBriefcase.DefaultIfEmpty()
                               select new { briefcase, history };
 
-            var join = firstPart.Union(seconndPart);
+            var join = firstPart.Union(secondPart);
 
             return join.Select(x => AdaptToDocumentModel((x.briefcase, x.history), adapter)).ToList();
         }

@@ -99,7 +99,7 @@ namespace QuaveRex.Logic.Synchronization.ServiceLogic
             NewDocumentsAdded?.Invoke();
         }
 
-        private void RaiseSynchronizationForced(SynchronizationForcedIpcMessage obj)
+        private void RaiseSynchronizationForced(SynchronizationForcedIpcMessage message)
         {
             _logger.Debug("IPC: slave received SynchronizationForced message");
             SynchronizationForcedByUser?.Invoke();
