@@ -28,13 +28,13 @@ namespace QuaveRex.Logic.Synchronization.DocumentSources
 			_logger = loggerFactory.Create(GetType());
 		}
 
-		public OutdatedCommentaries GetDocuments(SynchronizationData synchronizationData, IList<DocumentBasicData> existingDocument)
+		public OutdatedCommentaries GetDocuments(SynchronizationData synchronizationData, IList<DocumentBasicData> existingDocuments)
 		{
 			try
 			{
 				if (_userSettingsManager.Get(SettingKey.User.ShouldFetchMissingCommentariesParts, defaultValue: false))
 				{
-					return GetCommentaries(existingDocument);
+					return GetCommentaries(existingDocuments);
 				}
 				return new OutdatedCommentaries();
 			}

@@ -23,13 +23,13 @@ namespace QuaveRex.Logic.Synchronization.DocumentSources
             _logger = loggerFactory.Create(GetType());
         }
 
-        public IList<DocumentBasicData> GetDocuments(SynchronizationData synchronizationData, IList<DocumentBasicData> existingDocument)
+        public IList<DocumentBasicData> GetDocuments(SynchronizationData synchronizationData, IList<DocumentBasicData> existingDocuments)
         {
-            IList<DocumentBasicData> documentsToVerify = FilterDocumentsRequiredUpdate(existingDocument);
+            IList<DocumentBasicData> documentsToVerify = FilterDocumentsRequiredUpdate(existingDocuments);
 
             IList<Document> alreadyDownloadedDocuments = GetDatabaseDocuments(documentsToVerify);
 
-            IList<DocumentBasicData> filteredDocumentsToUpdate = GetDocumentsToUpdate(existingDocument, alreadyDownloadedDocuments);
+            IList<DocumentBasicData> filteredDocumentsToUpdate = GetDocumentsToUpdate(existingDocuments, alreadyDownloadedDocuments);
 
             return filteredDocumentsToUpdate;
         }
