@@ -160,7 +160,7 @@ namespace QuaveRex.Logic.ViewModels.Documents
                                   IUserContext userContext,
                                   ISynchronizationNotificationsService synchronizationNotificationsService,
                                   IDocumentsSorter documentsSorter,
-                                  ITelemetryService analyticsService)
+                                  ITelemetryService telemetryService)
             : base(loggerFactory, unitOfWorkFactory)
         {
             _navigationService = navigationService;
@@ -170,7 +170,7 @@ namespace QuaveRex.Logic.ViewModels.Documents
             _userContext = userContext;
             _synchronizationNotificationsService = synchronizationNotificationsService;
             _documentsSorter = documentsSorter;
-            _telemetryService = analyticsService;
+            _telemetryService = telemetryService;
 
             OpenDocumentCommand = new RelayCommand<DocumentModel>(OpenDocument);
             FetchNextDocumentsCommand = new RelayCommand(FetchNextDocuments);

@@ -42,13 +42,13 @@ namespace QuaveRex.Logic.ViewModels
             IGlobalSettingsManager globalSettingsManager,
             ITelreRexServiceStatusMonitor telreRexServiceStatusMonitor,
             ISynchronizationNotificationsService synchronizationNotificationsService,
-            ITelemetryService analyticsService) : base(loggerFactory, unitOfWorkFactory)
+            ITelemetryService telemetryService) : base(loggerFactory, unitOfWorkFactory)
         {
             _globalSettingsManager = globalSettingsManager;
             _telreRexServiceStatusMonitor = telreRexServiceStatusMonitor;
             _synchronizationNotificationsService = synchronizationNotificationsService;
             _logger = loggerFactory.Create(GetType());
-            _telemetryService = analyticsService;
+            _telemetryService = telemetryService;
 
             SwitchOnlineModeCommand = new RelayCommand(SwitchOnlineMode);
         }

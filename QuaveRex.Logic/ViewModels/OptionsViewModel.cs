@@ -38,12 +38,12 @@ namespace QuaveRex.Logic.ViewModels
         public ICommand LogOutCommand { get; }
 
         public OptionsViewModel(ILoggerFactory loggerFactory, IUnitOfWorkFactory unitOfWorkFactory, IUserContext userContext,
-            INavigationService navigationService, ITelemetryService analyticsService) : base(loggerFactory, unitOfWorkFactory)
+            INavigationService navigationService, ITelemetryService telemetryService) : base(loggerFactory, unitOfWorkFactory)
         {
             _logger = loggerFactory.Create(GetType());
             _userContext = userContext;
             _navigationService = navigationService;
-            _telemetryService = analyticsService;
+            _telemetryService = telemetryService;
 
             OpenSettingsCommand = new RelayCommand(OpenSettings);
             OpenHelpCommand = new RelayCommand(OpenHelp);

@@ -88,7 +88,7 @@ namespace QuaveRex.Logic.ViewModels
         /// <param name="loggerFactory">The logger factory</param>
         /// <param name="synchronizationService">The synchronization service</param>
         /// <param name="synchronizationNotificationsService">The synchronization notifications service</param>
-        /// <param name="analyticsService">The telemetry service</param>
+        /// <param name="telemetryService">The telemetry service</param>
         public SynchronizationViewModel(
             ILoggerFactory loggerFactory,
             IUnitOfWorkFactory unitOfWorkFactory,
@@ -96,14 +96,14 @@ namespace QuaveRex.Logic.ViewModels
             IUserSettingsManager userSettingsManager,
             ISynchronizationService synchronizationService,
             ISynchronizationNotificationsService synchronizationNotificationsService,
-            ITelemetryService analyticsService)
+            ITelemetryService telemetryService)
              : base(loggerFactory, unitOfWorkFactory)
         {
             _globalSettingsManager = globalSettingsManager;
             _userSettingsManager = userSettingsManager;
             _synchronizationService = synchronizationService;
             _synchronizationNotificationsService = synchronizationNotificationsService;
-            _telemetryService = analyticsService;
+            _telemetryService = telemetryService;
 
             SynchronizeCommand = new RelayCommand(Synchronize);
         }

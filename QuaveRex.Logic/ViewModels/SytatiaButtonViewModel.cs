@@ -21,12 +21,12 @@ namespace QuaveRex.Logic.ViewModels
 
         public SytatiaButtonViewModel(ILoggerFactory loggerFactory, IUnitOfWorkFactory unitOfWorkFactory,
             IUserContext userContext, ISessionService sessionService, IGlobalSettingsManager globalSettingsManager,
-            ITelemetryService analyticsService) : base(loggerFactory, unitOfWorkFactory)
+            ITelemetryService telemetryService) : base(loggerFactory, unitOfWorkFactory)
         {
             _userContext = userContext;
             _sessionService = sessionService;
             _globalSettingsManager = globalSettingsManager;
-            _telemetryService = analyticsService;
+            _telemetryService = telemetryService;
 
             OpenSytatiaInBrowserCommand = new RelayCommand(OpenSytatiaInBrowser);
         }

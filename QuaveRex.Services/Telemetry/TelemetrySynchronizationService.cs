@@ -23,11 +23,11 @@ namespace QuaveRex.Services.Telemetry
         private readonly ILogger _logger;
 
         public TelemetrySynchronizationService(ITelreRexServiceStatusMonitor telreRexServiceStatusMonitor, IUnitOfWorkFactory unitOfWorkFactory,
-            ITelemetryService analyticsService, Infrastructure.Common.IUserContext userContext, ILoggerFactory loggerFactory)
+            ITelemetryService telemetryService, Infrastructure.Common.IUserContext userContext, ILoggerFactory loggerFactory)
         {
             _telreRexServiceStatusMonitor = telreRexServiceStatusMonitor;
             _unitOfWorkFactory = unitOfWorkFactory;
-            _telemetryService = analyticsService;
+            _telemetryService = telemetryService;
             _userContext = userContext;
             _logger = loggerFactory.Create(GetType());
         }

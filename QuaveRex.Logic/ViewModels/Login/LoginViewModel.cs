@@ -126,7 +126,7 @@ namespace QuaveRex.Logic.ViewModels.Login
             IUpdatesViewModel updatesViewModel,
             ISytatiaButtonViewModel sytatiaButtonViewModel,
             IFirstTimeStartupService firstTimeStartupService,
-            ITelemetryService analyticsService)
+            ITelemetryService telemetryService)
             : base(loggerFactory, unitOfWorkFactory)
         {
             _userContext = userContext;
@@ -134,7 +134,7 @@ namespace QuaveRex.Logic.ViewModels.Login
             _synchronizationService = synchronizationService;
             _globalSettingsManager = globalSettingsManager;
             _firstTimeStartupService = firstTimeStartupService;
-            _telemetryService = analyticsService;
+            _telemetryService = telemetryService;
 
             Network = networkViewModel;
             Updates = updatesViewModel;
