@@ -62,7 +62,7 @@ namespace QuaveRex.DataAccess.Sqlite
 
         private void DeleteDatabaseFileIfInvalid(SQLiteException exception, IFileManager fileManager)
         {
-            if (exception.ErrorCode == 26) // file is not a database
+            if (exception.ResultCode == SQLiteErrorCode.NotADb)
             {
                 fileManager.DeleteFile(FileStorage.UserProfile, "andromeda.db");
             }

@@ -49,7 +49,7 @@ namespace QuaveRex.Tests
             }
 
             var exception = Assert.Throws<SQLiteException>(() => new SqliteInitializer(other).Initialize());
-            Assert.Equal(26, exception.ErrorCode);
+            Assert.Equal(SQLiteErrorCode.NotADb, exception.ResultCode);
             Assert.False(File.Exists(path));
         }
 
