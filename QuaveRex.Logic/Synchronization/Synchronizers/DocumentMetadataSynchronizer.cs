@@ -285,8 +285,6 @@ namespace QuaveRex.Logic.Synchronization.Synchronizers
 
     internal class FragmentedDocumentSynchronizer : ISynchronizer<Document>
     {
-        private const string DocumentFragmentClass = "document-fragment";
-
         private readonly IUnitOfWorkFactory _unitOfWorkFactory;
         private readonly ITelreRexService _telreRexService;
         private readonly ILogger _logger;
@@ -466,7 +464,7 @@ namespace QuaveRex.Logic.Synchronization.Synchronizers
                 var fragmentBody = xDoc.Descendants(xDoc.Root.Name.Namespace + "body").Single();
                 fragmentBody.Attributes().Remove();
                 fragmentBody.SetAttributeValue("id", fragment.FragmentId);
-                fragmentBody.SetAttributeValue("class", DocumentFragmentClass);
+                fragmentBody.SetAttributeValue("class", Consts.DocumentFragmentClass);
                 fragmentBody.Name = System.Xml.Linq.XName.Get("div", fragmentBody.Name.NamespaceName);
                 bodyToOverride.Add(fragmentBody);
             }
