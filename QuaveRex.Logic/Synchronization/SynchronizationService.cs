@@ -31,6 +31,7 @@ namespace QuaveRex.Logic.Synchronization
         private readonly ISynchronizationNotificationsService _synchronizationNotificationsService;
         private readonly ITelreRexServiceStatusMonitor _telreRexServiceStatusMonitor;
         private readonly ManualResetEvent _queueMre = new ManualResetEvent(false);
+        private readonly object _cancellationLock = new object();
         private Task _queueTask;
         private RepeatableTask _shortSyncTask;
         private RepeatableTask _fullSyncTask;
@@ -65,6 +66,9 @@ namespace QuaveRex.Logic.Synchronization
 
         public void Dispose()
         {
+            _synchronizationNotificationsService.SynchronizationRequested -= EnqueueFullSynchronization;
+            _synchronizationNotificationsService.SynchronizationReportRequested -= StartMonitoringProgress;
+            _synchronizationNotificationsService.SynchronizationFinished -= StopMonitoringProgress;
             Cancel();
             _queueMre.Set();
             _queueTask.Wait();
@@ -117,7 +121,11 @@ namespace QuaveRex.Logic.Synchronization
 
         public void Cancel()
         {
-            _cancellationTokenSource?.Cancel();
+            lock (_cancellationLock)
+            {
+                _cancellationTokenSource?.Cancel();
+            }
+
             _tasksQueueManager.Clear();
         }
 
@@ -212,7 +220,7 @@ namespace QuaveRex.Logic.Synchronization
                         _logger.Error(ex, "Unspecified error during synchronization process.");
                     }
                 }
-            }, TaskCreationOptions.LongRunning);
+            }, TaskCreationOptions.LongRunning).Unwrap();
         }
 
         private void InitializeShortSynchronizationTask()
@@ -232,10 +240,15 @@ namespace QuaveRex.Logic.Synchronization
         private void InitializeNotifications()
         {
             _synchronizationNotificationsService.SynchronizationRequested += EnqueueFullSynchronization;
-            _synchronizationNotificationsService.SynchronizationReportRequested += () =>
-                _synchronizationNotificationsService.StartMonitoringProgress(_userContext.User);
-            _synchronizationNotificationsService.SynchronizationFinished += (bool hasSucceeded) => _synchronizationNotificationsService.StopMonitoringProgress();
+            _synchronizationNotificationsService.SynchronizationReportRequested += StartMonitoringProgress;
+            _synchronizationNotificationsService.SynchronizationFinished += StopMonitoringProgress;
         }
+
+        private void StartMonitoringProgress()
+            => _synchronizationNotificationsService.StartMonitoringProgress(_userContext.User);
+
+        private void StopMonitoringProgress(bool hasSucceeded)
+            => _synchronizationNotificationsService.StopMonitoringProgress();
 
         private void Prepare()
         {
@@ -263,8 +276,12 @@ namespace QuaveRex.Logic.Synchronization
         {
             _telreRexServiceStatusMonitor.NetworkConnectionModeChanged -= CancelIfNoConnection;
             _userContext.ContextChanged -= CancelOnUserContextChanged;
-            _cancellationTokenSource.Dispose();
-            _cancellationTokenSource = null;
+            lock (_cancellationLock)
+            {
+                _cancellationTokenSource.Dispose();
+                _cancellationTokenSource = null;
+            }
+
             _synchronizationNotificationsService.StopMonitoringProgress();
             _synchronizationNotificationsService.NotifySynchronizationFinished(result);
         }

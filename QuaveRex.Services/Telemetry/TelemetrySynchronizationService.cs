@@ -63,7 +63,7 @@ namespace QuaveRex.Services.Telemetry
                         _logger.Error(exc, "Telemetry synchronization failed.");
                     }
                 }
-            }, TaskCreationOptions.LongRunning);
+            }, TaskCreationOptions.LongRunning).Unwrap();
         }
 
         private async Task SynchronizeTelemetries()

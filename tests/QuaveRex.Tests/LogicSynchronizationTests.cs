@@ -63,6 +63,16 @@ namespace QuaveRex.Tests
             var lastSync = new DateTime(userSettings.Get(SettingKey.User.LastShortSynchronizationSuccessDate, 0L)).ConvertFromUtc();
             Assert.Equal(string.Format(Resources.Synchronization.RecentSynchonizationStatusFormat, lastSync), viewModel.State);
             Assert.False(viewModel.IsInProgress);
+
+            // Of the two stored versions of act 1001, only the one changed since the last synchronization is outdated.
+            userSettings.Set(SettingKey.User.LastSynchronizationDateTime, new DateTime(2022, 1, 1).Ticks);
+            var existing = new[]
+            {
+                new DocumentBasicData { Nro = 1001, Version = 1, MetadataChangeDate = new DateTime(2020, 1, 1), ContentChangeDate = new DateTime(2020, 1, 1) },
+                new DocumentBasicData { Nro = 1001, Version = 2, MetadataChangeDate = new DateTime(2023, 7, 1), ContentChangeDate = new DateTime(2023, 7, 1) },
+            };
+            var outdated = Container.Resolve<IOutdatedDocumentsSource>().GetDocuments(null, existing);
+            Assert.Equal(new long[] { 2 }, outdated.Select(d => d.Version));
         }
 
         [Fact]
@@ -122,6 +132,38 @@ namespace QuaveRex.Tests
             {
                 Assert.Contains(1001, uow.HistoryRepository.GetAll(user.Id).Select(h => h.Document.Nro));
             }
+        }
+
+        [Fact]
+        public async Task ADisposedSynchronizationServiceEndsItsRunAndNoLongerAnswersTheApp()
+        {
+            using var app = BuildAppContainer();
+            await SignIn();
+            await SignIn(app);
+            app.Resolve<Infrastructure.Utils.IPC.IIpcService>().WaitForConnection(Timeout);
+
+            // The tray's service in a scope of its own, so that it is disposed while the notifications live on;
+            // after its first run, its queue goes on from an await.
+            var serviceType = typeof(Logic.IoC).Assembly.GetType("QuaveRex.Logic.Synchronization.SynchronizationService");
+            var scope = Container.BeginLifetimeScope(builder => builder.RegisterType(serviceType).As<ISynchronizationService>());
+            var service = scope.Resolve<ISynchronizationService>();
+            Assert.True(await Synchronize(service.EnqueueShortSynchronization));
+
+            var notifications = Container.Resolve<ISynchronizationNotificationsService>();
+            var started = new TaskCompletionSource<bool>(TaskCreationOptions.RunContinuationsAsynchronously);
+            var finished = false;
+            var forced = false;
+            notifications.SynchronizationStarted += () => started.TrySetResult(true);
+            notifications.SynchronizationFinished += result => finished = true;
+            notifications.SynchronizationForcedByUser += () => forced = true;
+            service.EnqueueFullSynchronization(false);
+            await started.Task.WaitAsync(Timeout);
+            await Task.Run(scope.Dispose).WaitAsync(Timeout);
+            Assert.True(finished);
+
+            app.Resolve<ISynchronizationService>().EnqueueFullSynchronization(true);
+            await Task.Delay(TimeSpan.FromSeconds(2));
+            Assert.False(forced);
         }
 
         [Fact]

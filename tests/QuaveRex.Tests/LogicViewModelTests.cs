@@ -4,6 +4,7 @@ using QuaveRex.Infrastructure.Common;
 using QuaveRex.Infrastructure.Logic.Navigation;
 using QuaveRex.Infrastructure.Logic.ViewModels.Login;
 using QuaveRex.Infrastructure.Logic.ViewModels.MainWindow;
+using QuaveRex.Infrastructure.Utils;
 using QuaveRex.Logic.ViewModels.Login;
 using QuaveRex.Logic.ViewModels.Settings;
 using Xunit;
@@ -15,13 +16,22 @@ namespace QuaveRex.Tests
     public class LogicViewModelTests : LogicStandInTests
     {
         [Fact]
-        public void SettingsSaveTheIntervalTheSynchronizationReads()
+        public async Task SettingsSaveTheIntervalTheSynchronizationReadsAndShowTheAutostartThatHolds()
         {
             var viewModel = Container.Resolve<SettingsViewModel>();
 
             viewModel.SelectedIntervalOption = 2;
 
             Assert.Equal(60, Settings.Get(SettingKey.Global.FullSynchronizationInterval, 15));
+
+            // Autostart is on and turning it off is refused: it is shown on again.
+            await SignIn();
+            using var scope = Container.BeginLifetimeScope(builder => builder.RegisterInstance(Doubles).As<IBackgroundComponentConfigurer>().ExternallyOwned());
+            var settings = scope.Resolve<SettingsViewModel>();
+            settings.Initialize();
+            Assert.True(settings.IsAutostartEnabled);
+            settings.IsAutostartEnabled = false;
+            Assert.True(settings.IsAutostartEnabled);
         }
 
         [Fact]

@@ -10,8 +10,9 @@ using GalaSoft.MvvmLight.Views;
 
 namespace QuaveRex.Tests
 {
-    // Test double of the file manager (a temporary folder), logger, system user, runtime info, status monitor and navigation (records the page key and parameter).
-    internal class TestDoubles : IFileManager, ILoggerFactory, ILogger, ISystemUser, IRuntimeInfo, ITelreRexServiceStatusMonitor, INavigationService, IDisposable
+    // Test double of the file manager (a temporary folder), logger, system user, runtime info, status monitor, navigation (records the page key and parameter)
+    // and autostart (on, and every change refused).
+    internal class TestDoubles : IFileManager, ILoggerFactory, ILogger, ISystemUser, IRuntimeInfo, ITelreRexServiceStatusMonitor, INavigationService, IBackgroundComponentConfigurer, IDisposable
     {
         private readonly string _directory = Directory.CreateTempSubdirectory("quaverex-").FullName;
 
@@ -53,6 +54,11 @@ namespace QuaveRex.Tests
         public void GoBack() { }
         public void NavigateTo(string pageKey) => NavigateTo(pageKey, null);
         public void NavigateTo(string pageKey, object parameter) => (CurrentPageKey, CurrentParameter) = (pageKey, parameter);
+
+        public bool IsEnabled() => true;
+        public bool Enable() => false;
+        public bool Disable() => false;
+        public void Run() { }
 
         public void Dispose() => Directory.Delete(_directory, true);
     }

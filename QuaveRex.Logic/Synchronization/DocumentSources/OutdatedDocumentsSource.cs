@@ -29,7 +29,7 @@ namespace QuaveRex.Logic.Synchronization.DocumentSources
 
             IList<Document> alreadyDownloadedDocuments = GetDatabaseDocuments(documentsToVerify);
 
-            IList<DocumentBasicData> filteredDocumentsToUpdate = GetDocumentsToUpdate(existingDocuments, alreadyDownloadedDocuments);
+            IList<DocumentBasicData> filteredDocumentsToUpdate = GetDocumentsToUpdate(documentsToVerify, alreadyDownloadedDocuments);
 
             return filteredDocumentsToUpdate;
         }

@@ -153,7 +153,7 @@ namespace QuaveRex.Logic.ViewModels.Settings
                 }
             }
 
-            _isAutostartEnabled = false;
+            _isAutostartEnabled = !_isAutostartEnabled;
             RaisePropertyChanged(() => IsAutostartEnabled);
         }
 
