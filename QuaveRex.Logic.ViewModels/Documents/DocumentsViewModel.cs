@@ -606,7 +606,7 @@ namespace QuaveRex.Logic.ViewModels.Documents
 
         private void UpdateDocumentAvailabilityWhenDocumentContentDownloaded(long nro, long version)
         {
-            DocumentModel document = _workingDocuments.SingleOrDefault(d => d.Nro == nro && d.Version == version);
+            DocumentModel document = _userDocuments.SingleOrDefault(d => d.Nro == nro && d.Version == version);
 
             if (document == null)
             {

@@ -11,6 +11,7 @@ using Autofac;
 using GalaSoft.MvvmLight.Messaging;
 using QuaveRex.Infrastructure.Common;
 using QuaveRex.Infrastructure.DataAccess;
+using QuaveRex.Infrastructure.DataAccess.Entities;
 using QuaveRex.Infrastructure.Logic.Messages;
 using QuaveRex.Infrastructure.Logic.Synchronization;
 using QuaveRex.Infrastructure.Logic.ViewModels;
@@ -54,6 +55,17 @@ namespace QuaveRex.Tests
         public async Task TheListShowsHistoryAndBriefcaseFiltersAndSorts()
         {
             await SignInAndSynchronize();
+            // The Q&A's content is not stored yet when the list opens.
+            long qaId;
+            string qaContent;
+            using (var uow = Container.Resolve<IUnitOfWorkFactory>().Create())
+            {
+                qaId = uow.DocumentRepository.GetByNroAndVersion(5001, 1).Id;
+                qaContent = uow.DocumentRepository.GetContentById(qaId);
+                uow.DocumentRepository.SaveContent(qaId, null);
+                uow.Commit();
+            }
+
             var documents = _app.Resolve<IDocumentsViewModel>();
             documents.Initialize();
 
@@ -65,6 +77,15 @@ namespace QuaveRex.Tests
             Messenger.Default.Send(new FilterDocumentsMessage("dz.u. 2022"));
             Assert.Equal(new long[] { Act }, documents.VisibleDocuments.Select(d => d.Nro));
 
+            // Its content comes while the filter hides it.
+            using (var uow = Container.Resolve<IUnitOfWorkFactory>().Create())
+            {
+                uow.DocumentRepository.SaveContent(qaId, qaContent);
+                uow.Commit();
+            }
+
+            _app.Resolve<ISynchronizationNotificationsService>().NotifyDocumentContentDownloaded(5001, 1);
+
             documents.FilterToHistorySectionDocumentsCommand.Execute(HistorySectionType.Older);
             Assert.Equal(all.Where(d => d.IsHistory).Select(d => d.Nro).OrderBy(n => n), documents.VisibleDocuments.Select(d => d.Nro).OrderBy(n => n));
             Assert.NotEmpty(documents.HistorySectionsDocuments[HistorySectionType.Older]);
@@ -72,6 +93,7 @@ namespace QuaveRex.Tests
             Assert.Empty(documents.VisibleDocuments);
 
             Messenger.Default.Send(new FilterDocumentsMessage(""));
+            Assert.True(documents.VisibleDocuments.Single(d => d.Nro == 5001).IsAvailable);
             var orders = new Dictionary<DocumentsSortingMode, Func<IEnumerable<DocumentModel>, IEnumerable<DocumentModel>>>
             {
                 [DocumentsSortingMode.Default] = ds => ds.OrderByDescending(d => d.EntryDateTime),
@@ -100,7 +122,7 @@ namespace QuaveRex.Tests
         }
 
         [Fact]
-        public async Task OpeningAnActGivesHtmlWithHeaderMetricsResolvedLinkAndFootnote()
+        public async Task OpeningDocumentsGivesHtmlWithHeaderMetricsResolvedLinkFootnoteAndTheses()
         {
             await SignInAndSynchronize();
             var browser = await Open(Act, 1);
@@ -120,6 +142,21 @@ namespace QuaveRex.Tests
             browser.SetTooltipCommand.Execute("1");
             Assert.Contains("Administrator rejestru", browser.TooltipHtml);
             Assert.DoesNotContain("fn-lab", browser.TooltipHtml);
+
+            // A judgement numbers only its theses with content; an act with no act effective date and a retroactive effect opens.
+            using (var uow = Container.Resolve<IUnitOfWorkFactory>().Create())
+            {
+                var judgement = uow.DocumentRepository.GetByNroAndVersion(3001, 1);
+                uow.ThesisRepository.Save(new Thesis { Nro = 3100, Version = 1, Content = string.Empty, Document = judgement });
+                var history = uow.DocumentHistoryRepository.GetByDocumentNro(1001);
+                history.Content += ",{\"eventInfo\":{\"eventDate\":\"2019-12-01T00:00:00\",\"eventType\":\"RetroactiveEffect\"}}";
+                uow.DocumentHistoryRepository.Save(history);
+                uow.Commit();
+            }
+
+            var theses = XDocument.Parse((await Open(3001, 1)).Html).Descendants().Where(e => HasClass(e, "thesis-container"));
+            Assert.Equal(new[] { "1", "2" }, theses.Select(e => e.Descendants().First(d => d.Name.LocalName == "span").Value.Trim().Split(' ').Last()));
+            Assert.Contains("zasady ochrony danych osobowych.", XDocument.Parse((await Open(1001, 2)).Html).Root.Value);
         }
 
         [Fact]
@@ -206,6 +243,11 @@ namespace QuaveRex.Tests
             searcher.SelectedResultIndex = -1;
             searcher.IsHighlightEnabled = true;
             Assert.Null(searcher.SelectedResultId);
+
+            // A phrase ending in a repeated digit, where the text repeats it once more just after the match.
+            searcher.SearchPhrase = "100";
+            searcher.SearchCommand.Execute(null);
+            Assert.Equal(1, searcher.TotalResultsCount);
         }
 
         [Fact]

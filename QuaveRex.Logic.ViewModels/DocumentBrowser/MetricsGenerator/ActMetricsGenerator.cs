@@ -191,7 +191,7 @@ namespace QuaveRex.Logic.ViewModels.DocumentBrowser.MetricsGenerator
         {
             var retroactiveEvent = _actHistoryItems
                 .SingleOrDefault(x => string.Equals(x.EventInfo.EventType, EventType.RetroactiveEffect.ToString(), System.StringComparison.CurrentCultureIgnoreCase)
-                    && x.EventInfo.EventDate <= DocumentEntity.ActEffectiveDate.Value);
+                    && x.EventInfo.EventDate <= DocumentEntity.ActEffectiveDate);
 
             if (retroactiveEvent == null)
                 return;

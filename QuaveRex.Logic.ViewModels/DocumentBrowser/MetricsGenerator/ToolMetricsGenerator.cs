@@ -75,7 +75,7 @@ namespace QuaveRex.Logic.ViewModels.DocumentBrowser.MetricsGenerator
             if (!string.IsNullOrEmpty(DocumentEntity.DocumentSubtype))
             {
                 metricsFields.Add(
-                    CreateMetricsField(1,
+                    CreateMetricsField(2,
                         Resources.DocumentBrowser.MetricsKind,
                         DocumentEntity.DocumentSubtype
                     ));

@@ -84,8 +84,7 @@ namespace QuaveRex.Logic.ViewModels.DocumentBrowser.Transformers
                 {
                     if (!AreCharactersEqual(upperText, phraseCharIndex, textCharIndex))
                     {
-                        if (phraseCharIndex != GetLastPhraseIndex())
-                            textCharIndex++;
+                        textCharIndex = Math.Min(textCharIndex + GetLastPhraseIndex() - phraseCharIndex, upperText.Length);
                         phraseCharIndex = GetLastPhraseIndex();
                         occurrence = new TextOccurrence();
                         continue;

@@ -32,13 +32,13 @@ namespace QuaveRex.Logic.ViewModels.DocumentBrowser.Transformers
             XElement insertAfterPoint = _document.GetFirstOrDefaultElementByClassName("div", "metrics");
             XElement insertBeforePoint = _document.GetFirstOrDefaultElementByClassName("div", "document-body");
 
-            int nextThesisNumber = _theses.Count - 1;
-
             _theses.Reverse(); // Theses has to be inserted in reversed order
 
             var thesesWithContent = _theses
                 .Where(t => !string.IsNullOrEmpty(t.Content))
                 .ToList();
+
+            int nextThesisNumber = thesesWithContent.Count - 1;
 
             foreach (Thesis thesis in thesesWithContent)
             {

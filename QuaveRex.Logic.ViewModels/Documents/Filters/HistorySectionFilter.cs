@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using QuaveRex.Infrastructure.Extensions;
 using QuaveRex.Infrastructure.Logic.ViewModels.Documents;
 
@@ -67,7 +68,7 @@ namespace QuaveRex.Logic.ViewModels.Documents.Filters
 
         private bool IsFromThisWeek(DateTime date)
         {
-            var isFromAnotherYear = date.Year != _utcNowDate.Year;
+            var isFromAnotherYear = ISOWeek.GetYear(date) != ISOWeek.GetYear(_utcNowDate);
             if (isFromAnotherYear)
             {
                 return false;
@@ -78,7 +79,7 @@ namespace QuaveRex.Logic.ViewModels.Documents.Filters
 
         private bool IsFromPreviousWeek(DateTime date)
         {
-            if (date.Year != _utcNowDate.Year)
+            if (ISOWeek.GetYear(date) != ISOWeek.GetYear(_utcNowDate.AddDays(-7)))
             {
                 return false;
             }
