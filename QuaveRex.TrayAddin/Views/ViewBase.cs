@@ -41,6 +41,7 @@ namespace QuaveRex.TrayAddin.Views
 
             DataContextChanged += (sender, args) =>
             {
+                FinalizeViewModel();
                 ViewModel = DataContext as IViewModelBase;
                 InitializeViewModel();
             };
