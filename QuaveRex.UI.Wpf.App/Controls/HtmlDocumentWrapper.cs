@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.InteropServices;
 using System.Text.RegularExpressions;
 using QuaveRex.Infrastructure.Logic.ViewModels.DocumentBrowser;
@@ -134,7 +135,7 @@ namespace QuaveRex.UI.Wpf.App.Controls
                     var currentElementClass = element.className;
                     if (HasClass(currentElementClass, elementClass) && HasClass(currentElementClass, classToRemove))
                     {
-                        element.className = element.className.Replace(classToRemove, string.Empty).Trim();
+                        element.className = RemoveClass(element.className, classToRemove).Trim();
                     }
                 }
                 finally
@@ -150,7 +151,7 @@ namespace QuaveRex.UI.Wpf.App.Controls
         {
             if (_selectedHtmlElement != null)
             {
-                _selectedHtmlElement.className = _selectedHtmlElement.className.Replace(SelectedElementClassName, string.Empty);
+                _selectedHtmlElement.className = RemoveClass(_selectedHtmlElement.className, SelectedElementClassName);
             }
 
             var newElement = _htmlDocument.getElementById(id);
@@ -504,6 +505,11 @@ namespace QuaveRex.UI.Wpf.App.Controls
         private bool HasClass(string className, string checkedClass)
         {
             return new Regex("(^|\\s)" + checkedClass + "($|\\s)").Match(className).Success;
+        }
+
+        private string RemoveClass(string className, string classToRemove)
+        {
+            return string.Join(" ", className.Split(' ').Where(c => c != classToRemove));
         }
 
         private void SetupPrintPage(string documentTitle)
