@@ -79,9 +79,9 @@ namespace QuaveRex.Utils.Windows
 
         private void DrawRibbon(Graphics graphics, string hexColor)
         {
-            SolidBrush brush = new SolidBrush(ColorTranslator.FromHtml(hexColor));
+            using SolidBrush brush = new SolidBrush(ColorTranslator.FromHtml(hexColor));
             Color whiteColor = Color.FromArgb(brush.Color.A, 255, 255, 255);
-            SolidBrush borderBrush = new SolidBrush(whiteColor);
+            using SolidBrush borderBrush = new SolidBrush(whiteColor);
 
             graphics.Clear(Color.Transparent);
             graphics.FillPolygon(borderBrush, _borderRibbonVertexes);
@@ -91,9 +91,9 @@ namespace QuaveRex.Utils.Windows
 
         private void AddText(Graphics graphics, string text, Font textFont, string hexColor)
         {
-            SolidBrush brush = new SolidBrush(ColorTranslator.FromHtml(hexColor));
+            using SolidBrush brush = new SolidBrush(ColorTranslator.FromHtml(hexColor));
             Color whiteColor = Color.FromArgb(brush.Color.A, 255, 255, 255);
-            SolidBrush textBrush = new SolidBrush(whiteColor);
+            using SolidBrush textBrush = new SolidBrush(whiteColor);
 
             SizeF size = graphics.MeasureString(text, textFont);
 

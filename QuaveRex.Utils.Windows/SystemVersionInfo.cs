@@ -14,12 +14,15 @@ namespace QuaveRex.Utils.Windows
 
             using (ManagementObjectSearcher searcher = new ManagementObjectSearcher("SELECT * FROM Win32_OperatingSystem"))
             {
-                var information = searcher.Get();
+                using var information = searcher.Get();
                 if (information != null)
                 {
                     foreach (ManagementObject operatingSystem in information)
                     {
-                        _osVersion = $"Windows NT {operatingSystem["Version"].ToString()}";
+                        using (operatingSystem)
+                        {
+                            _osVersion = $"Windows NT {operatingSystem["Version"].ToString()}";
+                        }
                     }
                 }
             }

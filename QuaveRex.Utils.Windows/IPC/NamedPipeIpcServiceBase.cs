@@ -45,22 +45,28 @@ namespace QuaveRex.Utils.Windows.IPC
         {
             Type type = typeof (T);
 
-            if (!_messageHandlers.ContainsKey(type))
-                _messageHandlers.Add(type, new List<MessageHandlerBase>());
+            lock (_messageHandlers)
+            {
+                if (!_messageHandlers.ContainsKey(type))
+                    _messageHandlers.Add(type, new List<MessageHandlerBase>());
 
-            if (_messageHandlers[type].Any(messageHandler => messageHandler.Recipient == recipient))
-                throw new InvalidOperationException($"This recipent is already registered for {type.Name}.");
+                if (_messageHandlers[type].Any(messageHandler => messageHandler.Recipient == recipient))
+                    throw new InvalidOperationException($"This recipent is already registered for {type.Name}.");
 
-            _messageHandlers[type].Add(new MessageHandler<T>(recipient, handler));
+                _messageHandlers[type].Add(new MessageHandler<T>(recipient, handler));
+            }
 
             Logger.Debug($"Registered message handler for type: {type.Name}.");
         }
 
         public void UnregisterHandler(object recipient)
         {
-            foreach (List<MessageHandlerBase> handlers in _messageHandlers.Values)
+            lock (_messageHandlers)
             {
-                handlers.RemoveAll(handler => handler.Recipient == recipient);
+                foreach (List<MessageHandlerBase> handlers in _messageHandlers.Values)
+                {
+                    handlers.RemoveAll(handler => handler.Recipient == recipient);
+                }
             }
 
             Logger.Debug($"Unregistered message handler.");
@@ -90,14 +96,23 @@ namespace QuaveRex.Utils.Windows.IPC
 
             Logger.Debug($"Received message of type: {messageType.Name}");
 
-            if (!_messageHandlers.ContainsKey(messageType))
-                return;
+            lock (_messageHandlers)
+            {
+                if (!_messageHandlers.ContainsKey(messageType))
+                    return;
+            }
 
             try
             {
                 SynchronizationContext.Post(delegate
                 {
-                    InvokeHandlers(_messageHandlers[messageType], message);
+                    List<MessageHandlerBase> handlers;
+                    lock (_messageHandlers)
+                    {
+                        handlers = _messageHandlers[messageType].ToList();
+                    }
+
+                    InvokeHandlers(handlers, message);
                 }, null);
             }
             catch (Exception exception)
@@ -123,8 +138,11 @@ namespace QuaveRex.Utils.Windows.IPC
 
         private Type GetTypeByName(string name)
         {
-            return _messageHandlers.Keys.ToList()
-                .FirstOrDefault(type => type.FullName == name);
+            lock (_messageHandlers)
+            {
+                return _messageHandlers.Keys.ToList()
+                    .FirstOrDefault(type => type.FullName == name);
+            }
         }
 
         protected string GetPipeName()

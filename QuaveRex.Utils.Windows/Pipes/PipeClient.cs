@@ -27,6 +27,8 @@ namespace QuaveRex.Utils.Windows.Pipes
                 foreach (var argument in arguments)
                     writer.WriteLine(argument);
 
+                writer.Flush();
+
                 _logger.Debug("Send {0} arguments ({1}) (pipe name: {2})", arguments.Length, string.Join(", ", arguments), pipeName);
                 if (OperatingSystem.IsWindows())
                     stream.WaitForPipeDrain();
