@@ -8,10 +8,11 @@ namespace QuaveRex.DataAccess.Sqlite.Key
         public static string GetProcessorId()
         {
             using (var mosProcessor = new ManagementObjectSearcher("SELECT ProcessorId FROM Win32_Processor WHERE DeviceId = 'CPU0'"))
+            using (var processors = mosProcessor.Get())
             {
-                foreach (var managementBaseObject in mosProcessor.Get())
+                foreach (var managementBaseObject in processors)
                 {
-                    var moProcessor = (ManagementObject) managementBaseObject;
+                    using var moProcessor = (ManagementObject) managementBaseObject;
                     return moProcessor["ProcessorId"] as string;
                 }
             }
@@ -24,10 +25,11 @@ namespace QuaveRex.DataAccess.Sqlite.Key
             var systemPartition = Environment.GetFolderPath(Environment.SpecialFolder.Windows).Substring(0, 1);
 
             using (var mosLogicalDisk = new ManagementObjectSearcher("SELECT VolumeSerialNumber FROM Win32_LogicalDisk WHERE DeviceId = '" + systemPartition + ":'"))
+            using (var logicalDisks = mosLogicalDisk.Get())
             {
-                foreach (var managementBaseObject in mosLogicalDisk.Get())
+                foreach (var managementBaseObject in logicalDisks)
                 {
-                    var moLogicalDisk = (ManagementObject) managementBaseObject;
+                    using var moLogicalDisk = (ManagementObject) managementBaseObject;
                     return moLogicalDisk["VolumeSerialNumber"] as string;
                 }
             }
