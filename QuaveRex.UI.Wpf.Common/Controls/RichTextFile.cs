@@ -39,7 +39,10 @@ namespace QuaveRex.UI.Wpf.Common.Controls
             if (d is RichTextFile rtf)
             {
                 TextRange textRange = new TextRange(rtf.Document.ContentStart, rtf.Document.ContentEnd);
-                textRange.Load(new MemoryStream(Encoding.UTF8.GetBytes(rtf.RtfContent)), DataFormats.Rtf);
+                if (rtf.RtfContent == null)
+                    textRange.Text = string.Empty;
+                else
+                    textRange.Load(new MemoryStream(Encoding.UTF8.GetBytes(rtf.RtfContent)), DataFormats.Rtf);
             }
         }
     }

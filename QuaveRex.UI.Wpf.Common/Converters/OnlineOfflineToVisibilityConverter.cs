@@ -22,7 +22,7 @@ namespace QuaveRex.UI.Wpf.Common.Converters
         {
             // We are assuming the binding is a TwoWay binding and
             //  that the target is a Visibility (enum value).
-            bool boolValue = (Visibility)value == Visibility.Visible;
+            bool boolValue = (Visibility)value != Visibility.Visible;
 
             if (IsVisibilityInverted(parameter))
                 boolValue = !boolValue;
